@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class OrbitObjects : MonoBehaviour
+{
+    public float angularSpeed;
+
+    void Start ()
+    {}
+	
+	void Update ()
+    {
+        
+	}
+}
