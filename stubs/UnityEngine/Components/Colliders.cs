@@ -1,0 +1,88 @@
+// Stand-in for the Unity engine: Collider2D, CircleCollider2D and Collision2D. Shapes are circles; a plain
+// Collider2D is a point at its offset (the game's colliders are circles). Physics2D uses them.
+using System;
+
+namespace UnityEngine
+{
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+        public Vector2 offset { get; set; }
+
+        public Rigidbody2D attachedRigidbody
+        {
+            get
+            {
+                for (var t = transform; t != null; t = t.parent)
+                {
+                    var rb = t.GetComponent<Rigidbody2D>();
+                    if (rb != null) return rb;
+                }
+                return null;
+            }
+        }
+
+        internal Vector2 worldCenter
+        {
+            get
+            {
+                var t = transform;
+                return (Vector2)(t.position + t.rotation * Vector3.Scale((Vector3)offset, t.lossyScale));
+            }
+        }
+
+        internal virtual float worldRadius => 0f;
+
+        public Bounds bounds
+        {
+            get
+            {
+                float r = worldRadius;
+                var c = worldCenter;
+                return new Bounds(new Vector3(c.x, c.y, transform.position.z), new Vector3(2 * r, 2 * r, 0f));
+            }
+        }
+
+        internal bool isActiveCollider => this != null && enabled && gameObject.activeInHierarchy;
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        float m_Radius = 0.5f;
+
+        public float radius { get => m_Radius; set => m_Radius = Math.Max(value, 0f); }
+
+        internal override float worldRadius
+        {
+            get
+            {
+                var s = transform.lossyScale;
+                return m_Radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+            }
+        }
+    }
+
+    public class Collision2D
+    {
+        internal Collision2D(Collider2D self, Collider2D other)
+        {
+            otherCollider = self;
+            collider = other;
+        }
+
+        public Collider2D collider { get; }
+        public Collider2D otherCollider { get; }
+        public Rigidbody2D rigidbody => collider.attachedRigidbody;
+        public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Vector2 relativeVelocity
+        {
+            get
+            {
+                var a = rigidbody; var b = otherRigidbody;
+                return (a != null ? a.velocity : Vector2.zero) - (b != null ? b.velocity : Vector2.zero);
+            }
+        }
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for the Unity engine: LayerMask, with the layer names read from the game's project settings
+// (ProjectSettings/TagManager.txt beside the running program: lines "index name", '#' starts a comment).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct LayerMask
+    {
+        int m_Mask;
+
+        public int value { get => m_Mask; set => m_Mask = value; }
+
+        public static implicit operator int(LayerMask mask) => mask.m_Mask;
+        public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
+
+        static string[] names;
+
+        static string[] Names
+        {
+            get
+            {
+                if (names != null) return names;
+                var table = new string[32];
+                var path = Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.txt");
+                if (File.Exists(path))
+                {
+                    foreach (var raw in File.ReadAllLines(path))
+                    {
+                        var line = raw.Trim();
+                        if (line.Length == 0 || line[0] == '#') continue;
+                        int space = line.IndexOf(' ');
+                        if (space > 0 && int.TryParse(line.Substring(0, space), out int index) && index >= 0 && index < 32)
+                            table[index] = line.Substring(space + 1).Trim();
+                    }
+                }
+                else
+                {
+                    // Unity's built-in layers, when the settings file is missing.
+                    table[0] = "Default"; table[1] = "TransparentFX"; table[2] = "Ignore Raycast"; table[4] = "Water"; table[5] = "UI";
+                }
+                return names = table;
+            }
+        }
+
+        public static int NameToLayer(string layerName)
+        {
+            var table = Names;
+            for (int i = 0; i < table.Length; i++)
+                if (table[i] != null && table[i] == layerName) return i;
+            return -1;
+        }
+
+        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? Names[layer] ?? "" : "";
+
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (var n in layerNames)
+            {
+                int layer = NameToLayer(n);
+                if (layer != -1) mask |= 1 << layer;
+            }
+            return mask;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for the Unity engine: the inspector attributes the scripts carry (no inspector here; SerializeField
+// also marks a private field for Instantiate's copy).
+using System;
+
+namespace UnityEngine
+{
+    public abstract class PropertyAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class HeaderAttribute : PropertyAttribute
+    {
+        public readonly string header;
+        public HeaderAttribute(string header) { this.header = header; }
+    }
+
+    public class TooltipAttribute : PropertyAttribute
+    {
+        public readonly string tooltip;
+        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+    }
+
+    public sealed class HideInInspector : Attribute { }
+
+    public sealed class SerializeField : Attribute { }
+}

@@ -1,0 +1,80 @@
+// Stand-in for the Unity engine: UnityEngine.PlayerPrefs. Kept in memory; when the host names a file
+// (Host.SetPrefsFile) it is read from there and Save writes it back. File format, one pref a line:
+// "int|float|string <TAB> key <TAB> value", with \\, \t, \n and \r escaped in keys and values.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public sealed class PlayerPrefs
+    {
+        static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+        static string file;
+
+        public static int GetInt(string key) => GetInt(key, 0);
+        public static int GetInt(string key, int defaultValue) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        public static float GetFloat(string key) => GetFloat(key, 0f);
+        public static float GetFloat(string key, float defaultValue) => prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+        public static string GetString(string key) => GetString(key, "");
+        public static string GetString(string key, string defaultValue) => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static void SetInt(string key, int value) => prefs[key] = value;
+        public static void SetFloat(string key, float value) => prefs[key] = value;
+        public static void SetString(string key, string value) => prefs[key] = value ?? "";
+        public static bool HasKey(string key) => prefs.ContainsKey(key);
+        public static void DeleteKey(string key) => prefs.Remove(key);
+        public static void DeleteAll() => prefs.Clear();
+
+        public static void Save()
+        {
+            if (file == null) return;
+            var sb = new StringBuilder();
+            foreach (var p in prefs)
+            {
+                string kind = p.Value is int ? "int" : p.Value is float ? "float" : "string";
+                string value = p.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(p.Value, CultureInfo.InvariantCulture);
+                sb.Append(kind).Append('\t').Append(Escape(p.Key)).Append('\t').Append(Escape(value)).Append('\n');
+            }
+            string dir = Path.GetDirectoryName(Path.GetFullPath(file));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(file, sb.ToString());
+        }
+
+        internal static void Load(string path)
+        {
+            prefs.Clear();
+            file = path;
+            if (path == null || !File.Exists(path)) return;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] parts = line.Split('\t');
+                if (parts.Length != 3) continue;
+                string key = Unescape(parts[1]), value = Unescape(parts[2]);
+                switch (parts[0])
+                {
+                    case "int": if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) prefs[key] = i; break;
+                    case "float": if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) prefs[key] = f; break;
+                    case "string": prefs[key] = value; break;
+                }
+            }
+        }
+
+        internal static void ResetState() => Load(null);
+
+        static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
+
+        static string Unescape(string s)
+        {
+            var sb = new StringBuilder();
+            for (int i = 0; i < s.Length; i++)
+            {
+                if (s[i] != '\\' || i + 1 == s.Length) { sb.Append(s[i]); continue; }
+                char c = s[++i];
+                sb.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
+            }
+            return sb.ToString();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine: UnityEngine.UI mesh effects (BaseMeshEffect, Shadow, Outline); they keep
+// their settings, nothing is drawn.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class BaseMeshEffect : UIBehaviour
+    {
+    }
+
+    public class Shadow : BaseMeshEffect
+    {
+        [SerializeField] Color m_EffectColor = new Color(0f, 0f, 0f, 0.5f);
+        [SerializeField] Vector2 m_EffectDistance = new Vector2(1f, -1f);
+
+        public Color effectColor { get => m_EffectColor; set => m_EffectColor = value; }
+        public Vector2 effectDistance { get => m_EffectDistance; set => m_EffectDistance = value; }
+    }
+
+    public class Outline : Shadow
+    {
+    }
+}

@@ -1,0 +1,118 @@
+// Stand-in for the Unity engine: UnityEngine.UI Selectable (interactable, selection, automatic
+// navigation by transform.position), ColorBlock and Button (onClick).
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [Serializable]
+    public struct ColorBlock
+    {
+        public Color normalColor { get; set; }
+        public Color highlightedColor { get; set; }
+        public Color pressedColor { get; set; }
+        public Color disabledColor { get; set; }
+
+        public static ColorBlock defaultColorBlock => new ColorBlock
+        {
+            normalColor = new Color(1f, 1f, 1f, 1f),
+            highlightedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f),
+            pressedColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 1f),
+            disabledColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 0.5019608f),
+        };
+    }
+
+    public class Selectable : UIBehaviour, IMoveHandler
+    {
+        [SerializeField] bool m_Interactable = true;
+        [SerializeField] Graphic m_TargetGraphic;
+        [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
+
+        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
+        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
+        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
+        public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
+
+        // The editor gives a new Selectable the Graphic on its object as target; so does the stand-in.
+        protected virtual void Awake()
+        {
+            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
+        }
+
+        /// <summary>interactable, and no enabled CanvasGroup on this object or a parent forbids interaction.</summary>
+        public virtual bool IsInteractable()
+        {
+            if (!m_Interactable) return false;
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                var g = t.GetComponent<CanvasGroup>();
+                if (g != null && g.enabled && !g.interactable) return false;
+            }
+            return true;
+        }
+
+        public virtual void Select()
+        {
+            var es = EventSystem.current;
+            if (es != null) es.SetSelectedGameObject(gameObject);
+        }
+
+        /// <summary>
+        /// The active, interactable Selectable that best lies along dir from this one (Unity's automatic
+        /// navigation score: distance along dir over squared distance), or null.
+        /// </summary>
+        public Selectable FindSelectable(Vector3 dir)
+        {
+            dir = dir.normalized;
+            Vector3 from = transform.position;
+            Selectable best = null;
+            float bestScore = float.NegativeInfinity;
+            foreach (var sel in FindObjectsOfType<Selectable>())
+            {
+                if (sel == this || !sel.IsActive() || !sel.IsInteractable()) continue;
+                Vector3 v = sel.transform.position - from;
+                float dot = Vector3.Dot(dir, v);
+                if (dot <= 0f) continue;
+                float score = dot / v.sqrMagnitude;
+                if (score > bestScore) { bestScore = score; best = sel; }
+            }
+            return best;
+        }
+
+        public virtual Selectable FindSelectableOnLeft() => FindSelectable(transform.rotation * Vector3.left);
+        public virtual Selectable FindSelectableOnRight() => FindSelectable(transform.rotation * Vector3.right);
+        public virtual Selectable FindSelectableOnUp() => FindSelectable(transform.rotation * Vector3.up);
+        public virtual Selectable FindSelectableOnDown() => FindSelectable(transform.rotation * Vector3.down);
+
+        /// <summary>Moves the event data's selection to the Selectable found in moveDir, if any.</summary>
+        public virtual void OnMove(AxisEventData eventData)
+        {
+            Selectable next = null;
+            switch (eventData.moveDir)
+            {
+                case MoveDirection.Left: next = FindSelectableOnLeft(); break;
+                case MoveDirection.Right: next = FindSelectableOnRight(); break;
+                case MoveDirection.Up: next = FindSelectableOnUp(); break;
+                case MoveDirection.Down: next = FindSelectableOnDown(); break;
+            }
+            if (next != null && next.IsActive()) eventData.selectedObject = next.gameObject;
+        }
+    }
+
+    public class Button : Selectable, ISubmitHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+
+        /// <summary>Submit (the pad's A / Enter on the selected button) clicks it when active and interactable.</summary>
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) m_OnClick.Invoke();
+        }
+    }
+}
