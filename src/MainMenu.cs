@@ -385,12 +385,12 @@ public class MainMenu : MonoBehaviour
 
     public void OpenTwitter()
     {
-        System.Diagnostics.Process.Start("https://twitter.com/example_studio");
+        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("https://twitter.com/example_studio") { UseShellExecute = true });
     }
 
     public void OpenDiscord()
     {
-        System.Diagnostics.Process.Start("https://discord.gg/YOUR_INVITE_CODE");
+        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("https://discord.gg/YOUR_INVITE_CODE") { UseShellExecute = true });
     }
 
     public void OpenLeaderboards()
