@@ -81,7 +81,7 @@ namespace Steamworks
         public static bool RequestCurrentStats()
         {
             S.RequireInit();
-            CallbackDispatcher.Post(new UserStatsReceived_t { m_nGameID = S.appId, m_eResult = EResult.k_EResultOK, m_steamIDUser = new CSteamID(S.steamId) });
+            CallbackDispatcher.Post(new UserStatsReceived_t { m_nGameID = S.appId, m_eResult = S.StatsResult, m_steamIDUser = new CSteamID(S.steamId) });
             return true;
         }
 

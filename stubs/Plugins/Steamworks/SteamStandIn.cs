@@ -7,6 +7,8 @@
 //   SetStat(name, int|float)                    defines a stat of the game's Steam app (and sets its value)
 //   SetAchievement(name, achieved, unlockTime)  defines an achievement (unlockTime in Unix seconds)
 //   AddLeaderboard(name), AddLeaderboardEntry(name, steamId, score, details...), AddFriend(steamId)
+//   StatsResult                                 the result RequestCurrentStats answers (OK; InvalidState = partly validated, still loaded)
+//   Post(callback)                              delivers a Steam event (e.g. one for another game) on the next RunCallbacks
 //   readers: HasStat, GetStatInt, GetStatFloat, HasAchievement, IsAchieved, GetUnlockTime, StoreStatsCount,
 //            HasLeaderboard, GetLeaderboardEntries(name) (ranked), LastOverlayPage, IsRunning, Initialized
 // As on Steam, only stats/achievements the app defines exist (others fail), Get/Set of stats and achievements
@@ -84,6 +86,9 @@ namespace Steamworks
         public static bool Initialized => initialized;
         public static int StoreStatsCount { get; internal set; }
         public static string LastOverlayPage { get; internal set; }
+        public static EResult StatsResult { get; set; } = EResult.k_EResultOK;
+
+        public static void Post<T>(T callback) where T : struct => CallbackDispatcher.Post(callback);
 
         public static void Reset()
         {
@@ -99,6 +104,7 @@ namespace Steamworks
             downloads.Clear();
             StoreStatsCount = 0;
             LastOverlayPage = null;
+            StatsResult = EResult.k_EResultOK;
             CallbackDispatcher.Reset();
             SteamManager.ResetInstance();
         }
@@ -179,7 +185,7 @@ namespace Steamworks
 
         internal static void OnDelivering(object param)
         {
-            if (param is UserStatsReceived_t r && r.m_nGameID == appId && r.m_eResult == EResult.k_EResultOK) statsReceived = true;
+            if (param is UserStatsReceived_t r && r.m_nGameID == appId && (r.m_eResult == EResult.k_EResultOK || r.m_eResult == EResult.k_EResultInvalidState)) statsReceived = true;
         }
     }
 }
