@@ -44,7 +44,7 @@ public class GameManager : MonoBehaviour
 		}
 		// Pausing is ignored after game over. The gamepad Start button counts only for players set
 		// to use a gamepad.
-		if (!this.gameOver && (Input.GetKeyDown(KeyCode.P) || (Common.settings && Common.settings.p1UsesGP && Extensions.isPressedFirst(Common.gamePadInput.Buttons.Start, Common.oldGamePadInput.Buttons.Start)) || (Common.settings && Common.settings.p2UsesGP && Extensions.isPressedFirst(Common.gamePadInput2.Buttons.Start, Common.oldGamePadInput2.Buttons.Start))))
+		if (!this.gameOver && (Input.GetKeyDown(KeyCode.P) || (Common.settings && Common.settings.p1UsesGP && Extensions.isPressedFirst(Common.gamePadInput.Buttons.Start, Common.oldGamePadInput.Buttons.Start)) || (Common.settings && Common.settings.p2UsesGP && Extensions.isPressedFirst((Common.settings.p1UsesGP ? Common.gamePadInput2 : Common.gamePadInput).Buttons.Start, (Common.settings.p1UsesGP ? Common.oldGamePadInput2 : Common.oldGamePadInput).Buttons.Start))))
 		{
 			this.Pause();
 		}

@@ -1,6 +1,5 @@
 // J17 pause and J18 game over: saved stats, best score per mode, retry, back to the menu.
 using System;
-using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Steamworks;
 using UnityEngine;
@@ -15,13 +14,13 @@ namespace Tests
         static GameManager Gm => Common.gameManager;
 
         /// <summary>From the menu (Steam started) into Main, after the given choices.</summary>
-        internal static void PlayFromMenu(Action<MainMenu> choose = null)
+        internal static void PlayFromMenu(Action<MainMenu> choose = null, bool tutorial = false)
         {
             StartSteam();
             Load("Menu");
             var menu = UnityEngine.Object.FindObjectOfType<MainMenu>();
             choose?.Invoke(menu);
-            menu.Play();
+            if (tutorial) menu.PlayTutorial(); else menu.Play();
             RunFor(1.2f);
             Press(KeyCode.Return);
             Host.Run(3);
@@ -34,13 +33,14 @@ namespace Tests
             for (int i = 0; i < 600 && !Gm.gameOver; i++) Host.Step();
         }
 
-        static void Stats(int games)
+        /// <summary>3 games played; the app's Steam stats agree with the prefs (received stats replace them).</summary>
+        static void Stats()
         {
             StartSteam();
-            foreach (var s in new[] { "BestCombo", "GamePlayed", "HazardsKilled" }) SteamStandIn.SetStat(s, s == "GamePlayed" ? games : 0);
+            foreach (var s in new[] { "BestCombo", "GamePlayed", "HazardsKilled" }) SteamStandIn.SetStat(s, s == "GamePlayed" ? 3 : 0);
             SteamStandIn.SetStat("GameTime", 100f);
             SteamStandIn.SetStat("AvgAccuracy", 0.4f);
-            ObscuredPrefs.SetInt("GameCount", games);
+            ObscuredPrefs.SetInt("GameCount", 3);
             ObscuredPrefs.SetFloat("LastAvgAccuracy", 0.4f);
             ObscuredPrefs.SetFloat("GameTime", 100f);
         }
@@ -48,7 +48,7 @@ namespace Tests
         [Fact]
         public void DeathEndsGameSavesAndUploads()
         {
-            Stats(3);
+            Stats();
             ObscuredPrefs.SetInt("LastClassic", 50);
             Load("Main", 660);
             Assert.Equal(50, Gm.bestScore);
@@ -59,6 +59,7 @@ namespace Tests
             Assert.True(Gm.gameOver && Gm.gameOverUI.gameObject.activeSelf);
             Assert.Equal(0, Time.timeScale);
             Assert.Equal(4, ObscuredPrefs.GetInt("GameCount", 0));
+            Assert.InRange(ObscuredPrefs.GetFloat("GameTime", 0), 111, 114);
             Assert.Equal(score, ObscuredPrefs.GetInt("LastClassic", 0));
             Assert.Equal(score.ToString(), Gm.mainScoreText.text);
             Assert.Equal(score.ToString(), Gm.bestScoreText.text);
@@ -76,7 +77,7 @@ namespace Tests
         [Fact]
         public void RetryReadsBackAndLowerScoreKeepsBest()
         {
-            Stats(3);
+            Stats();
             Load("Main", 600);
             Die();
             int best = (int)ScoreManager.score;
@@ -130,7 +131,10 @@ namespace Tests
         public void PauseTogglesAndRestoresScale()
         {
             StartSteam();
-            Load("Main", 60);
+            Host.LoadScene("Main");
+            var tutorial = GameObject.Find("Tutorial");
+            Host.Run(60);
+            Assert.False(tutorial.activeSelf);
             Time.timeScale = 0.5f;
             Press(KeyCode.P);
             float score = ScoreManager.score;
@@ -147,12 +151,15 @@ namespace Tests
             NoExceptions();
         }
 
-        [Fact]
-        public void PadStartPausesForPlayerOnPad()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void PadStartPausesForPlayerOnPad(bool p2)
         {
             ObscuredPrefs.SetInt("GameCount", 1);
             GamePad.SetState(PlayerIndex.One, new GamePadState(true));
-            PlayFromMenu(menu => menu.SetP1UseGP(true));
+            PlayFromMenu(menu => { if (p2) menu.ToggleCoop(true); else menu.SetP1UseGP(true); });
+            Assert.Equal(p2, Common.settings.p2UsesGP && !Common.settings.p1UsesGP);
             GamePad.SetState(PlayerIndex.One, new GamePadState(true, new GamePadButtons(start: ButtonState.Pressed)));
             Host.Step();
             Assert.True(Gm.isPaused);
