@@ -29,7 +29,7 @@ namespace Tests
         {
             var go = new GameObject(typeof(T).Name);
             go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
+            return go.GetComponent<T>() ?? go.AddComponent<T>();
         }
 
         /// <summary>Score gained while the action runs and one frame after it.</summary>
