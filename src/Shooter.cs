@@ -41,6 +41,7 @@ public class Shooter : Enemy
             if (colorDisplays[0].isVisible)
             {
                 var shot = Instantiate(shotPrefab, spawns[spawnIndex].position, spawns[spawnIndex].rotation);
+                shot.GetComponent<Bolt>().ignore = gameObject;
                 spawnIndex++;
                 // Shots take the shooter's current colour.
                 shot.GetComponent<SpriteRenderer>().color = color;

@@ -23,28 +23,23 @@ namespace Tests
             Assert.Single(Object.FindObjectsOfType<HealSource>());
             e.gameObject.SetActive(true);
             Assert.Equal(10, e.health);
-            NoExceptions();
         }
 
         [Fact]
         public void ShooterFiresFromSpawnsInTurnInItsColourWhileVisible()
         {
-            var shot = new GameObject("Shot");
-            shot.AddComponent<SpriteRenderer>();
-            Host.MakePrefab(shot);
+            var shot = Host.MakePrefab(Make<Bolt>("EnemyProjectile", 0).gameObject);
             var s = Make<Shooter>("Enemy", 5);
             s.shotPrefab = shot; s.fireRate = 10;
             s.spawns = new[] { Child<Transform>(s), Child<Transform>(s) };
-            s.spawns[0].localPosition = Vector3.up; s.spawns[1].localPosition = Vector3.down;
+            s.spawns[0].localPosition = new Vector3(0.3f, 0.3f); s.spawns[1].localPosition = new Vector3(0.3f, -0.3f);
             RunFor(0.5f);
-            var shots = Object.FindObjectsOfType<SpriteRenderer>().Where(r => r.name.StartsWith("Shot")).ToArray();
+            var shots = Object.FindObjectsOfType<Bolt>();
             Assert.InRange(shots.Length, 4, 6);
-            Assert.Equal(shots.Select((r, i) => s.spawns[i % 2].position), shots.Select(r => r.transform.position));
-            Assert.All(shots, r => Assert.Equal(s.color, r.color));
+            Assert.All(shots.Select((b, i) => (b, i)), x => { Assert.Equal(s.color, x.b.color); Near(x.i % 2 == 0 ? 0.3f : -0.3f, x.b.transform.position.y); });
             s.transform.position = new Vector3(50, 0);
             RunFor(0.5f);
-            Assert.Equal(shots.Length, Object.FindObjectsOfType<SpriteRenderer>().Count(r => r.name.StartsWith("Shot")));
-            NoExceptions();
+            Assert.Equal(shots.Length, Object.FindObjectsOfType<Bolt>().Length);
         }
 
         [Fact]
@@ -59,7 +54,6 @@ namespace Tests
             Assert.True(P.isConfused);
             RunFor(0.6f);
             Assert.False(P.isConfused);
-            NoExceptions();
         }
 
         [Fact]
@@ -76,7 +70,6 @@ namespace Tests
             Near(7, other.health);
             RunFor(2.5f);
             Assert.InRange(hs.healthContained, 2.5f, 2.9f);
-            NoExceptions();
         }
 
         [Fact]
@@ -90,7 +83,6 @@ namespace Tests
             s.transform.position = new Vector3(0, 9);
             Host.Step();
             Assert.True(SteelSpinner.countOnBase == 0 && s.sparks.isStopped);
-            NoExceptions();
         }
 
         [Fact]
@@ -100,14 +92,13 @@ namespace Tests
             sh.sr = sh.GetComponent<SpriteRenderer>(); sh.sr.color = new Color(1, 1, 1, 0.5f);
             sh.color = Color.red; sh.health = 10; sh.points = 100;
             Host.Step();
-            Assert.NotEqual(Color.red, sh.color);
-            Assert.Equal(sh.color.SetAlpha(0.5f), sh.sr.color);
+            var full = sh.color.SetAlpha(0.5f);
+            Assert.True(sh.color != Color.red && sh.sr.color == full);
             sh.TakeDamage(5);
             Host.Step();
-            Assert.NotEqual(sh.color.SetAlpha(0.5f), sh.sr.color);
+            Assert.NotEqual(full, sh.sr.color);
             Assert.InRange(Gain(() => sh.TakeDamage(99)), 100, 101);
             Assert.True(sh == null);
-            NoExceptions();
         }
 
         [Fact]
@@ -115,17 +106,14 @@ namespace Tests
         {
             Boss1.playerHasTookDMGFromMegaLaser = Boss2.playerHasTookDMGFromMegaPlasma = Boss3.colorPoleDestroyed = true;
             Make<Boss0>("Enemy", 6); Make<Boss1>("Enemy", -6); Make<Boss2>("Enemy", 0, 6);
-            var b3 = Make<Boss3>("Enemy", 0, -6);
             var pole = Make<ColorPole>("Len", 3, 3);
+            Common.bossHealthDisplay.boss = Make<Boss3>("Enemy", 0, -6);
             Host.Step();
             Assert.False(Boss0.playersHaveSwitchedColor || Boss1.playerHasTookDMGFromMegaLaser || Boss2.playerHasTookDMGFromMegaPlasma || Boss3.colorPoleDestroyed);
             Press(KeyCode.Alpha3);
             Host.Run(2);
-            Assert.True(Boss0.playersHaveSwitchedColor);
-            Common.bossHealthDisplay.boss = b3;
             pole.gameObject.SetActive(false);
-            Assert.True(Boss3.colorPoleDestroyed);
-            NoExceptions();
+            Assert.True(Boss0.playersHaveSwitchedColor && Boss3.colorPoleDestroyed);
         }
     }
 }

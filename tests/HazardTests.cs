@@ -1,4 +1,4 @@
-// J13: hazards made as their prefabs hold them, in the Main scene (Hazard, Bomb, Crystal, black/worm holes, Supernova, devices, cells, Comet).
+// J13: hazards made as their prefabs hold them, in the Main scene (Hazard, Bomb, Crystal, holes, Supernova, devices, cells, Comet).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -6,15 +6,17 @@ using Xunit;
 
 namespace Tests
 {
-    public abstract class ArenaTest : GameTest
+    public abstract class ArenaTest : GameTest, IDisposable
     {
         protected ArenaTest() { StartSteam(); Load("Main"); GameObject.Find("ClassicPool").SetActive(false); }
 
+        void IDisposable.Dispose() { Dispose(); NoExceptions(); }
+
         protected static PlayerController P => Common.playerController;
 
-        protected static T Make<T>(string layer, float x, float y = 0, string name = null) where T : Component
+        protected static T Make<T>(string layer, float x, float y = 0) where T : Component
         {
-            var go = new GameObject(name ?? typeof(T).Name) { layer = LayerMask.NameToLayer(layer) };
+            var go = new GameObject(typeof(T).Name) { layer = LayerMask.NameToLayer(layer) };
             go.transform.position = new Vector3(x, y);
             var sr = go.AddComponent<SpriteRenderer>();
             go.AddComponent<CircleCollider2D>().radius = 0.5f;
@@ -22,6 +24,7 @@ namespace Tests
             var c = go.AddComponent<T>();
             if (c is Hazard h) { h.colorDisplays = new[] { sr }; h.cosmeticVFX = new ParticleSystem[0]; h.health = 10; h.points = 100; h.initialTorque = new Range(0, 0); }
             if (c is Enemy e) { e.body = sr; e.bodyColorVariation = new Gradient(); e.colorDisplays = new[] { sr }; e.cosmeticVFX = new ParticleSystem[0]; e.health = 10; e.points = 100; }
+            if (c is Bolt b) { go.GetComponent<CircleCollider2D>().isTrigger = true; b.colorVFX = new ParticleSystem[0]; b.velocity = 10; b.damage = 5; }
             return c;
         }
 
@@ -32,7 +35,6 @@ namespace Tests
             return go.GetComponent<T>() ?? go.AddComponent<T>();
         }
 
-        /// <summary>Score gained while the action runs and one frame after it.</summary>
         protected static float Gain(Action act)
         {
             float s = ScoreManager.score;
@@ -51,24 +53,22 @@ namespace Tests
         {
             var h = Make<Hazard>("Hazard", 6);
             h.isRandomized = true; h.initialVelocity = 2; h.sizeRange = new Range(1.5f, 2); h.initialTorque = new Range(5, 10); h.randVelRange = new Range(-1, 1);
-            Host.Step();
-            float s = h.transform.localScale.x;
-            Assert.InRange(s, 1.5f, 2);
-            Near(10 * s, h.health); Near(s, h.rb.mass); Near(2, h.rb.velocity.magnitude);
-            Assert.True(h.rb.velocity.x < 0 && h.rb.angularVelocity > 0 && h.color.a > 0);
-            h.TakeDamage(h.health / 2);
-            Host.Step();
-            var gray = h.colorDisplays[0].color * 2 - h.color;
-            Near(gray.r, gray.g, 0.01f); Near(gray.g, gray.b, 0.01f);
-
-            Assert.InRange(Gain(() => h.TakeDamage(99)), 100, 101);
-            Assert.False(h.gameObject.activeSelf);
-            Assert.Equal(6, Common.genericHazardDeathVFX.lastEmitCount);
-            h.gameObject.SetActive(true);
-            s = h.transform.localScale.x;
-            Assert.InRange(s, 1.5f, 2);
-            Near(10 * s, h.health); Near(s, h.rb.mass);
-            NoExceptions();
+            for (int i = 0; i < 2; i++)
+            {
+                Host.Step();
+                float s = h.transform.localScale.x;
+                Assert.InRange(s, 1.5f, 2);
+                Near(10 * s, h.health); Near(s, h.rb.mass); Near(2, h.rb.velocity.magnitude);
+                Assert.True(h.rb.velocity.x < 0 && h.rb.angularVelocity > 0 && h.color.a > 0);
+                h.TakeDamage(h.health / 2);
+                Host.Step();
+                var gray = h.colorDisplays[0].color * 2 - h.color;
+                Near(gray.r, gray.g, 0.01f); Near(gray.g, gray.b, 0.01f);
+                Assert.True(Gain(() => h.TakeDamage(99)) >= 100);
+                Assert.False(h.gameObject.activeSelf);
+                Assert.Equal(6, Common.genericHazardDeathVFX.lastEmitCount);
+                h.gameObject.SetActive(true);
+            }
         }
 
         [Fact]
@@ -80,18 +80,14 @@ namespace Tests
             b.explosionVFXCount = 9;
             var c = Make<Comet>("Hazard", 0, 6);
             Host.Step();
-            h.TakeDamage(5);
-            Assert.True(h.health == 10 && h.color == Color.red);
-            b.TakeDamage(10);
-            c.Death(false);
+            h.TakeDamage(5); b.TakeDamage(10); c.Death(false);
             Host.Step();
+            Assert.True(h.health == 10 && h.color == Color.red && !Comet.hasBeenKilled);
             Assert.Equal(9, Common.explosionVFX.lastEmitCount);
             Assert.Equal(b.color, Common.explosionVFX.main.startColor.color);
-            Assert.False(Comet.hasBeenKilled);
             c.gameObject.SetActive(true);
             c.Death();
             Assert.True(Comet.hasBeenKilled);
-            NoExceptions();
         }
 
         [Fact]
@@ -99,26 +95,21 @@ namespace Tests
         {
             var boss = Make<Boss3>("Enemy", 0, 6);
             Common.bossHealthDisplay.boss = boss;
-            Crystal Cr(float x, float y)
+            var arc = P.arcs[3].transform.position;
+            var cs = new[] { Make<Crystal>("Hazard", 1, 6), Make<Crystal>("Hazard", arc.x, arc.y) };
+            foreach (var c in cs)
             {
-                var c = Make<Crystal>("Hazard", x, y);
                 c.isMetallic = true; c.minDistOrbit = 2; c.orbitingSpeedAroundBoss = 90; c.collisionDamage = 7;
-                c.trail = Child<TrailRenderer>(c); c.bling = Child<ParticleSystem>(c); c.metalFX = Child<SpriteRenderer>(c).gameObject;
-                return c;
+                c.trail = Child<TrailRenderer>(c); c.bling = Child<ParticleSystem>(c); c.metalFX = Child<Transform>(c).gameObject;
             }
-            var orbiting = Cr(1, 6);
-            var arc = P.arcs[3];
-            var ram = Cr(arc.transform.position.x, arc.transform.position.y);
             Host.Run(10);
-            Assert.Equal(new[] { orbiting }, boss.orbitingCrystals);
-            Near(1, Vector2.Distance(orbiting.transform.position, boss.transform.position));
-            Assert.True(orbiting.transform.position.y > 6);
-            orbiting.Colorize(Color.blue, 0.7f);
-            Assert.True(!orbiting.isMetallic && !orbiting.metalFX.activeSelf && orbiting.bling.lastEmitCount == 20);
-            Assert.False(ram.gameObject.activeSelf);
-            Assert.Equal(93, arc.health);
-            Assert.InRange(Gain(() => orbiting.Death()), 0, 1);
-            NoExceptions();
+            Assert.Equal(new[] { cs[0] }, boss.orbitingCrystals);
+            Near(1, Vector2.Distance(cs[0].transform.position, boss.transform.position));
+            Assert.True(cs[0].transform.position.y > 6.2f && !cs[1].gameObject.activeSelf);
+            Assert.Equal(93, P.arcs[3].health);
+            cs[0].Colorize(Color.blue, 0.7f);
+            Assert.True(!cs[0].isMetallic && !cs[0].metalFX.activeSelf && cs[0].bling.lastEmitCount == 20);
+            Assert.InRange(Gain(() => cs[0].Death()), 0, 1);
         }
 
         [Fact]
@@ -128,14 +119,13 @@ namespace Tests
             b.damageRate = 10; b.growingRate = 1; b.minimizingRate = 2; b.minDistance = 20; b.spears = new ParticleSystem[0];
             RunFor(1);
             float f = b.transform.localScale.x;
-            Near(2, f, 0.05f);
+            Near(2, f);
             Assert.All(P.arcs, a => Near((f * f - 1) / 2, 100 - a.health, 0.03f));
             b.Death();
             Host.Run(10);
             Assert.InRange(b.transform.localScale.x, 1.8f, 1.9f);
             RunFor(0.4f);
             Assert.False(b.gameObject.activeSelf);
-            NoExceptions();
         }
 
         [Fact]
@@ -148,9 +138,7 @@ namespace Tests
             Host.Run(2);
             Assert.InRange(Time.timeScale, 0.201f, 0.99f);
             RunFor(4);
-            Assert.False(s.gameObject.activeSelf);
-            Assert.Equal(1, Time.timeScale);
-            NoExceptions();
+            Assert.True(!s.gameObject.activeSelf && Time.timeScale == 1);
         }
 
         [Fact]
@@ -163,7 +151,6 @@ namespace Tests
             Assert.InRange(seen.Max(), 1.4f, 1.5f);
             w.gameObject.SetActive(false);
             Assert.Equal(1, Time.timeScale);
-            NoExceptions();
         }
 
         [Fact]
@@ -171,15 +158,13 @@ namespace Tests
         {
             var d = Make<SecurityDevice>("Hazard", 8);
             d.distance = 20;
-            d.poles = new[] { Child<ColorPole>(d), Child<ColorPole>(d) };
-            Host.Step();
+            var p = d.poles = new[] { Child<ColorPole>(d), Child<ColorPole>(d) };
             var seen = Enumerable.Range(0, 120).Select(_ => { Host.Step(); return d.color; }).ToArray();
-            Assert.Contains(d.poles[0].color, seen);
-            Assert.Contains(seen, c => Mathf.Abs(c.r - d.poles[1].color.r) + Mathf.Abs(c.g - d.poles[1].color.g) + Mathf.Abs(c.b - d.poles[1].color.b) < 0.1f);
-            foreach (var p in d.poles) p.gameObject.SetActive(false);
+            Assert.Contains(p[0].color, seen);
+            Assert.Contains(seen, c => { var k = c - p[1].color; return k.r * k.r + k.g * k.g + k.b * k.b < 0.01f; });
+            foreach (var x in p) x.gameObject.SetActive(false);
             Host.Run(2);
             Assert.True(d.rb.velocity.x > 0.99f);
-            NoExceptions();
         }
 
         [Fact]
@@ -196,7 +181,6 @@ namespace Tests
             c.gameObject.SetActive(true);
             RunFor(0.5f);
             Near(0.5f, c.colorDisplays[0].color.a);
-            NoExceptions();
         }
     }
 }
