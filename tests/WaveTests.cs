@@ -28,17 +28,8 @@ namespace Tests
             b.colorDisplays = new SpriteRenderer[0];
             b.cosmeticVFX = new ParticleSystem[0];
             b.health = 100;
-            var go = new GameObject("BossSpawner");
-            go.SetActive(false);
-            var s = go.AddComponent<Spawner>();
+            var s = Object.Instantiate(Find<Spawner>("BonusHazardSpawner"));
             s.prefab = Host.MakePrefab(p);
-            s.pool = s.transform;
-            s.startCount = 1;
-            s.distanceFromPlayer = 6;
-            s.spawnFirstTimeTip = new Tip("", 0);
-            s.onSpawn = new UnityEngine.Events.UnityEvent();
-            s.whileAlive = new BoolUEvent();
-            go.SetActive(true);
             return s;
         }
 
