@@ -42,7 +42,7 @@ namespace Tests
         {
             var ew = Main();
             var b = ew.bonusWaves[0];
-            ew.bonusWaves = new[] { b, new Wave { name = "B2", subWaves = b.subWaves, duration = 1 }, new Wave { name = "B3", subWaves = new SubWave[0], duration = 1 } };
+            ew.bonusWaves = new[] { b, new Wave { name = "B2", subWaves = new SubWave[0], duration = 1 } };
             ew.waves[1].pitchIncrease = 1;
             var music = Common.audioManager.music;
             var seen = new List<string>();
