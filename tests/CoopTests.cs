@@ -1,0 +1,140 @@
+// J10: the co-op missile base (coop set in the Menu's Settings) and its missiles in the Main scene.
+using System.Linq;
+using UnityEngine;
+using XInputDotNetPure;
+using Xunit;
+
+namespace Tests
+{
+    public class CoopTests : GameTest
+    {
+        static MissileBaseController Coop(bool coop = true, bool pad = true)
+        {
+            StartSteam(); Load("Menu");
+            var menu = Object.FindObjectOfType<MainMenu>(); menu.ToggleCoop(coop);
+            if (!pad) menu.SetP2UseGP(false);
+            Load("Main");
+            return Common.player2Controller;
+        }
+
+        static ButtonState B(bool b) => b ? ButtonState.Pressed : ButtonState.Released;
+
+        static void Pad(float x = 0, float y = 0, bool a = false, bool rs = false) => GamePad.SetState(PlayerIndex.One, new GamePadState(true,
+            new GamePadButtons(a: B(a), rightShoulder: B(rs)), thumbSticks: new GamePadThumbSticks(new GamePadThumbSticks.StickValue(x, y), default)));
+
+        static Missile[] Missiles(MissileBaseController b) => b.missileSpawner.pooledObjects.Select(g => g.GetComponent<Missile>()).ToArray();
+
+        static GameObject T(string layer, float x, float y = 3, bool child = false)
+        {
+            var go = new GameObject("T"); var c = go;
+            go.transform.position = new Vector3(x, y); go.AddComponent<Rigidbody2D>();
+            if (child) (c = new GameObject("C")).transform.SetParent(go.transform, false);
+            c.layer = LayerMask.NameToLayer(layer);
+            c.AddComponent<CircleCollider2D>();
+            return go;
+        }
+
+        static H Haz<H>(string layer, string name, float x, float y = 3) where H : Hazard
+        {
+            var h = T(layer, x, y).AddComponent<H>(); h.name = name;
+            h.colorDisplays = new SpriteRenderer[0]; h.cosmeticVFX = new ParticleSystem[0];
+            h.initialTorque = new Range(0, 0);
+            h.health = 100; h.color = Color.red; h.colorKey = .5f;
+            return h;
+        }
+
+        static void Near(Vector2 e, Vector2 a) => Assert.True((e - a).magnitude < .01f);
+
+        [Fact]
+        public void PadShotHitsHazardThenMissileIsReused()
+        {
+            var mbc = Coop();
+            var rock = Haz<Hazard>("Hazard", "Rock", 6, -3);
+            Pad(1, -.5f); RunFor(.5f);
+            Pad(a: true); Host.Step(); Pad();
+            var m = Missiles(mbc)[0];
+            Near(new Vector2(6, -3), m.target);
+            RunFor(.6f); Assert.True(m.rb.velocity.magnitude > 10);
+            RunFor(.8f);
+            Assert.Equal(70, rock.health, 3);
+            Assert.True(!m.visual.activeSelf && m.explosionVFX.emittedCount == 1);
+            RunFor(1.5f); Assert.False(m.gameObject.activeSelf);
+            Pad(a: true); Host.Step();
+            Assert.True(m.gameObject.activeSelf && m.visual.activeSelf);
+            NoExceptions();
+        }
+
+        [Theory, InlineData(false), InlineData(true)]
+        public void BaseCursorAndTipsOnlyInCoop(bool coop)
+        {
+            var mbc = Coop(coop);
+            Assert.True(mbc.gameObject.activeSelf == coop && mbc.cursor.activeSelf == coop);
+            var text = Common.tipManager.tipText;
+            string seen = ""; float at = 0;
+            for (int i = 0; i < 1150; i++, Host.Step())
+                if (!seen.EndsWith(text.text)) { seen += "|" + text.text; if (text.text.StartsWith("P2")) at = Time.time; }
+            Assert.Equal(coop, seen.Contains("opposite color|Work together"));
+            Assert.Equal(coop, at > 8);
+            NoExceptions();
+        }
+
+        [Theory, InlineData(false), InlineData(true)]
+        public void PadAimsAndFiresInTurnInP2Colour(bool confused)
+        {
+            var mbc = Coop();
+            var pc = Common.playerController;
+            pc.arcHealthDamageExponent = 2; pc.arcs[1].TakeDamage(50); pc.isConfused = confused;
+            Pad(1, 1, rs: true); RunFor(2);
+            Near(new Vector2(160 / 9f, 10), mbc.cursor.transform.position);
+            Assert.Equal(324, mbc.missileBase.eulerAngles.z, 2);
+            Pad(a: true); RunFor(1);
+            var m = Missiles(mbc);
+            Assert.Equal(4, m.Count(x => x.gameObject.activeSelf));
+            Assert.True(mbc.explosionSpawnVFX.All(v => v.emittedCount == 40));
+            Assert.Equal(confused ? .6f : .1f, m[0].key, 3);
+            Assert.Equal(mbc.color, pc.arcs[1].sr.color);
+            Assert.Equal((confused ? Common.hueGradient2.Evaluate(.2f) : mbc.color).ToString(), m[0].color.ToString());
+            Assert.Equal(7.5f, m[0].damage, 3);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void MouseShotsActOnFirstTriggerByLayer()
+        {
+            var mbc = Coop(pad: false);
+            var hole = Haz<HBlackHole>("BlackHole", "Hole", -7.5f); hole.spears = new ParticleSystem[0];
+            var rock = Haz<Hazard>("Hazard", "Rock", -6);
+            var iron = Haz<Hazard>("Hazard", "Iron", -4.5f);
+            var crystal = Haz<Hazard>("NonBlockingHazard", "Crystal", -3);
+            iron.isMetallic = crystal.isMetallic = true;
+            var nova = Haz<Hazard>("Hazard", "Supernova", -1.5f);
+            var plasma = Haz<Hazard>("EnemyDamageableProjectile", "Plasma", 0);
+            var enemy = T("Enemy", 1.5f).AddComponent<Healer>();
+            enemy.enabled = false; enemy.colorKey = .25f; enemy.health = 100;
+            var shield = T("EnemyShield", 3).AddComponent<EnemyShield>();
+            shield.sr = shield.gameObject.AddComponent<SpriteRenderer>(); shield.health = 100;
+            var heal = Object.Instantiate(Common.healSourcePrefab, new Vector3(4.5f, 3), Quaternion.identity).GetComponent<HealSource>();
+            var metal = T("Metal", 6, 3, true).GetComponent<Rigidbody2D>();
+            var pole = T("Len", 7.5f, 3, true).AddComponent<ColorPole>();
+            var arcs = Common.playerController.arcs; arcs[1].TakeDamage(50);
+            Host.SetMousePosition(new Vector3(1440, 270)); Host.Step();
+            Near(new Vector2(80 / 9f, -5), mbc.cursor.transform.position);
+            shield.colorKey = .25f; heal.colorKey = 0;
+            foreach (var t in new Component[] { hole, rock, iron, crystal, nova, plasma, enemy, shield, heal, metal, pole })
+            {
+                RunFor(.3f);
+                Host.SetMouseButton(0, true); Host.Step(); Host.SetMouseButton(0, false);
+                Missiles(mbc).Last(x => x.gameObject.activeSelf && x.visual.activeSelf).transform.position = t.transform.position;
+                Host.Step();
+            }
+            RunFor(.5f);
+            Assert.Equal(new[] { 85, 70, 100, 70, 85, 85, 92.5f }, new[] { hole.health, rock.health, iron.health, nova.health, plasma.health, enemy.health, shield.health });
+            Assert.True(iron.rb.velocity.y > 0 && nova.rb.velocity.y > 0 && metal.velocity.y > 0);
+            Assert.True(!crystal.isMetallic && crystal.color == mbc.color);
+            Assert.True(heal == null && arcs[1].health > 50);
+            var m = Missiles(mbc).Single(x => x.gameObject.activeSelf && x.visual.activeSelf);
+            Assert.True(m.key == pole.colorKey && m.color == pole.color);
+            NoExceptions();
+        }
+    }
+}
