@@ -270,9 +270,9 @@ public class PlayerTests : GameTest
         arc.HealDamage(500);
         Assert.Equal(100, arc.health);
         Pc.ShakeDamage(50);
-        Host.Step();
+        RunFor(0.1f);
         Pc.ShakeDamage(50);
-        RunFor(0.5f);
+        RunFor(0.2f);
         Assert.Equal(0, Quaternion.Angle(Quaternion.identity, Pc.healthBar.localRotation), 2);
         Pc.ShakeDamage(50);
         Host.Run(2);
