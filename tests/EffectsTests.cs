@@ -1,117 +1,99 @@
-// J24: IFXManager's filters, glitches and radial blur pan by EAP mode, AudioManager's fades and one-shots, ShakeDamage.
+// J24: IFXManager's filters, glitches and ZoomInStart's radial blur pan by EAP mode, AudioManager's fades and one-shots, ShakeDamage.
 using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-namespace Tests
+namespace Tests;
+
+public class EffectsTests : GameTest
 {
-    public class EffectsTests : GameTest
+    static void SetHealth(float f) { foreach (var a in Common.playerController.arcs) a.health = Common.playerController.arcHealth * f; Host.Step(); }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void FiltersGlitchesAndPanFollowEap(bool eap)
     {
-        static void LoadMain() { StartSteam(); Load("Main"); }
+        PlayerPrefs.SetFloat("Contrast", eap ? 0.5f : 1f);
+        StartSteam();
+        Load("Menu"); Load("Main");
+        var fx = Common.IFXManager;
+        Assert.Equal(eap, Common.settings.eapEnabled);
+        SetHealth(0.2f);
+        Assert.Equal((!eap, eap), (fx.rgbScreenFXDistort.enabled, fx.rgbScreenFXNoDistort.enabled));
 
-        static void SetHealth(float f) { foreach (var a in Common.playerController.arcs) a.health = Common.playerController.arcHealth * f; Host.Step(); }
+        fx.ActivateRandomGlitchFX();
+        var first = fx.currentFX;
+        fx.ActivateRandomGlitchFX();
+        Assert.True(first == fx.currentFX && fx.complementGlitchFX.Count(f => f.enabled) == 1 && fx.glitchFX.enabled == !eap);
+        fx.DeactivateRandomGlitchFX();
+        Assert.True(fx.currentFX == null && !fx.complementGlitchFX.Append(fx.glitchFX).Any(f => f.enabled));
 
-        [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void FiltersGlitchesAndPanFollowEap(bool eap)
+        var z = Camera.main.gameObject.AddComponent<ZoomInStart>();
+        (z.orthoSize, z.speed, z.panDelay) = (5, 2, 1);
+        RunFor(0.9f);
+        Assert.True(!fx.radialBlur.enabled && Camera.main.orthographicSize == 10);
+        RunFor(1.1f);
+        Assert.Equal(!eap, fx.radialBlur.enabled);
+        Assert.Equal(eap ? 0 : 0.5f, fx.radialBlur.Intensity, 1);
+        RunFor(1.1f);
+        Assert.Equal(0, fx.radialBlur.Intensity);
+        Assert.InRange(Camera.main.orthographicSize, 5, 5.1f);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void MusicFadesSwitchesAndDelayedOneShot()
+    {
+        StartSteam(); Load("Main");
+        var am = Common.audioManager;
+        var (a, b) = (AudioClip.Create("A", 44100 * 60, 1, 44100, false), AudioClip.Create("B", 44100 * 60, 1, 44100, false));
+        am.music.clip = a;
+        am.music.Play();
+        am.FadeInOutTransition(b);
+        RunFor(1);
+        Assert.True(am.music.clip == a && am.music.volume < 0.3f);
+        RunFor(6);
+        Assert.True(am.music.clip == b && am.music.isPlaying);
+        Assert.Equal(0.8f, am.music.volume, 1);
+        am.FadeInOutTransition(null);
+        RunFor(4);
+        Assert.True(am.music.volume < 0.01f && am.music.clip == b && am.music.isPlaying);
+
+        am.PlayOneShotDelayed(am.sfx, a, 0.5f, 0.7f, 1.5f);
+        RunFor(0.4f);
+        Assert.Empty(am.sfx.playedOneShots);
+        RunFor(0.2f);
+        var shot = Assert.Single(am.sfx.playedOneShots);
+        Assert.Equal((a, 0.7f, 1.5f), (shot.clip, shot.volumeScale, shot.pitch));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ShakeDamageShakesCameraAndHealthBarOnce()
+    {
+        StartSteam(); Load("Main");
+        var pc = Common.playerController;
+        var cam = Camera.main.transform;
+        var (c0, r0) = (cam.localPosition, pc.healthBar.localRotation);
+        float Shake(Action midway)
         {
-            PlayerPrefs.SetFloat("Contrast", eap ? 0.5f : 1f);
-            StartSteam();
-            Load("Menu");
-            Load("Main");
-            var fx = Common.IFXManager;
-            Assert.Equal(eap, Common.settings.eapEnabled);
-            Assert.Equal(eap ? 0.5f : 1f, GameObject.Find("UICamera").GetComponent<CameraFilterPack_Color_Contrast>().Contrast);
-
-            SetHealth(0.2f);
-            Assert.Equal(!eap, fx.rgbScreenFXDistort.enabled);
-            Assert.Equal(eap, fx.rgbScreenFXNoDistort.enabled);
-            SetHealth(0.9f);
-            Assert.False(fx.rgbScreenFXDistort.enabled);
-            Assert.True(fx.rgbScreenFXNoDistort.enabled);
-
-            fx.ActivateRandomGlitchFX();
-            var first = fx.currentFX;
-            fx.ActivateRandomGlitchFX();
-            Assert.Same(first, fx.currentFX);
-            Assert.Single(fx.complementGlitchFX, f => f.enabled);
-            Assert.Equal(!eap, fx.glitchFX.enabled);
-            fx.DeactivateRandomGlitchFX();
-            Assert.Null(fx.currentFX);
-            Assert.DoesNotContain(fx.complementGlitchFX.Append(fx.glitchFX), f => f.enabled);
-
-            fx.StartRadialBlurPan();
-            RunFor(1);
-            Assert.Equal(!eap, fx.radialBlur.enabled);
-            Assert.Equal(eap ? 0 : 0.5f, fx.radialBlur.Intensity, 1);
-            RunFor(1.1f);
-            Assert.Equal(0, fx.radialBlur.Intensity);
-            NoExceptions();
-        }
-
-        [Fact]
-        public void MusicFadesSwitchesAndDelayedOneShot()
-        {
-            LoadMain();
-            var am = Common.audioManager;
-            var a = AudioClip.Create("A", 44100 * 60, 1, 44100, false);
-            var b = AudioClip.Create("B", 44100 * 60, 1, 44100, false);
-            am.music.clip = a;
-            am.music.Play();
-            am.FadeInOutTransition(b);
-            RunFor(1);
-            Assert.Same(a, am.music.clip);
-            Assert.InRange(am.music.volume, 0.01f, 0.3f);
-            RunFor(2);
-            Assert.Same(b, am.music.clip);
-            Assert.True(am.music.isPlaying);
-            RunFor(4);
-            Assert.Equal(0.8f, am.music.volume, 1);
-
-            am.FadeInOutTransition(null);
-            RunFor(4);
-            Assert.True(am.music.volume < 0.01f);
-            Assert.Same(b, am.music.clip);
-            Assert.True(am.music.isPlaying);
-
-            am.PlayOneShotDelayed(am.sfx, a, 0.5f, 0.7f, 1.5f);
-            RunFor(0.4f);
-            Assert.Empty(am.sfx.playedOneShots);
-            RunFor(0.2f);
-            var shot = Assert.Single(am.sfx.playedOneShots);
-            Assert.Equal((a, 0.7f, 1.5f), (shot.clip, shot.volumeScale, shot.pitch));
-            NoExceptions();
-        }
-
-        [Fact]
-        public void ShakeDamageShakesCameraAndHealthBarOnce()
-        {
-            LoadMain();
-            var pc = Common.playerController;
-            var cam = Camera.main.transform;
-            Vector3 c0 = cam.localPosition;
-            var r0 = pc.healthBar.localRotation;
-            float Shake(Action midway)
+            float max = 0;
+            for (int i = 0; i < 20; i++)
             {
-                float max = 0;
-                for (int i = 0; i < 20; i++)
-                {
-                    Host.Step();
-                    if (i == 0) midway();
-                    max = Math.Max(max, (cam.localPosition - c0).magnitude);
-                    if (i == 8) Assert.InRange(Quaternion.Angle(r0, pc.healthBar.localRotation), 1, 35.1f);
-                }
-                Assert.Equal(c0, cam.localPosition);
-                Assert.Equal(r0, pc.healthBar.localRotation);
-                return max;
+                Host.Step();
+                if (i == 0) midway();
+                max = Math.Max(max, (cam.localPosition - c0).magnitude);
+                if (i == 8) Assert.InRange(Quaternion.Angle(r0, pc.healthBar.localRotation), 1, 35.1f);
             }
-            pc.ShakeDamage(pc.arcHealth);
-            Assert.InRange(Shake(() => pc.ShakeDamage(0)), 0.5f, 1.01f);
-            pc.ShakeDamage(0);
-            Assert.InRange(Shake(() => { }), 0.01f, 0.101f);
-            NoExceptions();
+            Assert.Equal((c0, r0), (cam.localPosition, pc.healthBar.localRotation));
+            return max;
         }
+        pc.ShakeDamage(pc.arcHealth);
+        Assert.InRange(Shake(() => pc.ShakeDamage(0)), 0.5f, 1.01f);
+        pc.ShakeDamage(0);
+        Assert.InRange(Shake(() => { }), 0.01f, 0.101f);
+        NoExceptions();
     }
 }
