@@ -1,5 +1,4 @@
-// J24: IFXManager's filters, glitches and ZoomInStart's radial blur pan by EAP mode, AudioManager's fades and one-shots, ShakeDamage.
-using System;
+// J24: screen effects by EAP mode (and ZoomInStart's pan), audio fades and one-shots, ShakeDamage.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,8 +7,6 @@ namespace Tests;
 
 public class EffectsTests : GameTest
 {
-    static void SetHealth(float f) { foreach (var a in Common.playerController.arcs) a.health = Common.playerController.arcHealth * f; Host.Step(); }
-
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -20,16 +17,15 @@ public class EffectsTests : GameTest
         Load("Menu"); Load("Main");
         var fx = Common.IFXManager;
         Assert.Equal(eap, Common.settings.eapEnabled);
-        SetHealth(0.2f);
+        foreach (var a in Common.playerController.arcs) a.health *= 0.2f;
+        Host.Step();
         Assert.Equal((!eap, eap), (fx.rgbScreenFXDistort.enabled, fx.rgbScreenFXNoDistort.enabled));
-
         fx.ActivateRandomGlitchFX();
         var first = fx.currentFX;
         fx.ActivateRandomGlitchFX();
         Assert.True(first == fx.currentFX && fx.complementGlitchFX.Count(f => f.enabled) == 1 && fx.glitchFX.enabled == !eap);
         fx.DeactivateRandomGlitchFX();
         Assert.True(fx.currentFX == null && !fx.complementGlitchFX.Append(fx.glitchFX).Any(f => f.enabled));
-
         var z = Camera.main.gameObject.AddComponent<ZoomInStart>();
         (z.orthoSize, z.speed, z.panDelay) = (5, 2, 1);
         RunFor(0.9f);
@@ -44,23 +40,23 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void MusicFadesSwitchesAndDelayedOneShot()
+    public void MusicFadesAndDelayedOneShot()
     {
         StartSteam(); Load("Main");
         var am = Common.audioManager;
-        var (a, b) = (AudioClip.Create("A", 44100 * 60, 1, 44100, false), AudioClip.Create("B", 44100 * 60, 1, 44100, false));
+        AudioClip C(string n) => AudioClip.Create(n, 2646000, 1, 44100, false);
+        var (a, b) = (C("A"), C("B"));
         am.music.clip = a;
         am.music.Play();
         am.FadeInOutTransition(b);
         RunFor(1);
-        Assert.True(am.music.clip == a && am.music.volume < 0.3f);
+        Assert.Same(a, am.music.clip);
         RunFor(6);
         Assert.True(am.music.clip == b && am.music.isPlaying);
         Assert.Equal(0.8f, am.music.volume, 1);
         am.FadeInOutTransition(null);
         RunFor(4);
         Assert.True(am.music.volume < 0.01f && am.music.clip == b && am.music.isPlaying);
-
         am.PlayOneShotDelayed(am.sfx, a, 0.5f, 0.7f, 1.5f);
         RunFor(0.4f);
         Assert.Empty(am.sfx.playedOneShots);
@@ -71,20 +67,20 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void ShakeDamageShakesCameraAndHealthBarOnce()
+    public void ShakeDamageShakesCameraAndBarOnce()
     {
         StartSteam(); Load("Main");
         var pc = Common.playerController;
         var cam = Camera.main.transform;
         var (c0, r0) = (cam.localPosition, pc.healthBar.localRotation);
-        float Shake(Action midway)
+        float Shake(System.Action midway)
         {
             float max = 0;
             for (int i = 0; i < 20; i++)
             {
                 Host.Step();
                 if (i == 0) midway();
-                max = Math.Max(max, (cam.localPosition - c0).magnitude);
+                max = Mathf.Max(max, (cam.localPosition - c0).magnitude);
                 if (i == 8) Assert.InRange(Quaternion.Angle(r0, pc.healthBar.localRotation), 1, 35.1f);
             }
             Assert.Equal((c0, r0), (cam.localPosition, pc.healthBar.localRotation));

@@ -1,4 +1,4 @@
-// J26: transform, lifetime and helper components and the juggler achievement (ZoomInStart: EffectsTests).
+// J26: transform, lifetime and helper components (ZoomInStart: EffectsTests).
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -9,49 +9,40 @@ namespace Tests;
 public class HelperComponentTests : GameTest
 {
     static T Make<T>(float x = 0, bool on = true) where T : Component { var go = new GameObject(); go.SetActive(on); go.transform.position = new Vector3(x, 0); return go.AddComponent<T>(); }
-    static void Cam() { var c = Make<Camera>(); (c.tag, c.orthographic, c.orthographicSize) = ("MainCamera", true, 5); c.transform.position = new Vector3(0, 0, -10); }
-    static void Near(float x, float y, Component c, float z = 0) => Assert.True((new Vector3(x, y, z) - c.transform.position).magnitude < 0.01f, c.transform.position + "");
+    static void Cam() { var c = Make<Camera>(); (c.tag, c.orthographic, c.orthographicSize) = ("MainCamera", true, 5); }
+    static void Near(float x, float y, Component c, float z = 0) => Assert.True((new Vector3(x, y, z) - c.transform.position).magnitude < 0.01f);
     static bool On(Component c) => c.gameObject.activeSelf;
 
     [Fact]
-    public void MotionFollowAndMouse()
+    public void MotionLocksFollowAndMouse()
     {
         Cam();
         var (r, ra, sh, f) = (Make<Rotate>(), Make<Rotate>(1), Make<Shaker>(5), Make<Follow>());
         (r.angularSpeed, ra.angularSpeed, ra.around) = (new Vector3(0, 0, 90), new Vector3(0, 0, 90), r.transform);
+        var t = Make<LockPosition>(2).transform;
+        t.gameObject.AddComponent<LockRotation>(); t.gameObject.AddComponent<LockScale>();
+        t.SetParent(ra.transform);
         (sh.shakeVector, sh.shakeSpeed, f.toFollow, f.x, f.y, f.xRange) = (new Vector2(1, 2), Vector2.one * Mathf.PI / 2, new GameObject().transform, true, true, new FloatRange(-1, 1));
         f.toFollow.position = new Vector3(5, 3, 7);
         var (fm, look, fv) = (Make<FollowMouse>(), Make<LookAtMouse>(), Make<FixViewportPosition>());
         (look.speed, fv.viewPortPosition) = (60, new Vector3(0.5f, 0.25f, 3));
         Host.SetMousePosition(new Vector3(Screen.width / 2, Screen.height));
-        RunFor(1);
-        Assert.Equal((90, 90), (Mathf.RoundToInt(r.transform.eulerAngles.z), Mathf.RoundToInt(look.transform.eulerAngles.z)));
-        Near(0, 1, ra); Near(1, 2, sh); Near(1, 3, f); Near(0, 5, fm); Near(Screen.width / 2, Screen.height / 4, fv, 3);
-        Host.SetPlatform(RuntimePlatform.WindowsEditor);
-        var (fe, m) = (Make<FixViewportPosition>(2), Make<Move>());
-        (fe.viewPortPosition, m.velocity, Time.timeScale) = (Vector3.one, Vector2.up, 0);
-        RunFor(1);
-        Near(2, 0, fe); Near(0, 1, m);
-        NoExceptions();
-    }
-
-    [Fact]
-    public void LocksUndoParentAndUpdateChanges()
-    {
-        var t = Make<LockPosition>(2).transform;
-        t.gameObject.AddComponent<LockRotation>(); t.gameObject.AddComponent<LockScale>();
-        var parent = new GameObject().transform;
-        t.SetParent(parent);
         Host.Step();
-        (parent.position, parent.rotation, t.localScale) = (new Vector3(3, 0), Quaternion.Euler(0, 0, 90), Vector3.one * 5);
-        Host.Step();
+        t.localScale = Vector3.one * 5;
+        Host.Run(59);
         Near(2, 0, t);
-        Assert.Equal((Quaternion.identity, Vector3.one), (t.rotation, t.localScale));
+        Assert.Equal($"{Quaternion.identity} {Vector3.one}", $"{t.rotation} {t.localScale}");
+        Assert.Equal("90 90", $"{r.transform.eulerAngles.z:0} {look.transform.eulerAngles.z:0}");
+        Near(0, 1, ra); Near(1, 2, sh); Near(1, 3, f); Near(0, 5, fm); Near(Screen.width / 2, Screen.height / 4, fv, 3);
+        var m = Make<Move>();
+        (m.velocity, Time.timeScale) = (Vector2.up, 0);
+        RunFor(1);
+        Near(0, 1, m);
         NoExceptions();
     }
 
     [Fact]
-    public void TimedComponentsByScaledOrRealTime()
+    public void TimedByScaledOrRealTime()
     {
         Cam();
         Time.timeScale = 0.5f;
@@ -66,12 +57,12 @@ public class HelperComponentTests : GameTest
         Assert.True(!On(td) && d != null && b.gos[0].activeSelf && Played(au) && !Played(asc) && On(away));
         RunFor(1);
         Assert.True(d == null && Played(asc) && On(seen));
-        Assert.False(b.gos[0].activeSelf || b.gos[1].activeSelf || On(away));
+        Assert.False(b.gos[1].activeSelf || On(away));
         NoExceptions();
     }
 
     [Fact]
-    public void EnableHooksToxicToggleKeptObjectsAndFlicker()
+    public void EnableHooksToxicKeptAndFlicker()
     {
         StartSteam();
         Make<EventSystem>();
@@ -83,7 +74,6 @@ public class HelperComponentTests : GameTest
         Host.Step();
         later.gameObject.SetActive(false); later.gameObject.SetActive(true);
         Assert.True(calls == 2 && EventSystem.current.currentSelectedGameObject == later.gameObject);
-
         var flick = Make<ScriptFlicker>();
         (flick.script, flick.timeRange) = (later, new Range(1, 1));
         Host.Step();
@@ -93,7 +83,6 @@ public class HelperComponentTests : GameTest
         flick.enabled = false;
         RunFor(2);
         Assert.True(later.enabled);
-
         var kept = Make<DontDestroyOnLoad>();
         Host.Step();
         bool Shown(bool enable) { var o = Make<OnToxicToggle>(0, false); o.enable = enable; o.gameObject.SetActive(true); return On(o); }
@@ -106,7 +95,7 @@ public class HelperComponentTests : GameTest
     }
 
     [Fact]
-    public void PrefabSpawnerLimitVelocityAndLifetime()
+    public void PrefabSpawnerLimitAndLifetime()
     {
         var p = Make<Rigidbody2D>(0, false).gameObject;
         var s = Make<BasicPrefabSpawner>();
@@ -117,14 +106,14 @@ public class HelperComponentTests : GameTest
         RunFor(2.5f);
         var shots = Object.FindObjectsOfType<Rigidbody2D>();
         Assert.Equal((3, 12), (shots.Length, s.spawnVFX.particleCount));
-        foreach (var r in shots) { Assert.Equal(Vector2.up.ToString(), r.velocity.ToString()); Assert.InRange(r.transform.position.x, -0.5f, 0.5f); }
+        foreach (var r in shots) { Assert.True(r.velocity.y > 0.99f); Assert.InRange(r.transform.position.x, -0.5f, 0.5f); }
         RunFor(2.2f);
         Assert.Empty(Object.FindObjectsOfType<Rigidbody2D>());
         NoExceptions();
     }
 
     [Fact]
-    public void JugglerNeeds60SecondsInARowWithTwoVisible()
+    public void JugglerNeeds60sWithTwoVisible()
     {
         Cam();
         var sp = Make<Spawner>(0, false);

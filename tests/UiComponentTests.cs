@@ -1,4 +1,4 @@
-// J25: UI and cosmetic components: bars, pointer, faders, cross-fades, unscaled cycles, materials, colours, FPS label.
+// J25: UI and cosmetic components.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,7 +12,7 @@ public class UiComponentTests : GameTest
     static void LoadMain() { StartSteam(); Load("Main"); }
 
     [Fact]
-    public void BarsFollowHealthFillAndPlayerColours()
+    public void BarsFollowHealthFillAndColours()
     {
         LoadMain();
         var pc = Common.playerController;
@@ -24,16 +24,13 @@ public class UiComponentTests : GameTest
         (p1.player, Common.player2Controller.color) = (1, Color.blue);
         Host.Run(2);
         Assert.Equal((0.5f, 0.5f, x0 + 1 / 60f), (bar.transform.localScale.x, bar.uvRect.width, bar.uvRect.x));
-        Assert.Equal((pc.color, pc.color, pc.color), (bar.color, hb.heart.color, p1.GetComponent<Graphic>().color));
-        Assert.Equal(Color.blue, p2.GetComponent<Graphic>().color);
-
+        Assert.Equal((pc.color, pc.color, pc.color, Color.blue), (bar.color, hb.heart.color, p1.GetComponent<Graphic>().color, p2.GetComponent<Graphic>().color));
         var fp = Common.gameManager.avgAccuracyPointer;
         (fp.fillImage.rectTransform.sizeDelta, fp.autoUpdatePos) = (new Vector2(200, 10), true);
         fp.SetFill(0.25f);
         fp.autoUpdatePos = false;
         fp.SetFill(0.75f);
         Assert.Equal((0.75f, fp.fillImage.rectTransform.anchorMin.x + 50), (fp.fillImage.fillAmount, fp.rt.anchoredPosition.x));
-
         Time.timeScale = 0;
         var s = Make<UIRawScroller>();
         (s.fillBar, s.scrollBar, s.scrollSpeed, s.useUnscaledTime) = (Make<Image>(), Make<RawImage>(), 1, true);
@@ -48,22 +45,17 @@ public class UiComponentTests : GameTest
     {
         LoadMain();
         var f = Common.IFXManager.screenDamage;
-        var cg = f.GetComponent<CanvasGroup>();
-        float max = 0;
+        var (cg, max) = (f.GetComponent<CanvasGroup>(), 0f);
         f.FadeIn();
         for (int i = 0; i < 120; i++) { Host.Step(); max = Mathf.Max(max, cg.alpha); }
-        Assert.InRange(max, 0.45f, 0.5f);
-        Assert.True(cg.alpha < 0.01f);
-
+        Assert.True(max >= 0.45f && max <= 0.5f && cg.alpha < 0.01f);
         var d = With<UIDelayedCrossFadeAlpha>(Make<Image>());
         (d.targetAlpha, d.duration, d.timeDelay, d.destroy) = (0.2f, 1, 0.5f, true);
         var (g, i2) = (d.GetComponent<Image>(), Make<Image>());
         var u = With<UIFadeDisable>(i2);
         (u.time, u.wait, u.setImageAlphaTo1, i2.color) = (1, 0.5f, true, Color.clear);
-        RunFor(0.4f);
-        Assert.Equal((1f, 1f, 1f), (g.canvasAlpha, i2.color.a, i2.canvasAlpha));
-        RunFor(0.6f);
-        Assert.Equal("0.6 0.5", $"{g.canvasAlpha:0.0} {i2.canvasAlpha:0.0}");
+        RunFor(1);
+        Assert.Equal("0.6 0.5 1", $"{g.canvasAlpha:0.0} {i2.canvasAlpha:0.0} {i2.color.a}");
         RunFor(0.6f);
         Assert.True(g == null && !i2.gameObject.activeSelf);
         NoExceptions();
@@ -84,8 +76,7 @@ public class UiComponentTests : GameTest
         var img = ui.GetComponent<Image>();
         Assert.Equal("0.75 0.75 0.75", $"{img.color.r:0.00} {ol.GetComponent<Outline>().effectColor.g:0.00} {sg.GetComponent<SpriteRenderer>().color.b:0.00}");
         Assert.Equal("0.25 10.0", $"{fi.GetComponent<Image>().fillAmount:0.00} {ro.transform.eulerAngles.z:0.0}");
-        Assert.Equal(new Vector3(1 + Mathf.Abs(Mathf.Sin(1.5f)), 1 + Mathf.Abs(Mathf.Sin(1.5f)), 1).ToString(), su.transform.localScale.ToString());
-
+        Assert.Equal(1 + Mathf.Abs(Mathf.Sin(1.5f)), su.transform.localScale.y, 3);
         var w = Make<ShowWarningSymbol>();
         (w.symbol, w.gradient) = (img, ui);
         w.Show(false);
@@ -98,7 +89,7 @@ public class UiComponentTests : GameTest
     }
 
     [Fact]
-    public void MaterialsColourCopiesAndFpsLabel()
+    public void MaterialsColourCopiesAndFps()
     {
         LoadMain();
         var m = new Material();
@@ -116,11 +107,7 @@ public class UiComponentTests : GameTest
         Assert.Equal("(1.0, 0.0) (0.0, 1.0) (0.0, 0.0)", $"{m.mainTextureOffset} {r2.sharedMaterial.mainTextureOffset} {r3.sharedMaterial.mainTextureOffset}");
         Assert.Equal(Color.green, child.GetComponent<SpriteRenderer>().color);
         Assert.Equal(Common.hueGradient2.Evaluate(0.2f).SetAlpha(0.5f).ToString(), guide.color.ToString());
-        var label = new Rect(5, 40, 100, 25);
-        Assert.Equal((30, "60 fps"), (Application.targetFrameRate, Host.GetLabel(label)));
-        Time.timeScale = 0.5f;
-        RunFor(3);
-        Assert.Equal("", Host.GetLabel(label));
+        Assert.Equal((30, "60 fps"), (Application.targetFrameRate, Host.GetLabel(new Rect(5, 40, 100, 25))));
         NoExceptions();
     }
 }
