@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-    public struct ObscuredInt : System.IEquatable<ObscuredInt>
+    public struct ObscuredInt
     {
         private readonly int value;
 
@@ -13,14 +13,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredInt(int value) => new ObscuredInt(value);
         public static implicit operator int(ObscuredInt value) => value.value;
         public static ObscuredInt operator ++(ObscuredInt input) => new ObscuredInt(input.value + 1);
-
-        public bool Equals(ObscuredInt other) => value == other.value;
-        public override bool Equals(object obj) => obj is ObscuredInt o && Equals(o);
-        public override int GetHashCode() => value.GetHashCode();
-        public override string ToString() => value.ToString();
     }
 
-    public struct ObscuredFloat : System.IEquatable<ObscuredFloat>
+    public struct ObscuredFloat
     {
         private readonly float value;
 
@@ -28,11 +23,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredFloat(float value) => new ObscuredFloat(value);
         public static implicit operator float(ObscuredFloat value) => value.value;
-
-        public bool Equals(ObscuredFloat other) => value.Equals(other.value);
-        public override bool Equals(object obj) => obj is ObscuredFloat o && Equals(o);
-        public override int GetHashCode() => value.GetHashCode();
-        public override string ToString() => value.ToString();
     }
 
     /// <summary>Prefs under the same keys as PlayerPrefs; a bool is kept as the int 1 or 0.</summary>

@@ -181,13 +181,6 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => (Sequence)Add(new Sequence());
 
-        /// <summary>Kills every tween and forgets the tween component (for a fresh world).</summary>
-        public static void Clear()
-        {
-            tweens.Clear();
-            component = null;
-        }
-
         internal static Tween Add(Tween t)
         {
             if (component == null)

@@ -7,14 +7,7 @@ namespace Gamelogic
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
     public class VersionAttribute : Attribute
     {
-        public readonly int mainVersion, subVersion, subSubVersion;
-
-        public VersionAttribute(int mainVersion, int subVersion, int subSubVersion)
-        {
-            this.mainVersion = mainVersion;
-            this.subVersion = subVersion;
-            this.subSubVersion = subSubVersion;
-        }
+        public VersionAttribute(int mainVersion, int subVersion, int subSubVersion) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]

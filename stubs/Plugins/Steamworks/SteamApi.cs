@@ -81,7 +81,7 @@ namespace Steamworks
         public static bool RequestCurrentStats()
         {
             S.RequireInit();
-            CallbackDispatcher.Post(new UserStatsReceived_t { m_nGameID = S.appId, m_eResult = S.StatsResult, m_steamIDUser = new CSteamID(S.steamId) });
+            CallbackDispatcher.Post(new UserStatsReceived_t { m_nGameID = S.appId, m_eResult = S.StatsResult });
             return true;
         }
 
@@ -210,14 +210,12 @@ namespace Steamworks
             S.RequireInit();
             var b = S.FindBoard(hSteamLeaderboard);
             if (b == null)
-                return CallbackDispatcher.PostCallResult(new LeaderboardScoreUploaded_t { m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore });
+                return CallbackDispatcher.PostCallResult(new LeaderboardScoreUploaded_t { m_nScore = nScore });
 
-            int previousRank = b.RankOf(S.steamId);
             var old = b.entries.FirstOrDefault(e => e.steamId == S.steamId);
             bool replace = eLeaderboardUploadScoreMethod switch
             {
                 ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodForceUpdate => true,
-                ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest => old == null || nScore > old.score,
                 _ => false,
             };
             bool changed = replace && (old == null || old.score != nScore);
@@ -229,35 +227,27 @@ namespace Steamworks
             return CallbackDispatcher.PostCallResult(new LeaderboardScoreUploaded_t
             {
                 m_bSuccess = 1,
-                m_hSteamLeaderboard = hSteamLeaderboard,
                 m_nScore = nScore,
                 m_bScoreChanged = (byte)(changed ? 1 : 0),
                 m_nGlobalRankNew = b.RankOf(S.steamId),
-                m_nGlobalRankPrevious = previousRank,
             });
         }
 
-        /// <summary>Global: ranks start..end; GlobalAroundUser: the user's rank + start .. + end; Friends: the user and friends.</summary>
+        /// <summary>GlobalAroundUser: the user's rank + start .. + end.</summary>
         public static SteamAPICall_t DownloadLeaderboardEntries(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardDataRequest eLeaderboardDataRequest, int nRangeStart, int nRangeEnd)
         {
             S.RequireInit();
             var b = S.FindBoard(hSteamLeaderboard);
             if (b == null)
-                return CallbackDispatcher.PostCallResult(new LeaderboardScoresDownloaded_t { m_hSteamLeaderboard = hSteamLeaderboard }, true);
+                return CallbackDispatcher.PostCallResult(new LeaderboardScoresDownloaded_t(), true);
 
             var ranked = b.Ranked();
             IEnumerable<S.Entry> picked;
             switch (eLeaderboardDataRequest)
             {
-                case ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal:
-                    picked = ranked.Where((e, i) => i + 1 >= nRangeStart && i + 1 <= nRangeEnd);
-                    break;
                 case ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser:
                     int rank = b.RankOf(S.steamId);
                     picked = rank == 0 ? Enumerable.Empty<S.Entry>() : ranked.Where((e, i) => i + 1 >= rank + nRangeStart && i + 1 <= rank + nRangeEnd);
-                    break;
-                case ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends:
-                    picked = ranked.Where(e => e.steamId == S.steamId || S.friends.Contains(e.steamId));
                     break;
                 default:
                     picked = Enumerable.Empty<S.Entry>();
@@ -266,7 +256,6 @@ namespace Steamworks
             var list = S.Snapshot(b, picked.ToList());
             return CallbackDispatcher.PostCallResult(new LeaderboardScoresDownloaded_t
             {
-                m_hSteamLeaderboard = hSteamLeaderboard,
                 m_hSteamLeaderboardEntries = S.StoreDownload(list),
                 m_cEntryCount = list.Count,
             });
@@ -278,7 +267,7 @@ namespace Steamworks
             pLeaderboardEntry = default;
             if (!S.downloads.TryGetValue(hSteamLeaderboardEntries, out var list) || index < 0 || index >= list.Count) return false;
             var e = list[index];
-            pLeaderboardEntry = new LeaderboardEntry_t { m_steamIDUser = new CSteamID(e.SteamId), m_nGlobalRank = e.Rank, m_nScore = e.Score, m_cDetails = e.Details.Length };
+            pLeaderboardEntry = new LeaderboardEntry_t { m_steamIDUser = new CSteamID(e.SteamId), m_nGlobalRank = e.Rank, m_nScore = e.Score };
             if (pDetails != null)
                 Array.Copy(e.Details, pDetails, Math.Max(0, Math.Min(Math.Min(cDetailsMax, pDetails.Length), e.Details.Length)));
             return true;

@@ -31,8 +31,6 @@ namespace Steamworks
             CallbackDispatcher.Register(this);
         }
 
-        public void Unregister() => CallbackDispatcher.Unregister(this);
-
         Type ICallbackBase.ParamType => typeof(T);
 
         bool ICallbackBase.Dispatch(object param)
@@ -55,8 +53,6 @@ namespace Steamworks
 
         public CallResult(APIDispatchDelegate func = null) { this.func = func; }
 
-        public bool IsActive() => handle != SteamAPICall_t.Invalid;
-
         public void Set(SteamAPICall_t hAPICall, APIDispatchDelegate func = null)
         {
             if (func != null) this.func = func;
@@ -64,8 +60,6 @@ namespace Steamworks
             handle = hAPICall;
             if (hAPICall != SteamAPICall_t.Invalid) CallbackDispatcher.Register(hAPICall, this);
         }
-
-        public void Cancel() => Set(SteamAPICall_t.Invalid);
 
         Type ICallResultBase.ParamType => typeof(T);
 
@@ -101,7 +95,6 @@ namespace Steamworks
         internal static void ClearQueue() => queue.Clear();
 
         internal static void Register(ICallbackBase cb) => callbacks.Add(cb);
-        internal static void Unregister(ICallbackBase cb) => callbacks.Remove(cb);
         internal static void Register(SteamAPICall_t call, ICallResultBase cr) => callResults[call] = cr;
 
         internal static void Unregister(SteamAPICall_t call, ICallResultBase cr)

@@ -6,11 +6,10 @@
 //   Start(appId, owned, personaName, steamId)   the Steam client runs, logged in as that user; Init succeeds when owned
 //   SetStat(name, int|float)                    defines a stat of the game's Steam app (and sets its value)
 //   SetAchievement(name, achieved, unlockTime)  defines an achievement (unlockTime in Unix seconds)
-//   AddLeaderboard(name), AddLeaderboardEntry(name, steamId, score, details...), AddFriend(steamId)
+//   AddLeaderboard(name), AddLeaderboardEntry(name, steamId, score, details...)
 //   StatsResult                                 the result RequestCurrentStats answers (OK; InvalidState = partly validated, still loaded)
 //   Post(callback)                              delivers a Steam event (e.g. one for another game) on the next RunCallbacks
-//   readers: HasStat, GetStatInt, GetStatFloat, HasAchievement, IsAchieved, GetUnlockTime, StoreStatsCount,
-//            HasLeaderboard, GetLeaderboardEntries(name) (ranked), LastOverlayPage, IsRunning, Initialized
+//   readers: GetStatInt, GetStatFloat, IsAchieved, StoreStatsCount, GetLeaderboardEntries(name) (ranked), LastOverlayPage
 // As on Steam, only stats/achievements the app defines exist (others fail), Get/Set of stats and achievements
 // fail until RequestCurrentStats' UserStatsReceived_t has been delivered, and results are delivered on the
 // SteamAPI.RunCallbacks after the call. Calling the API before SteamAPI.Init throws, as Steamworks.NET does.
@@ -77,13 +76,10 @@ namespace Steamworks
         internal static readonly Dictionary<string, Stat> stats = new Dictionary<string, Stat>();
         internal static readonly Dictionary<string, Ach> achievements = new Dictionary<string, Ach>();
         internal static readonly List<Board> boards = new List<Board>();
-        internal static readonly HashSet<ulong> friends = new HashSet<ulong>();
         internal static readonly Dictionary<SteamLeaderboardEntries_t, List<LeaderboardEntry>> downloads = new Dictionary<SteamLeaderboardEntries_t, List<LeaderboardEntry>>();
         private static ulong lastHandle;
         private static long lastOrder;
 
-        public static bool IsRunning => running;
-        public static bool Initialized => initialized;
         public static int StoreStatsCount { get; internal set; }
         public static string LastOverlayPage { get; internal set; }
         public static EResult StatsResult { get; set; } = EResult.k_EResultOK;
@@ -100,7 +96,6 @@ namespace Steamworks
             stats.Clear();
             achievements.Clear();
             boards.Clear();
-            friends.Clear();
             downloads.Clear();
             StoreStatsCount = 0;
             LastOverlayPage = null;
@@ -120,15 +115,12 @@ namespace Steamworks
 
         public static void SetStat(string name, int value) => stats[name] = new Stat { intValue = value };
         public static void SetStat(string name, float value) => stats[name] = new Stat { isFloat = true, floatValue = value };
-        public static bool HasStat(string name) => stats.ContainsKey(name);
         public static int GetStatInt(string name) => stats.TryGetValue(name, out var s) ? (s.isFloat ? (int)s.floatValue : s.intValue) : 0;
         public static float GetStatFloat(string name) => stats.TryGetValue(name, out var s) ? (s.isFloat ? s.floatValue : s.intValue) : 0f;
 
         public static void SetAchievement(string name, bool achieved = false, uint unlockTime = 0)
             => achievements[name] = new Ach { achieved = achieved, unlockTime = achieved ? unlockTime : 0 };
-        public static bool HasAchievement(string name) => achievements.ContainsKey(name);
         public static bool IsAchieved(string name) => achievements.TryGetValue(name, out var a) && a.achieved;
-        public static uint GetUnlockTime(string name) => achievements.TryGetValue(name, out var a) ? a.unlockTime : 0;
 
         public static void AddLeaderboard(string name)
         {
@@ -141,9 +133,6 @@ namespace Steamworks
             AddLeaderboard(name);
             SetEntry(FindBoard(name), steamId, score, details);
         }
-
-        public static void AddFriend(ulong steamId) => friends.Add(steamId);
-        public static bool HasLeaderboard(string name) => FindBoard(name) != null;
 
         public static IReadOnlyList<LeaderboardEntry> GetLeaderboardEntries(string name)
         {

@@ -7,8 +7,6 @@ namespace XInputDotNetPure
     {
         One = 0,
         Two = 1,
-        Three = 2,
-        Four = 3,
     }
 
     public enum ButtonState
@@ -92,12 +90,6 @@ namespace XInputDotNetPure
     public struct GamePadTriggers
     {
         private readonly float left, right;
-
-        public GamePadTriggers(float left, float right)
-        {
-            this.left = left;
-            this.right = right;
-        }
 
         public float Left => left;
         public float Right => right;
