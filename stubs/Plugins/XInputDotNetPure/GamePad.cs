@@ -91,6 +91,12 @@ namespace XInputDotNetPure
     {
         private readonly float left, right;
 
+        public GamePadTriggers(float left, float right)
+        {
+            this.left = left;
+            this.right = right;
+        }
+
         public float Left => left;
         public float Right => right;
     }
