@@ -196,18 +196,6 @@ namespace DG.Tweening
 
         internal static void Detach(Tween t) => tweens.Remove(t);
 
-        /// <summary>A new shake of a transform first completes a running one of the same kind, so shakes never drift.</summary>
-        internal static Tweener AddShake(ShakeTweener shake)
-        {
-            foreach (var t in tweens.ToArray())
-                if (t is ShakeTweener s && s.transform == shake.transform && s.rotation == shake.rotation)
-                {
-                    if (s.begun && !s.TargetGone) s.End();
-                    tweens.Remove(s);
-                }
-            return (Tweener)Add(shake);
-        }
-
         internal static void Advance(float dt)
         {
             foreach (var t in tweens.ToArray())
@@ -240,9 +228,9 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         public static Tweener DOShakePosition(this Camera target, float duration, float strength, int vibrato, float randomness, bool fadeOut)
-            => DOTween.AddShake(new ShakeTweener(target.transform, false, duration, strength, vibrato, randomness, fadeOut));
+            => (Tweener)DOTween.Add(new ShakeTweener(target.transform, false, duration, strength, vibrato, randomness, fadeOut));
 
         public static Tweener DOShakeRotation(this Transform target, float duration, float strength, int vibrato, float randomness, bool fadeOut)
-            => DOTween.AddShake(new ShakeTweener(target, true, duration, strength, vibrato, randomness, fadeOut));
+            => (Tweener)DOTween.Add(new ShakeTweener(target, true, duration, strength, vibrato, randomness, fadeOut));
     }
 }
