@@ -25,31 +25,14 @@ namespace UnityEngine
         Keyframe[] m_Keys;
 
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public AnimationCurve() : this(Array.Empty<Keyframe>()) { }
 
         public Keyframe[] keys
         {
-            get => (Keyframe[])m_Keys.Clone();
             set
             {
                 m_Keys = (Keyframe[])(value ?? Array.Empty<Keyframe>()).Clone();
                 Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
             }
-        }
-
-        public int length => m_Keys.Length;
-        public Keyframe this[int index] => m_Keys[index];
-
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
-        public int AddKey(Keyframe key)
-        {
-            foreach (var k in m_Keys) if (k.time == key.time) return -1;
-            var list = new Keyframe[m_Keys.Length + 1];
-            m_Keys.CopyTo(list, 0);
-            list[m_Keys.Length] = key;
-            keys = list;
-            return Array.FindIndex(m_Keys, k => k.time == key.time);
         }
 
         public float Evaluate(float time)
@@ -74,9 +57,6 @@ namespace UnityEngine
             float t = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, t), new Keyframe(timeEnd, valueEnd, t, 0f));
         }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-            => new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 
         public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
             => new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));

@@ -28,7 +28,7 @@ namespace UnityEngine
         GradientColorKey[] m_ColorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
         GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
-        public GradientMode mode { get; set; } = GradientMode.Blend;
+        public GradientMode mode { get; } = GradientMode.Blend;
 
         public GradientColorKey[] colorKeys
         {

@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message?.ToString() ?? "Null");
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Log("Warning: " + (message?.ToString() ?? "Null"));
         public static void LogError(object message) => Log("Error: " + (message?.ToString() ?? "Null"));
         public static void LogException(Exception exception) => Log("Exception: " + exception);

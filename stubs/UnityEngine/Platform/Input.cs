@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Input (keys by KeyCode and by Unity's key names, mouse buttons and position,
-// axes). The host sets the state through Host.SetKey/SetMouseButton/SetMousePosition/SetAxis; "down" and "up" last one frame.
+// axes). The host sets the state through Host.SetKey/SetMouseButton/SetMousePosition; "down" and "up" last one frame.
 using System;
 using System.Collections.Generic;
 
@@ -13,19 +13,12 @@ namespace UnityEngine
         static Dictionary<string, KeyCode> names;
 
         public static Vector3 mousePosition { get; internal set; }
-        public static bool anyKey => held.Count > 0;
         public static bool anyKeyDown => down.Count > 0;
 
         public static bool GetKey(KeyCode key) => Has(held, key);
         public static bool GetKeyDown(KeyCode key) => Has(down, key);
-        public static bool GetKeyUp(KeyCode key) => Has(up, key);
-        public static bool GetKey(string name) => GetKey(KeyFromName(name));
         public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-        public static float GetAxis(string axisName) => GetAxisRaw(axisName);
         public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
 
         static bool Has(HashSet<KeyCode> set, KeyCode key)
@@ -42,8 +35,6 @@ namespace UnityEngine
             if (pressed && held.Add(key)) down.Add(key);
             else if (!pressed && held.Remove(key)) up.Add(key);
         }
-
-        internal static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
         internal static void EndFrame()
         {

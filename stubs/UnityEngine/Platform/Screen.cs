@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
-        public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
     }
 
     public sealed class Screen
@@ -20,7 +18,7 @@ namespace UnityEngine
         public static int width { get; private set; }
         public static int height { get; private set; }
         public static bool fullScreen { get; set; }
-        public static Resolution currentResolution => new Resolution { width = displayWidth, height = displayHeight, refreshRate = 60 };
+        public static Resolution currentResolution => new Resolution { width = displayWidth, height = displayHeight };
 
         public static Resolution[] resolutions
         {
@@ -28,7 +26,7 @@ namespace UnityEngine
             {
                 var list = new List<Resolution>();
                 for (int i = 0; i < modes.Length; i += 2)
-                    if (modes[i] <= displayWidth && modes[i + 1] <= displayHeight) list.Add(new Resolution { width = modes[i], height = modes[i + 1], refreshRate = 60 });
+                    if (modes[i] <= displayWidth && modes[i + 1] <= displayHeight) list.Add(new Resolution { width = modes[i], height = modes[i + 1] });
                 if (!list.Exists(r => r.width == displayWidth && r.height == displayHeight)) list.Add(currentResolution);
                 list.Sort((a, b) => a.width != b.width ? a.width.CompareTo(b.width) : a.height.CompareTo(b.height));
                 return list.ToArray();
