@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.GUI (immediate-mode labels: each rect keeps the text drawn there in the
-// current frame and in the last frame).
+// current frame, or else in the last frame; the host reads it with Host.GetLabel).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,6 +11,9 @@ namespace UnityEngine
         public static int depth { get; set; }
 
         public static void Label(Rect position, string text) => drawing[position] = text;
+
+        internal static string GetLabel(Rect position)
+            => drawing.TryGetValue(position, out string t) || shown.TryGetValue(position, out t) ? t : null;
 
         internal static void EndFrame()
         {

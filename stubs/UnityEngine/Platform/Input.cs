@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Input (keys by KeyCode and by Unity's key names, mouse buttons and position,
-// axes). The host sets the state through Host.SetKey/SetMouseButton/SetMousePosition; "down" and "up" last one frame.
+// axes). The host sets the state through Host.SetKey/SetMouseButton/SetMousePosition/SetAxis; "down" and "up" last one frame.
 using System;
 using System.Collections.Generic;
 
@@ -35,6 +35,8 @@ namespace UnityEngine
             if (pressed && held.Add(key)) down.Add(key);
             else if (!pressed && held.Remove(key)) up.Add(key);
         }
+
+        internal static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
         internal static void EndFrame()
         {
