@@ -1,26 +1,8 @@
-// Stand-in for the Unity engine: Animator. No clips are played; it keeps the state last asked for with Play,
-// which GetCurrentAnimatorStateInfo reports.
-using System;
-
+// Stand-in for the Unity engine: Animator. No clips are played; Play only names the state to go to.
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        [NonSerialized] string m_State;
-
-        public float speed { get; set; } = 1f;
-
-        public void Play(string stateName) => m_State = stateName;
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(m_State);
-    }
-
-    public struct AnimatorStateInfo
-    {
-        readonly string state;
-        internal AnimatorStateInfo(string state) { this.state = state; }
-
-        // Matches the state's name or its "Layer.State" path.
-        public bool IsName(string name) => state != null && (name == state || name.EndsWith("." + state, StringComparison.Ordinal));
+        public void Play(string stateName) { }
     }
 }

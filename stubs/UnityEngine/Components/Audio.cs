@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine: AudioClip, AudioSource and AudioListener. No sound is made. A source plays
-// its clip in real (unscaled) time at its pitch: a clip that is not looped stops at its end. One-shots are
-// recorded in playedOneShots. AudioListener.volume and pause are global, reset by Host.Reset.
+// its clip in real (unscaled) time at its pitch: a clip that is not looped stops at its end. AudioListener.volume
+// is global, reset by Host.Reset.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -11,12 +10,11 @@ namespace UnityEngine
         AudioClip() { }
 
         public int samples { get; private set; }
-        public int channels { get; private set; }
         public int frequency { get; private set; }
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
     }
 
     public sealed class AudioSource : Behaviour
@@ -25,61 +23,28 @@ namespace UnityEngine
         float m_Pitch = 1f;
         AudioClip m_Clip;
         [NonSerialized] bool playing;
-        [NonSerialized] bool paused;
         [NonSerialized] float m_Time;
         [NonSerialized] float lastSync;
-        [NonSerialized] List<OneShot> oneShots = new List<OneShot>();
-
-        public struct OneShot
-        {
-            public AudioClip clip;
-            public float volumeScale;
-            public float pitch;
-        }
 
         public float volume { get => m_Volume; set => m_Volume = Math.Clamp(value, 0f, 1f); }
         public float pitch { get { Sync(); return m_Pitch; } set { Sync(); m_Pitch = Math.Clamp(value, -3f, 3f); } }
         public bool loop { get; set; }
         public AudioClip clip { get => m_Clip; set { if (!ReferenceEquals(m_Clip, value)) { m_Clip = value; playing = false; m_Time = 0f; } } }
-        public bool isPlaying { get { Sync(); return playing && !paused; } }
-        public float time { get { Sync(); return m_Time; } set { Sync(); m_Time = Math.Max(value, 0f); } }
-        // Stand-in extra for the host: every PlayOneShot, in order (clip, volume scale, the source's pitch then).
-        public IReadOnlyList<OneShot> playedOneShots => oneShots ??= new List<OneShot>();
+        public bool isPlaying { get { Sync(); return playing; } }
+        public float time { get { Sync(); return m_Time; } }
 
         public void Play()
         {
             Sync();
             if (m_Clip == null || !CanPlay()) return;
             playing = true;
-            paused = false;
             m_Time = 0f;
         }
 
-        public void Stop()
-        {
-            playing = false;
-            paused = false;
-            m_Time = 0f;
-        }
-
-        public void Pause()
-        {
-            Sync();
-            if (playing) paused = true;
-        }
-
-        public void UnPause()
-        {
-            Sync();
-            paused = false;
-        }
-
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-
+        // No sound is made; a disabled source warns as Unity does.
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            if (clip == null || !CanPlay()) return;
-            (oneShots ??= new List<OneShot>()).Add(new OneShot { clip = clip, volumeScale = volumeScale, pitch = m_Pitch });
+            if (clip != null) CanPlay();
         }
 
         bool CanPlay()
@@ -92,7 +57,7 @@ namespace UnityEngine
         void Sync()
         {
             float now = Time.unscaledTime;
-            if (playing && !paused && !AudioListener.pause)
+            if (playing)
             {
                 m_Time += (now - lastSync) * Math.Abs(m_Pitch);
                 float length = m_Clip != null ? m_Clip.length : 0f;
@@ -111,12 +76,10 @@ namespace UnityEngine
         static float s_Volume = 1f;
 
         public static float volume { get => s_Volume; set => s_Volume = Math.Clamp(value, 0f, 1f); }
-        public static bool pause { get; set; }
 
         internal static void ResetState()
         {
             s_Volume = 1f;
-            pause = false;
         }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         float m_OrthographicSize = 5f;
-        [NonSerialized] float m_Aspect = -1f;
 
         public static Camera main
         {
@@ -23,18 +22,9 @@ namespace UnityEngine
 
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
-        public float fieldOfView { get; set; } = 60f;
+        public float fieldOfView { get; } = 60f;
 
-        public float aspect
-        {
-            get => m_Aspect > 0f ? m_Aspect : (Screen.height > 0 ? (float)Screen.width / Screen.height : 1f);
-            set => m_Aspect = value;
-        }
-
-        public void ResetAspect() => m_Aspect = -1f;
-
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
+        public float aspect => Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
 
         float HalfHeight(float depth) =>
             orthographic ? m_OrthographicSize : depth * (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
@@ -61,8 +51,6 @@ namespace UnityEngine
             new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
-
-        public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
 
         // True when the box overlaps what this camera shows (the viewport square, in front of the camera).
         internal bool Sees(Bounds b)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: CanvasGroup. Keeps the group's alpha (0..1) and flags; nothing is drawn.
+// Stand-in for the Unity engine: CanvasGroup. Keeps the group's alpha (0..1) and interactable flag; nothing is drawn.
 using System;
 
 namespace UnityEngine
@@ -9,6 +9,5 @@ namespace UnityEngine
 
         public float alpha { get => m_Alpha; set => m_Alpha = Math.Clamp(value, 0f, 1f); }
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }

@@ -7,7 +7,7 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
+        public Vector2 offset { get; }
 
         public Rigidbody2D attachedRigidbody
         {
@@ -33,16 +33,6 @@ namespace UnityEngine
 
         internal virtual float worldRadius => 0f;
 
-        public Bounds bounds
-        {
-            get
-            {
-                float r = worldRadius;
-                var c = worldCenter;
-                return new Bounds(new Vector3(c.x, c.y, transform.position.z), new Vector3(2 * r, 2 * r, 0f));
-            }
-        }
-
         internal bool isActiveCollider => this != null && enabled && gameObject.activeInHierarchy;
     }
 
@@ -50,7 +40,7 @@ namespace UnityEngine
     {
         float m_Radius = 0.5f;
 
-        public float radius { get => m_Radius; set => m_Radius = Math.Max(value, 0f); }
+        public float radius { set => m_Radius = Math.Max(value, 0f); }
 
         internal override float worldRadius
         {
@@ -64,25 +54,11 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        internal Collision2D(Collider2D self, Collider2D other)
+        internal Collision2D(Collider2D other)
         {
-            otherCollider = self;
             collider = other;
         }
 
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Vector2 relativeVelocity
-        {
-            get
-            {
-                var a = rigidbody; var b = otherRigidbody;
-                return (a != null ? a.velocity : Vector2.zero) - (b != null ? b.velocity : Vector2.zero);
-            }
-        }
     }
 }

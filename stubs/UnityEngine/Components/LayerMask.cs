@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: LayerMask, with the layer names read from the game's project settings
 // (ProjectSettings/TagManager.txt beside the running program: lines "index name", '#' starts a comment).
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -10,8 +9,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         int m_Mask;
-
-        public int value { get => m_Mask; set => m_Mask = value; }
 
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };

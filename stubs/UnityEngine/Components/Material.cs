@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: Material. No shader: a material keeps the named colours, floats and texture
-// offsets set on it (color is "_Color", white by default; mainTextureOffset is "_MainTex"'s offset).
-using System;
+// Stand-in for the Unity engine: Material. No shader: a material keeps the named colours and texture offsets
+// set on it (color is "_Color", white by default; mainTextureOffset is "_MainTex"'s offset).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +7,6 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color> { ["_Color"] = Color.white };
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
         // A blank material (Unity builds one from a shader; the stand-in has none).
@@ -19,7 +17,6 @@ namespace UnityEngine
             name = source.name;
             renderQueue = source.renderQueue;
             colors = new Dictionary<string, Color>(source.colors);
-            floats = new Dictionary<string, float>(source.floats);
             offsets = new Dictionary<string, Vector2>(source.offsets);
         }
 
@@ -29,10 +26,7 @@ namespace UnityEngine
 
         public void SetColor(string name, Color value) => colors[name] = value;
         public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : Color.clear;
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var f) ? f : 0f;
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
         public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var o) ? o : Vector2.zero;
-        public bool HasProperty(string name) => colors.ContainsKey(name) || floats.ContainsKey(name) || offsets.ContainsKey(name);
     }
 }

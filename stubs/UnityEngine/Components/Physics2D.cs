@@ -14,11 +14,7 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
-        public float fraction { get; internal set; }
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public Transform transform => collider != null ? collider.transform : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -27,10 +23,9 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         // The game's arena has no gravity (a top-down space shooter).
-        public static Vector2 gravity { get; set; } = Vector2.zero;
+        public static Vector2 gravity { get; } = Vector2.zero;
 
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>(PairComparer.Instance);
         static readonly List<(ParticleSystem ps, GameObject other, int events)> queuedParticleHits = new List<(ParticleSystem, GameObject, int)>();
@@ -84,13 +79,7 @@ namespace UnityEngine
                     t = -b - (float)Math.Sqrt(disc);
                     if (t > distance) continue;
                 }
-                var p = origin + dir * t;
-                var n = k <= 0f || r == 0f ? -dir : (p - center) / r;
-                hits.Add(new RaycastHit2D
-                {
-                    collider = c, point = p, normal = n, distance = t,
-                    fraction = float.IsInfinity(distance) ? 0f : (distance > 0f ? t / distance : 0f)
-                });
+                hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, distance = t });
             }
             return hits;
         }
@@ -117,7 +106,6 @@ namespace UnityEngine
             touching.Clear();
             queuedParticleHits.Clear();
             particleHits.Clear();
-            gravity = Vector2.zero;
             AudioListener.ResetState();
         }
 
@@ -160,8 +148,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Send(a, "OnCollisionEnter2D", new Collision2D(a, b));
-                    Send(b, "OnCollisionEnter2D", new Collision2D(b, a));
+                    Send(a, "OnCollisionEnter2D", new Collision2D(b));
+                    Send(b, "OnCollisionEnter2D", new Collision2D(a));
                 }
             }
         }

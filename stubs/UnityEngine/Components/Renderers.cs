@@ -15,11 +15,7 @@ namespace UnityEngine
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 
         // A renderer without an assigned material gets a blank one of its own (Unity's default material).
-        public Material sharedMaterial
-        {
-            get => m_Material ??= new Material { name = "Default-Material" };
-            set { m_Material = value; ownsMaterial = false; }
-        }
+        public Material sharedMaterial => m_Material ??= new Material { name = "Default-Material" };
 
         // The first read copies the shared material for this renderer alone, as Unity does.
         public Material material
@@ -34,7 +30,6 @@ namespace UnityEngine
                 }
                 return m_Material;
             }
-            set { m_Material = value; ownsMaterial = true; }
         }
 
         public virtual Bounds bounds
@@ -67,13 +62,7 @@ namespace UnityEngine
         Vector3[] m_Positions = { Vector3.zero, new Vector3(0f, 0f, 1f) };
 
         public float widthMultiplier { get; set; } = 1f;
-        public bool useWorldSpace { get; set; } = true;
-
-        public int positionCount
-        {
-            get => m_Positions.Length;
-            set => Array.Resize(ref m_Positions, Math.Max(value, 0));
-        }
+        public bool useWorldSpace { get; } = true;
 
         public void SetPosition(int index, Vector3 position)
         {
@@ -84,8 +73,6 @@ namespace UnityEngine
             }
             m_Positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index) => m_Positions[index];
 
         public override Bounds bounds
         {

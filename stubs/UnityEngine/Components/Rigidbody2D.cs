@@ -17,7 +17,6 @@ namespace UnityEngine
         const float Rad2Deg = 57.29578f;
 
         float m_Mass = 1f;
-        float m_Inertia = -1f;
         [NonSerialized] Vector2 m_Velocity;
         [NonSerialized] float m_AngularVelocity;
         [NonSerialized] Vector2 pendingForce;
@@ -26,7 +25,7 @@ namespace UnityEngine
         public Vector2 velocity { get => m_Velocity; set => m_Velocity = value; }
         public float angularVelocity { get => m_AngularVelocity; set => m_AngularVelocity = value; }
         public float mass { get => m_Mass; set => m_Mass = Math.Clamp(value, 0.0001f, 1000000f); }
-        public float gravityScale { get; set; } = 1f;
+        public float gravityScale { get; } = 1f;
         public bool isKinematic { get; set; }
 
         // Unity computes it from the colliders: a disc m*r^2/2 for this body's circle, a unit disc without one.
@@ -34,18 +33,10 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Inertia > 0f) return m_Inertia;
                 var circle = GetComponent<CircleCollider2D>();
                 float r = circle != null && circle.worldRadius > 0f ? circle.worldRadius : 1f;
                 return m_Mass * r * r * 0.5f;
             }
-            set => m_Inertia = value;
-        }
-
-        public Vector2 position
-        {
-            get => (Vector2)transform.position;
-            set => transform.position = new Vector3(value.x, value.y, transform.position.z);
         }
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)

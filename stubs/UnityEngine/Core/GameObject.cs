@@ -11,18 +11,11 @@ namespace UnityEngine
         internal Transform m_Transform;
         internal bool m_ActiveSelf = true, m_DontDestroy, m_Prefab;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             m_Name = name;
             Attach(m_Transform = new Transform());
             PlayerLoop.objects.Add(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
         }
 
         public Transform transform => m_Transform;
@@ -34,7 +27,6 @@ namespace UnityEngine
         public bool activeInHierarchy => m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.activeInHierarchy);
         /// <summary>A prefab (asset made by Host.MakePrefab): outside every scene, gets no messages.</summary>
         internal bool isPrefab => m_Transform.root.m_GameObject.m_Prefab;
-        internal bool dontDestroyOnLoad => m_Transform.root.m_GameObject.m_DontDestroy;
 
         public void SetActive(bool value)
         {
@@ -86,39 +78,11 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in m_Components)
-                if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
             foreach (var c in m_Components)
                 if (c is T t) list.Add(t);
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
-        }
-
-        /// <summary>Components on this object and its descendants, depth first (only active objects unless includeInactive).</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            void Visit(Transform t)
-            {
-                if (!includeInactive && !t.m_GameObject.activeInHierarchy) return;
-                foreach (var c in t.m_GameObject.m_Components)
-                    if (c is T x) list.Add(x);
-                foreach (var child in t.m_Children) Visit(child);
-            }
-            Visit(m_Transform);
             return list.ToArray();
         }
 

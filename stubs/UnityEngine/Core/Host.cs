@@ -13,7 +13,7 @@
 // Core members:
 //   Reset()                 drops every object (they become Unity-null, no messages), scene builders, pending loads,
 //                           exceptions; time back to 0 and timeScale 1; input, screen, prefs, ... (Platform) and
-//                           physics reset; HasQuit false, FrameCount 0.
+//                           physics reset; HasQuit false.
 //   RegisterScene(name, buildIndex, builder)
 //                           A load (SceneManager.LoadScene / LoadSceneAsync / Host.LoadScene) destroys every object
 //                           not kept by DontDestroyOnLoad (OnDisable, OnDestroy), runs the builder with Awake/OnEnable
@@ -26,10 +26,9 @@
 //                           Make prefabs inside a builder (or keep them inactive until MakePrefab) so no Awake runs.
 //   Step(dt = 1/60)         one frame: pending scene load -> Time (deltaTime = dt * timeScale, unscaledDeltaTime = dt)
 //                           -> Start for new enabled behaviours -> Physics2D.Step -> Update -> coroutines and Invokes
-//                           -> LateUpdate -> OnGUI -> objects destroyed (Destroy) -> Input.EndFrame -> FrameCount++.
+//                           -> LateUpdate -> OnGUI -> objects destroyed (Destroy) -> Input.EndFrame.
 //   Run(maxFrames, dt)      Steps until HasQuit or maxFrames; returns the frames run.
 //   HasQuit                 Application.Quit was called and the frame ended (OnApplicationQuit sent, PlayerPrefs saved).
-//   FrameCount              frames stepped since Reset.
 //   Exceptions              exceptions thrown by scripts (messages, coroutines, Invoke, builders): logged as Unity
 //                           does, the frame goes on; tests can check the list.
 using System;
@@ -41,7 +40,6 @@ namespace UnityEngine
     public static partial class Host
     {
         public static bool HasQuit { get; private set; }
-        public static int FrameCount { get; private set; }
         public static IReadOnlyList<Exception> Exceptions => PlayerLoop.exceptions;
         public static string ActiveScene => SceneManager.s_ActiveName;
 
@@ -53,7 +51,6 @@ namespace UnityEngine
             Platform.ResetState();
             Physics2D.ResetState();
             HasQuit = quitRequested = false;
-            FrameCount = 0;
         }
 
         public static void RegisterScene(string name, int buildIndex, Action builder) => SceneManager.s_Builders[name] = (buildIndex, builder);
@@ -84,7 +81,6 @@ namespace UnityEngine
             PlayerLoop.Phase(m => m.OnGUI);
             PlayerLoop.DestroyPhase();
             Input.EndFrame();
-            FrameCount++;
             PlayerLoop.inFrame = false;
             if (quitRequested) Quit();
         }

@@ -6,10 +6,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int s_NextId;
         internal string m_Name;
         internal bool m_Destroyed;
-        readonly int m_Id = ++s_NextId;
 
         public string name
         {
@@ -17,7 +15,6 @@ namespace UnityEngine
             set { if (this is Component c) c.gameObject.m_Name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() => m_Id;
         public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
 
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
@@ -33,9 +30,6 @@ namespace UnityEngine
         public static bool operator !=(Object x, Object y) => !(x == y);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, true);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-            => (T)Cloner.Clone(original, parent, instantiateInWorldSpace);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => (T)Cloner.Clone(original, null, false, true, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object

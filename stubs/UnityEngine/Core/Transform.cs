@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World = 0, Self = 1 }
+    public enum Space { Self = 1 }
 
     public class Transform : Component, IEnumerable
     {
@@ -34,18 +34,12 @@ namespace UnityEngine
         }
 
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        public Vector3 forward => rotation * Vector3.forward;
+        public Vector3 eulerAngles => rotation.eulerAngles;
+        public Vector3 right => rotation * Vector3.right;
+        public Vector3 up => rotation * Vector3.up;
 
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public Transform root => m_Parent == null ? this : m_Parent.root;
-        public int childCount => m_Children.Count;
-        public Transform GetChild(int index) => m_Children[index];
-
-        public void SetParent(Transform parent) => SetParent(parent, true);
 
         /// <summary>Moves this under parent (null: the scene root), keeping its world pose when worldPositionStays.</summary>
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -69,20 +63,6 @@ namespace UnityEngine
             if (wasActive != gameObject.activeInHierarchy) PlayerLoop.RefreshTree(gameObject);
         }
 
-        /// <summary>The child with this name, or a path of names ("a/b"); inactive children included.</summary>
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (var part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (var c in t.m_Children)
-                    if (c.gameObject.m_Name == part) { next = c; break; }
-                if ((t = next) == null) return null;
-            }
-            return t;
-        }
-
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
             var q = Quaternion.Euler(eulers);
@@ -101,7 +81,6 @@ namespace UnityEngine
             => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -136,14 +115,13 @@ namespace UnityEngine
             => (m_LocalPosition, m_LocalRotation, m_LocalScale) = (from.m_LocalPosition, from.m_LocalRotation, from.m_LocalScale);
     }
 
-    /// <summary>UI layout values kept as set; rect is the size (sizeDelta) around the pivot.</summary>
+    /// <summary>UI layout values: anchoredPosition kept as set, the others Unity's defaults; rect is the size (sizeDelta) around the pivot.</summary>
     public sealed class RectTransform : Transform
     {
         public Vector2 anchoredPosition { get; set; }
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin { get; } = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta { get; } = new Vector2(100f, 100f);
+        public Vector2 pivot { get; } = new Vector2(0.5f, 0.5f);
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 }

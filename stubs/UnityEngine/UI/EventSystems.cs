@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.EventSystems (UIBehaviour, EventSystem, event data,
-// move/submit handlers, ExecuteEvents). There is no input module: the game's scripts (and the host)
+// the move handler, ExecuteEvents). There is no input module: the game's scripts (and the host)
 // send moves with ExecuteEvents, and a Selectable moves the selection as Unity's automatic navigation does.
 using System;
 using System.Collections.Generic;
@@ -39,13 +39,7 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDisable() => s_Systems.Remove(this);
     }
 
-    public abstract class AbstractEventData
-    {
-        protected bool m_Used;
-        public virtual bool used => m_Used;
-        public virtual void Use() => m_Used = true;
-        public virtual void Reset() => m_Used = false;
-    }
+    public abstract class AbstractEventData { }
 
     public class BaseEventData : AbstractEventData
     {
@@ -53,10 +47,9 @@ namespace UnityEngine.EventSystems
 
         public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
 
-        /// <summary>Reading or setting it reads or sets the selection of this data's EventSystem.</summary>
+        /// <summary>Setting it sets the selection of this data's EventSystem.</summary>
         public GameObject selectedObject
         {
-            get => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
             set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value); }
         }
     }
@@ -67,7 +60,6 @@ namespace UnityEngine.EventSystems
     {
         public AxisEventData(EventSystem eventSystem) : base(eventSystem) { moveDir = MoveDirection.None; }
 
-        public Vector2 moveVector { get; set; }
         public MoveDirection moveDir { get; set; }
     }
 
@@ -76,11 +68,6 @@ namespace UnityEngine.EventSystems
     public interface IMoveHandler : IEventSystemHandler
     {
         void OnMove(AxisEventData eventData);
-    }
-
-    public interface ISubmitHandler : IEventSystemHandler
-    {
-        void OnSubmit(BaseEventData eventData);
     }
 
     public static class ExecuteEvents
@@ -94,7 +81,6 @@ namespace UnityEngine.EventSystems
         }
 
         public static EventFunction<IMoveHandler> moveHandler { get; } = (h, e) => h.OnMove(Validate<AxisEventData>(e));
-        public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, e) => h.OnSubmit(e);
 
         /// <summary>
         /// Calls functor on every component of an active target that implements T (Behaviours only

@@ -15,22 +15,13 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call) { if (call != null) m_Calls.Add(call); }
 
-        protected void RemoveCall(Delegate call)
-        {
-            int i = m_Calls.LastIndexOf(call);
-            if (i >= 0) m_Calls.RemoveAt(i);
-        }
-
         protected Delegate[] Calls() => m_Calls.ToArray();
-
-        public void RemoveAllListeners() => m_Calls.Clear();
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => AddCall(call);
-        public void RemoveListener(UnityAction call) => RemoveCall(call);
 
         public void Invoke()
         {
@@ -42,7 +33,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
 
         public void Invoke(T0 arg0)
         {

@@ -10,17 +10,8 @@ namespace UnityEngine.UI
     public struct ColorBlock
     {
         public Color normalColor { get; set; }
-        public Color highlightedColor { get; set; }
-        public Color pressedColor { get; set; }
-        public Color disabledColor { get; set; }
 
-        public static ColorBlock defaultColorBlock => new ColorBlock
-        {
-            normalColor = new Color(1f, 1f, 1f, 1f),
-            highlightedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f),
-            pressedColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 1f),
-            disabledColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 0.5019608f),
-        };
+        public static ColorBlock defaultColorBlock => new ColorBlock { normalColor = new Color(1f, 1f, 1f, 1f) };
     }
 
     public class Selectable : UIBehaviour, IMoveHandler
@@ -30,8 +21,7 @@ namespace UnityEngine.UI
         [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
-        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
+        public Graphic targetGraphic { set => m_TargetGraphic = value; }
         public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
 
         // The editor gives a new Selectable the Graphic on its object as target; so does the stand-in.
@@ -50,12 +40,6 @@ namespace UnityEngine.UI
                 if (g != null && g.enabled && !g.interactable) return false;
             }
             return true;
-        }
-
-        public virtual void Select()
-        {
-            var es = EventSystem.current;
-            if (es != null) es.SetSelectedGameObject(gameObject);
         }
 
         /// <summary>
@@ -100,19 +84,13 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Selectable, ISubmitHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
-
-        /// <summary>Submit (the pad's A / Enter on the selected button) clicks it when active and interactable.</summary>
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (IsActive() && IsInteractable()) m_OnClick.Invoke();
-        }
+        public ButtonClickedEvent onClick => m_OnClick;
     }
 }

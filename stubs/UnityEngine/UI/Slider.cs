@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Slider (a left-to-right horizontal slider).
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -15,13 +14,10 @@ namespace UnityEngine.UI
         [SerializeField] float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
-
-        /// <summary>Clamped to minValue..maxValue; a change invokes onValueChanged with the new value.</summary>
+        /// <summary>Clamped to the slider's range (0..1); a change invokes onValueChanged with the new value.</summary>
         public virtual float value { get => m_Value; set => Set(value); }
 
-        public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+        public SliderEvent onValueChanged => m_OnValueChanged;
 
         void Set(float input)
         {
@@ -29,19 +25,6 @@ namespace UnityEngine.UI
             if (m_Value == v) return;
             m_Value = v;
             m_OnValueChanged.Invoke(v);
-        }
-
-        // As in Unity's automatic navigation, left/right step the value by a tenth of the range and
-        // up/down move the selection.
-        public override Selectable FindSelectableOnLeft() => null;
-        public override Selectable FindSelectableOnRight() => null;
-
-        public override void OnMove(AxisEventData eventData)
-        {
-            float step = (m_MaxValue - m_MinValue) * 0.1f;
-            if (IsActive() && IsInteractable() && eventData.moveDir == MoveDirection.Left) Set(m_Value - step);
-            else if (IsActive() && IsInteractable() && eventData.moveDir == MoveDirection.Right) Set(m_Value + step);
-            else base.OnMove(eventData);
         }
     }
 }
