@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: AudioClip, AudioSource and AudioListener. No sound is made. A source plays
-// its clip in real (unscaled) time at its pitch: a clip that is not looped stops at its end. AudioListener.volume
-// is global, reset by Host.Reset.
+// its clip in real (unscaled) time at its pitch: a clip that is not looped stops at its end. One-shots are
+// recorded in playedOneShots. AudioListener.volume is global, reset by Host.Reset.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -25,13 +26,23 @@ namespace UnityEngine
         [NonSerialized] bool playing;
         [NonSerialized] float m_Time;
         [NonSerialized] float lastSync;
+        [NonSerialized] List<OneShot> oneShots = new List<OneShot>();
+
+        public struct OneShot
+        {
+            public AudioClip clip;
+            public float volumeScale;
+            public float pitch;
+        }
 
         public float volume { get => m_Volume; set => m_Volume = Math.Clamp(value, 0f, 1f); }
         public float pitch { get { Sync(); return m_Pitch; } set { Sync(); m_Pitch = Math.Clamp(value, -3f, 3f); } }
         public bool loop { get; set; }
         public AudioClip clip { get => m_Clip; set { if (!ReferenceEquals(m_Clip, value)) { m_Clip = value; playing = false; m_Time = 0f; } } }
         public bool isPlaying { get { Sync(); return playing; } }
-        public float time { get { Sync(); return m_Time; } }
+        public float time { get { Sync(); return m_Time; } set { Sync(); m_Time = Math.Max(value, 0f); } }
+        // Stand-in extra for the host: every PlayOneShot, in order (clip, volume scale, the source's pitch then).
+        public IReadOnlyList<OneShot> playedOneShots => oneShots ??= new List<OneShot>();
 
         public void Play()
         {
@@ -41,10 +52,16 @@ namespace UnityEngine
             m_Time = 0f;
         }
 
-        // No sound is made; a disabled source warns as Unity does.
+        public void Stop()
+        {
+            playing = false;
+            m_Time = 0f;
+        }
+
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            if (clip != null) CanPlay();
+            if (clip == null || !CanPlay()) return;
+            (oneShots ??= new List<OneShot>()).Add(new OneShot { clip = clip, volumeScale = volumeScale, pitch = m_Pitch });
         }
 
         bool CanPlay()

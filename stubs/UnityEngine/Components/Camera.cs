@@ -36,6 +36,8 @@ namespace UnityEngine
             return transform.position + transform.rotation * local;
         }
 
+        public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
+
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             var local = Quaternion.Inverse(transform.rotation) * (position - transform.position);

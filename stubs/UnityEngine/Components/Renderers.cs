@@ -15,7 +15,11 @@ namespace UnityEngine
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 
         // A renderer without an assigned material gets a blank one of its own (Unity's default material).
-        public Material sharedMaterial => m_Material ??= new Material { name = "Default-Material" };
+        public Material sharedMaterial
+        {
+            get => m_Material ??= new Material { name = "Default-Material" };
+            set { m_Material = value; ownsMaterial = false; }
+        }
 
         // The first read copies the shared material for this renderer alone, as Unity does.
         public Material material
@@ -73,6 +77,8 @@ namespace UnityEngine
             }
             m_Positions[index] = position;
         }
+
+        public Vector3 GetPosition(int index) => m_Positions[index];
 
         public override Bounds bounds
         {

@@ -11,6 +11,8 @@ namespace UnityEngine
         internal Transform m_Transform;
         internal bool m_ActiveSelf = true, m_DontDestroy, m_Prefab;
 
+        public GameObject() : this("New Game Object") { }
+
         public GameObject(string name)
         {
             m_Name = name;

@@ -41,6 +41,8 @@ namespace UnityEngine
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public Transform root => m_Parent == null ? this : m_Parent.root;
 
+        public void SetParent(Transform parent) => SetParent(parent, true);
+
         /// <summary>Moves this under parent (null: the scene root), keeping its world pose when worldPositionStays.</summary>
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -115,12 +117,12 @@ namespace UnityEngine
             => (m_LocalPosition, m_LocalRotation, m_LocalScale) = (from.m_LocalPosition, from.m_LocalRotation, from.m_LocalScale);
     }
 
-    /// <summary>UI layout values: anchoredPosition kept as set, the others Unity's defaults; rect is the size (sizeDelta) around the pivot.</summary>
+    /// <summary>UI layout values: anchoredPosition and sizeDelta kept as set, the others Unity's defaults; rect is the size (sizeDelta) around the pivot.</summary>
     public sealed class RectTransform : Transform
     {
         public Vector2 anchoredPosition { get; set; }
         public Vector2 anchorMin { get; } = new Vector2(0.5f, 0.5f);
-        public Vector2 sizeDelta { get; } = new Vector2(100f, 100f);
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
         public Vector2 pivot { get; } = new Vector2(0.5f, 0.5f);
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
