@@ -6,7 +6,7 @@ namespace Tests
 {
     public class UiMessageTests : GameTest
     {
-        static TipManager Main()
+        static TipManager StartMain()
         {
             StartSteam();
             Host.LoadScene("Main");
@@ -18,7 +18,7 @@ namespace Tests
         [Fact]
         public void TipsShowInTurnFadeAndSlide()
         {
-            var t = Main();
+            var t = StartMain();
             RunFor(1.5f);
             Assert.StartsWith("Turn the ring", t.tipText.text);
             Assert.Equal(1, t.tipText.canvasAlpha);
@@ -37,7 +37,7 @@ namespace Tests
         [Fact]
         public void TipsIgnoredOrCancelled()
         {
-            var t = Main();
+            var t = StartMain();
             Find<Spawner>("HazardSpawner").spawnFirstTimeTip.message = "";
             t.QueueTip("Zero", 0);
             t.QueueTip(new Tip("Zero", 0));
@@ -64,7 +64,7 @@ namespace Tests
         [Fact]
         public void MessageShowsOneAtATimeGrowsAndHides()
         {
-            Main();
+            StartMain();
             Host.Step();
             var m = Common.messageCaller;
             var h = m.holder;

@@ -8,7 +8,7 @@ namespace Tests
 {
     public class WaveTests : GameTest
     {
-        static EnemyWaves Main()
+        static EnemyWaves StartMain()
         {
             StartSteam();
             Host.LoadScene("Main");
@@ -40,7 +40,7 @@ namespace Tests
         [Fact]
         public void WavesAlternateRepeatAndEndTheDemo()
         {
-            var ew = Main();
+            var ew = StartMain();
             var b = ew.bonusWaves[0];
             ew.bonusWaves = new[] { b, new Wave { name = "B2", subWaves = new SubWave[0], duration = 1 } };
             ew.waves[1].pitchIncrease = 1;
@@ -76,7 +76,7 @@ namespace Tests
         [Fact]
         public void SubWavesBurstOnceSwitchOnQueueTipsAndMustKill()
         {
-            var ew = Main();
+            var ew = StartMain();
             var w = ew.waves[0];
             var on = w.subWaves[0].spawner;
             var burst = Find<Spawner>("BonusHazardSpawner");
@@ -104,7 +104,7 @@ namespace Tests
         [Fact]
         public void HealSourcesSpawnByRatioAndDropWhileAllowed()
         {
-            var ew = Main();
+            var ew = StartMain();
             ew.waves[0].duration = 10;
             ew.waves[0].healthSourceRatio = 0.5f;
             ew.spawnHealthInterval = 0.5f;
@@ -130,7 +130,7 @@ namespace Tests
         [Fact]
         public void BossWaveShowsBarAndBossDeathWinsTheFight()
         {
-            var ew = Main();
+            var ew = StartMain();
             ew.waves[0].duration = 1.5f;
             ew.spawnHealthInterval = 0.2f;
             ew.preventSpawnHealthBossIntervals[0] = 0.5f;
@@ -176,7 +176,7 @@ namespace Tests
         [Fact]
         public void SpawnerPoolsAndSpawnsWhileActive()
         {
-            var ew = Main();
+            var ew = StartMain();
             ew.waves[0].duration = 10;
             ew.waves[0].tips.Clear();
             var sw = ew.waves[0].subWaves[0];
