@@ -277,7 +277,7 @@ namespace Example
             sm.encouragement = UI<Text>("Encouragement", Obj("EncouragementPivot", canvas, new Vector3(-700, 300)).transform);
             sm.encouragementAngleRange = new Range(-90, 0);
             sm.comboToFireEncouragement.AddRange(new[] { 5, 10, 20, 40 });
-            sm.encouragmentsWords = new[] { "Nice !", "Great !", "Amazing !", "Chromatic !" };
+            sm.encouragmentsWords = new[] { "Nice !", "Great !", "Amazing !", "Superb !" };
             sm.encouragementDeployingSpeed = 5;
             return sm;
         }
