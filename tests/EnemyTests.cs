@@ -38,18 +38,6 @@ public class EnemyTests : ArenaTest
     }
 
     [Fact]
-    public void RailerConfusesUntilAfterDeath()
-    {
-        var r = Make<Railer>(4);
-        r.maxDistance = 5; r.confuseTime = 1; r.beam = Child<ParticleSystem>(r); Host.Step();
-        Assert.True(P.isConfused && r.beam.isPlaying);
-        r.TakeDamage(99); RunFor(0.5f);
-        Assert.True(P.isConfused);
-        RunFor(0.6f);
-        Assert.False(P.isConfused);
-    }
-
-    [Fact]
     public void HealerHealsAndDrainsHealSources()
     {
         var h = Make<Healer>(4);

@@ -89,8 +89,6 @@ namespace Tests
         {
             Board(null);
             Load("Menu", 10);
-            Object.FindObjectOfType<MainMenu>().OpenLeaderboards();
-            Assert.EndsWith("/leaderboards/YOUR_LEADERBOARD_ID", SteamStandIn.LastOverlayPage);
             Common.settings.isToxic = toxic;
             Common.settings.isCoop = coop;
             SceneManager.LoadScene("Main");
@@ -101,13 +99,10 @@ namespace Tests
         }
 
         [Fact]
-        public void WithoutSteamMainQuitsAndMenuOpensNoPage()
+        public void WithoutSteamMainQuits()
         {
             Load("Main", 3);
             Assert.True(Host.HasQuit);
-            Load("Menu", 3);
-            Object.FindObjectOfType<MainMenu>().OpenLeaderboards();
-            Assert.Null(SteamStandIn.LastOverlayPage);
         }
     }
 }

@@ -289,7 +289,7 @@ public class PlayerTests : GameTest
         r.confuseTime = 1;
         Mouse(0, 5);
         Host.Run(2);
-        Assert.True(Pc.isConfused);
+        Assert.True(Pc.isConfused && r.beam.isPlaying);
         Assert.Equal(6, Turn(), 1);
         Fire(r, 0.5f);
         Assert.Equal(180, Mathf.Abs(AngleOf(Pc.arcs[0].transform.position)), 1);
