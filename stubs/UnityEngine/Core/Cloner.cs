@@ -36,13 +36,12 @@ namespace UnityEngine
                     if (pair.Key is Component c && !(c is Transform && !(c is RectTransform)))
                         CopyFields(c, pair.Value, map);
                 var rt = root.m_Transform;
+                rt.SetParent(parent, false);
                 if (posed || worldSpace)
                 {
-                    rt.SetParent(parent, false);
                     rt.position = posed ? position : source.m_Transform.position;
                     rt.rotation = posed ? rotation : source.m_Transform.rotation;
                 }
-                else rt.SetParent(parent, false);
                 return (Object)map[original];
             }
             finally { PlayerLoop.Release(); }

@@ -106,9 +106,7 @@ namespace UnityEngine
         {
             quitRequested = false;
             if (HasQuit) return;
-            foreach (var mb in PlayerLoop.behaviours.ToArray())
-                if (mb.m_Messages.OnApplicationQuit != null && !mb.m_Destroyed && mb.m_Awoken && mb.m_GameObject.activeInHierarchy && !mb.m_GameObject.isPrefab)
-                    PlayerLoop.Call(mb, mb.m_Messages.OnApplicationQuit);
+            PlayerLoop.Broadcast(m => m.OnApplicationQuit);
             PlayerPrefs.Save();
             HasQuit = true;
         }

@@ -163,6 +163,16 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Sends a message to every awake behaviour of the loaded scenes, enabled or not (OnApplicationQuit, OnLevelWasLoaded).</summary>
+        internal static void Broadcast(Func<Messages, MethodInfo> message, object[] args = null)
+        {
+            foreach (var mb in behaviours.ToArray())
+            {
+                var m = message(mb.m_Messages);
+                if (m != null && mb.m_Awoken && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy && !mb.m_GameObject.isPrefab) Call(mb, m, args);
+            }
+        }
+
         /// <summary>Resumes the coroutines whose wait is over and calls the Invokes that are due (scaled time).</summary>
         internal static void TimedPhase()
         {

@@ -65,10 +65,7 @@ namespace UnityEngine.SceneManagement
             try { build(); }
             catch (Exception e) { PlayerLoop.Report(e); }
             finally { PlayerLoop.Release(); }
-            var arg = new object[] { index };
-            foreach (var mb in PlayerLoop.behaviours.ToArray())
-                if (mb.m_Messages.OnLevelWasLoaded != null && mb.m_Awoken && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy && !mb.m_GameObject.isPrefab)
-                    PlayerLoop.Call(mb, mb.m_Messages.OnLevelWasLoaded, arg);
+            PlayerLoop.Broadcast(m => m.OnLevelWasLoaded, new object[] { index });
         }
 
         internal static void ResetState()

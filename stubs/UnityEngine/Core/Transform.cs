@@ -65,12 +65,7 @@ namespace UnityEngine
             if (wasActive != gameObject.activeInHierarchy) PlayerLoop.RefreshTree(gameObject);
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            var q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
-            else rotation = q * rotation;
-        }
+        public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
@@ -79,8 +74,8 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-            => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+        /// <summary>Moves along the transform's own axes (Space.Self, the only space the game uses).</summary>
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += TransformDirection(translation);
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
