@@ -49,7 +49,6 @@ namespace Example
         {
             var cam = Add<Camera>(name, null, new Vector3(0, 0, -10));
             cam.tag = tag;
-            cam.orthographic = true;
             cam.orthographicSize = 10;
             return cam;
         }

@@ -9,7 +9,7 @@ namespace Tests;
 public class HelperComponentTests : GameTest
 {
     static T Make<T>(float x = 0, bool on = true) where T : Component { var go = new GameObject(); go.SetActive(on); go.transform.position = new Vector3(x, 0); return go.AddComponent<T>(); }
-    static void Cam() { var c = Make<Camera>(); (c.tag, c.orthographic, c.orthographicSize) = ("MainCamera", true, 5); }
+    static void Cam() { var c = Make<Camera>(); (c.tag, c.orthographicSize) = ("MainCamera", 5); }
     static void Near(float x, float y, Component c, float z = 0) => Assert.True((new Vector3(x, y, z) - c.transform.position).magnitude < 0.01f);
     static bool On(Component c) => c.gameObject.activeSelf;
 

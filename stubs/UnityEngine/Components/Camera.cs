@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: Camera. Nothing is rendered; a camera converts between screen (pixels of
 // Screen.width x Screen.height), viewport (0..1) and world points from its transform. The game's cameras are
-// orthographic (half height orthographicSize), so a new camera starts orthographic; a perspective one uses
-// fieldOfView, with z the distance in front of the camera.
+// orthographic: the view is orthographicSize high on each side of the centre, at the screen's aspect.
 using System;
 
 namespace UnityEngine
@@ -20,18 +19,13 @@ namespace UnityEngine
             }
         }
 
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
-        public float fieldOfView { get; } = 60f;
 
         public float aspect => Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
 
-        float HalfHeight(float depth) =>
-            orthographic ? m_OrthographicSize : depth * (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
-
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            float h = HalfHeight(position.z);
+            float h = m_OrthographicSize;
             var local = new Vector3((position.x * 2f - 1f) * h * aspect, (position.y * 2f - 1f) * h, position.z);
             return transform.position + transform.rotation * local;
         }
@@ -41,7 +35,7 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             var local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float h = HalfHeight(local.z);
+            float h = m_OrthographicSize;
             if (h == 0f) return new Vector3(0.5f, 0.5f, local.z);
             return new Vector3(local.x / (h * aspect) * 0.5f + 0.5f, local.y / h * 0.5f + 0.5f, local.z);
         }
@@ -54,7 +48,7 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 
-        // True when the box overlaps what this camera shows (the viewport square, in front of the camera).
+        // True when the box overlaps what this camera shows (the viewport square).
         internal bool Sees(Bounds b)
         {
             float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
@@ -62,7 +56,6 @@ namespace UnityEngine
             for (int i = 0; i < 4; i++)
             {
                 var v = WorldToViewportPoint(new Vector3((i & 1) == 0 ? lo.x : hi.x, (i & 2) == 0 ? lo.y : hi.y, b.center.z));
-                if (!orthographic && v.z <= 0f) return false;
                 minX = Math.Min(minX, v.x); maxX = Math.Max(maxX, v.x);
                 minY = Math.Min(minY, v.y); maxY = Math.Max(maxY, v.y);
             }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Collider2D, CircleCollider2D and Collision2D. Shapes are circles; a plain
-// Collider2D is a point at its offset (the game's colliders are circles). Physics2D uses them.
+// Stand-in for the Unity engine: Collider2D, CircleCollider2D and Collision2D. Shapes are circles centred on
+// their object; a plain Collider2D is a point (the game's colliders are circles). Physics2D uses them.
 using System;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; }
 
         public Rigidbody2D attachedRigidbody
         {
@@ -22,14 +21,7 @@ namespace UnityEngine
             }
         }
 
-        internal Vector2 worldCenter
-        {
-            get
-            {
-                var t = transform;
-                return (Vector2)(t.position + t.rotation * Vector3.Scale((Vector3)offset, t.lossyScale));
-            }
-        }
+        internal Vector2 worldCenter => transform.position;
 
         internal virtual float worldRadius => 0f;
 

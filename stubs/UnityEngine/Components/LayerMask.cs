@@ -21,34 +21,19 @@ namespace UnityEngine
             {
                 if (names != null) return names;
                 var table = new string[32];
-                var path = Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.txt");
-                if (File.Exists(path))
+                foreach (var raw in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.txt")))
                 {
-                    foreach (var raw in File.ReadAllLines(path))
-                    {
-                        var line = raw.Trim();
-                        if (line.Length == 0 || line[0] == '#') continue;
-                        int space = line.IndexOf(' ');
-                        if (space > 0 && int.TryParse(line.Substring(0, space), out int index) && index >= 0 && index < 32)
-                            table[index] = line.Substring(space + 1).Trim();
-                    }
-                }
-                else
-                {
-                    // Unity's built-in layers, when the settings file is missing.
-                    table[0] = "Default"; table[1] = "TransparentFX"; table[2] = "Ignore Raycast"; table[4] = "Water"; table[5] = "UI";
+                    var line = raw.Trim();
+                    if (line.Length == 0 || line[0] == '#') continue;
+                    int space = line.IndexOf(' ');
+                    if (space > 0 && int.TryParse(line.Substring(0, space), out int index) && index >= 0 && index < 32)
+                        table[index] = line.Substring(space + 1).Trim();
                 }
                 return names = table;
             }
         }
 
-        public static int NameToLayer(string layerName)
-        {
-            var table = Names;
-            for (int i = 0; i < table.Length; i++)
-                if (table[i] != null && table[i] == layerName) return i;
-            return -1;
-        }
+        public static int NameToLayer(string layerName) => Array.IndexOf(Names, layerName);
 
         public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? Names[layer] ?? "" : "";
 

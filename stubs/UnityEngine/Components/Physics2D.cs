@@ -24,9 +24,6 @@ namespace UnityEngine
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
 
-        // The game's arena has no gravity (a top-down space shooter).
-        public static Vector2 gravity { get; } = Vector2.zero;
-
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>(PairComparer.Instance);
         static readonly List<(ParticleSystem ps, GameObject other, int events)> queuedParticleHits = new List<(ParticleSystem, GameObject, int)>();
         static readonly Dictionary<ParticleSystem, Dictionary<GameObject, int>> particleHits =

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Renderer, SpriteRenderer, LineRenderer and TrailRenderer. Nothing is drawn;
 // they keep what the scripts set. isVisible is true while the renderer is on, its object active and its
 // bounds inside the main camera's view. Without sprite art, a sprite's bounds are a unit square scaled by
-// the object's lossyScale; a line's bounds enclose its points.
+// the object's lossyScale; a line's bounds enclose its (world) points.
 using System;
 
 namespace UnityEngine
@@ -66,7 +66,6 @@ namespace UnityEngine
         Vector3[] m_Positions = { Vector3.zero, new Vector3(0f, 0f, 1f) };
 
         public float widthMultiplier { get; set; } = 1f;
-        public bool useWorldSpace { get; } = true;
 
         public void SetPosition(int index, Vector3 position)
         {
@@ -85,19 +84,15 @@ namespace UnityEngine
             get
             {
                 if (m_Positions.Length == 0) return new Bounds(transform.position, Vector3.zero);
-                Vector3 lo = World(m_Positions[0]), hi = lo;
+                Vector3 lo = m_Positions[0], hi = lo;
                 foreach (var p in m_Positions)
                 {
-                    var w = World(p);
-                    lo = Vector3.Min(lo, w);
-                    hi = Vector3.Max(hi, w);
+                    lo = Vector3.Min(lo, p);
+                    hi = Vector3.Max(hi, p);
                 }
                 return new Bounds((lo + hi) * 0.5f, hi - lo);
             }
         }
-
-        Vector3 World(Vector3 p) =>
-            useWorldSpace ? p : transform.position + transform.rotation * Vector3.Scale(p, transform.lossyScale);
     }
 
     public sealed class TrailRenderer : Renderer

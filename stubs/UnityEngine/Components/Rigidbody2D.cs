@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Rigidbody2D and ForceMode2D. Plain integration, once a frame in
 // Physics2D.Step: Force adds F/m*dt to the velocity at the next step (Unity accumulates forces until the
 // simulation runs), Impulse adds F/m at once; torque turns by torque/inertia (radians, shown in degrees).
-// The body then moves its transform by velocity*dt and turns it by angularVelocity*dt. No collision response.
+// The body then moves its transform by velocity*dt and turns it by angularVelocity*dt. No gravity (the game's
+// arena has none) and no collision response.
 using System;
 
 namespace UnityEngine
@@ -25,7 +26,6 @@ namespace UnityEngine
         public Vector2 velocity { get => m_Velocity; set => m_Velocity = value; }
         public float angularVelocity { get => m_AngularVelocity; set => m_AngularVelocity = value; }
         public float mass { get => m_Mass; set => m_Mass = Math.Clamp(value, 0.0001f, 1000000f); }
-        public float gravityScale { get; } = 1f;
         public bool isKinematic { get; set; }
 
         // Unity computes it from the colliders: a disc m*r^2/2 for this body's circle, a unit disc without one.
@@ -68,7 +68,7 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                m_Velocity += (pendingForce / m_Mass + Physics2D.gravity * gravityScale) * dt;
+                m_Velocity += pendingForce / m_Mass * dt;
                 m_AngularVelocity += pendingTorque / inertia * Rad2Deg * dt;
             }
             pendingForce = Vector2.zero;
