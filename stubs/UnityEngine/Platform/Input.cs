@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Input (keys by KeyCode and by Unity's key names, mouse buttons and position,
-// axes). The host sets the state through Host.SetKey/SetMouseButton/SetMousePosition/SetAxis; "down" and "up" last one frame.
+// axes). The host sets the state through Host.SetKey/SetMouseButton/SetMousePosition/SetAxis; "down" lasts one frame.
 using System;
 using System.Collections.Generic;
 
@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly string[] frameAxes = { "Mouse ScrollWheel", "Mouse X", "Mouse Y" };
         static Dictionary<string, KeyCode> names;
@@ -33,7 +33,7 @@ namespace UnityEngine
         internal static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && held.Add(key)) down.Add(key);
-            else if (!pressed && held.Remove(key)) up.Add(key);
+            else if (!pressed) held.Remove(key);
         }
 
         internal static void SetAxis(string axisName, float value) => axes[axisName] = value;
@@ -41,14 +41,13 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             down.Clear();
-            up.Clear();
             foreach (string a in frameAxes) axes.Remove(a);
             GUI.EndFrame();
         }
 
         internal static void ResetState()
         {
-            held.Clear(); down.Clear(); up.Clear(); axes.Clear();
+            held.Clear(); down.Clear(); axes.Clear();
             mousePosition = Vector3.zero;
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.PlayerPrefs. Kept in memory; when the host names a file
 // (Host.SetPrefsFile) it is read from there and Save writes it back. File format, one pref a line:
-// "int|float|string <TAB> key <TAB> value", with \\, \t, \n and \r escaped in keys and values.
+// "int|float <TAB> key <TAB> value", with \\, \t, \n and \r escaped in keys.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,9 +25,9 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var p in prefs)
             {
-                string kind = p.Value is int ? "int" : p.Value is float ? "float" : "string";
-                string value = p.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(p.Value, CultureInfo.InvariantCulture);
-                sb.Append(kind).Append('\t').Append(Escape(p.Key)).Append('\t').Append(Escape(value)).Append('\n');
+                string kind = p.Value is float ? "float" : "int";
+                string value = ((IFormattable)p.Value).ToString(p.Value is float ? "R" : null, CultureInfo.InvariantCulture);
+                sb.Append(kind).Append('\t').Append(Escape(p.Key)).Append('\t').Append(value).Append('\n');
             }
             string dir = Path.GetDirectoryName(Path.GetFullPath(file));
             Directory.CreateDirectory(dir);
@@ -43,13 +43,9 @@ namespace UnityEngine
             {
                 string[] parts = line.Split('\t');
                 if (parts.Length != 3) continue;
-                string key = Unescape(parts[1]), value = Unescape(parts[2]);
-                switch (parts[0])
-                {
-                    case "int": if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) prefs[key] = i; break;
-                    case "float": if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) prefs[key] = f; break;
-                    case "string": prefs[key] = value; break;
-                }
+                string key = Unescape(parts[1]), value = parts[2];
+                if (parts[0] == "int" && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) prefs[key] = i;
+                else if (parts[0] == "float" && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) prefs[key] = f;
             }
         }
 
