@@ -39,7 +39,6 @@ namespace Example
         {
             var image = UI<Image>(name, parent, position);
             var b = image.gameObject.AddComponent<Button>();
-            b.targetGraphic = image;
             UI<Text>("Text", b.transform).text = name;
             if (onClick != null) b.onClick.AddListener(onClick);
             return b;

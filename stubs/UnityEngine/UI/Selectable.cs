@@ -17,18 +17,10 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour, IMoveHandler
     {
         [SerializeField] bool m_Interactable = true;
-        [SerializeField] Graphic m_TargetGraphic;
         [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { set => m_TargetGraphic = value; }
         public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
-
-        // The editor gives a new Selectable the Graphic on its object as target; so does the stand-in.
-        protected virtual void Awake()
-        {
-            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
-        }
 
         /// <summary>interactable, and no enabled CanvasGroup on this object or a parent forbids interaction.</summary>
         public virtual bool IsInteractable()
@@ -46,7 +38,7 @@ namespace UnityEngine.UI
         /// The active, interactable Selectable that best lies along dir from this one (Unity's automatic
         /// navigation score: distance along dir over squared distance), or null.
         /// </summary>
-        public Selectable FindSelectable(Vector3 dir)
+        Selectable FindSelectable(Vector3 dir)
         {
             dir = dir.normalized;
             Vector3 from = transform.position;
@@ -64,23 +56,20 @@ namespace UnityEngine.UI
             return best;
         }
 
-        public virtual Selectable FindSelectableOnLeft() => FindSelectable(transform.rotation * Vector3.left);
-        public virtual Selectable FindSelectableOnRight() => FindSelectable(transform.rotation * Vector3.right);
-        public virtual Selectable FindSelectableOnUp() => FindSelectable(transform.rotation * Vector3.up);
-        public virtual Selectable FindSelectableOnDown() => FindSelectable(transform.rotation * Vector3.down);
-
         /// <summary>Moves the event data's selection to the Selectable found in moveDir, if any.</summary>
         public virtual void OnMove(AxisEventData eventData)
         {
-            Selectable next = null;
+            Vector3 dir;
             switch (eventData.moveDir)
             {
-                case MoveDirection.Left: next = FindSelectableOnLeft(); break;
-                case MoveDirection.Right: next = FindSelectableOnRight(); break;
-                case MoveDirection.Up: next = FindSelectableOnUp(); break;
-                case MoveDirection.Down: next = FindSelectableOnDown(); break;
+                case MoveDirection.Left: dir = Vector3.left; break;
+                case MoveDirection.Right: dir = Vector3.right; break;
+                case MoveDirection.Up: dir = Vector3.up; break;
+                case MoveDirection.Down: dir = Vector3.down; break;
+                default: return;
             }
-            if (next != null && next.IsActive()) eventData.selectedObject = next.gameObject;
+            var next = FindSelectable(transform.rotation * dir);
+            if (next != null) eventData.selectedObject = next.gameObject;
         }
     }
 
