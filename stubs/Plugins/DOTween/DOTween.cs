@@ -22,7 +22,6 @@ namespace DG.Tweening
     {
         internal float duration;
         internal float elapsed;
-        internal bool isPlaying = true;
         internal bool begun, isComplete;
         /// <summary>A tween bound to a Unity object stops when that object is destroyed.</summary>
         internal Object target;
@@ -84,8 +83,8 @@ namespace DG.Tweening
     /// <summary>Moves a transform through random offsets that shrink over the duration (fadeOut) and ends where it started.</summary>
     internal sealed class ShakeTweener : Tweener
     {
-        internal readonly Transform transform;
-        internal readonly bool rotation;
+        private readonly Transform transform;
+        private readonly bool rotation;
         private readonly float strength, randomness;
         private readonly int vibrato;
         private readonly bool fadeOut;
@@ -200,8 +199,7 @@ namespace DG.Tweening
         {
             foreach (var t in tweens.ToArray())
             {
-                if (!t.isPlaying) continue;
-                if (t.TargetGone || t.Advance(dt) >= 0f || t.isComplete) tweens.Remove(t);
+                if (t.TargetGone || t.Advance(dt) >= 0f) tweens.Remove(t);
             }
         }
     }
@@ -218,11 +216,8 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static T Play<T>(this T t) where T : Tween
-        {
-            t.isPlaying = true;
-            return t;
-        }
+        /// <summary>Tweens play from creation, as DOTween's autoplay does; Play keeps them playing.</summary>
+        public static T Play<T>(this T t) where T : Tween => t;
     }
 
     public static class ShortcutExtensions

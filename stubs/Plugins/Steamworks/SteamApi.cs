@@ -212,18 +212,11 @@ namespace Steamworks
             if (b == null)
                 return CallbackDispatcher.PostCallResult(new LeaderboardScoreUploaded_t { m_nScore = nScore });
 
+            // ForceUpdate (the only method the game uses): the score replaces the user's entry.
             var old = b.entries.FirstOrDefault(e => e.steamId == S.steamId);
-            bool replace = eLeaderboardUploadScoreMethod switch
-            {
-                ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodForceUpdate => true,
-                _ => false,
-            };
-            bool changed = replace && (old == null || old.score != nScore);
-            if (replace)
-            {
-                int n = Math.Max(0, Math.Min(cScoreDetailsCount, pScoreDetails?.Length ?? 0));
-                S.SetEntry(b, S.steamId, nScore, (pScoreDetails ?? new int[0]).Take(n).ToArray());
-            }
+            bool changed = old == null || old.score != nScore;
+            int n = Math.Max(0, Math.Min(cScoreDetailsCount, pScoreDetails?.Length ?? 0));
+            S.SetEntry(b, S.steamId, nScore, (pScoreDetails ?? new int[0]).Take(n).ToArray());
             return CallbackDispatcher.PostCallResult(new LeaderboardScoreUploaded_t
             {
                 m_bSuccess = 1,
@@ -233,7 +226,7 @@ namespace Steamworks
             });
         }
 
-        /// <summary>GlobalAroundUser: the user's rank + start .. + end.</summary>
+        /// <summary>GlobalAroundUser (the only request the game makes): the user's rank + start .. + end.</summary>
         public static SteamAPICall_t DownloadLeaderboardEntries(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardDataRequest eLeaderboardDataRequest, int nRangeStart, int nRangeEnd)
         {
             S.RequireInit();
@@ -241,19 +234,9 @@ namespace Steamworks
             if (b == null)
                 return CallbackDispatcher.PostCallResult(new LeaderboardScoresDownloaded_t(), true);
 
-            var ranked = b.Ranked();
-            IEnumerable<S.Entry> picked;
-            switch (eLeaderboardDataRequest)
-            {
-                case ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser:
-                    int rank = b.RankOf(S.steamId);
-                    picked = rank == 0 ? Enumerable.Empty<S.Entry>() : ranked.Where((e, i) => i + 1 >= rank + nRangeStart && i + 1 <= rank + nRangeEnd);
-                    break;
-                default:
-                    picked = Enumerable.Empty<S.Entry>();
-                    break;
-            }
-            var list = S.Snapshot(b, picked.ToList());
+            int rank = b.RankOf(S.steamId);
+            var picked = rank == 0 ? new List<S.Entry>() : b.Ranked().Where((e, i) => i + 1 >= rank + nRangeStart && i + 1 <= rank + nRangeEnd).ToList();
+            var list = S.Snapshot(b, picked);
             return CallbackDispatcher.PostCallResult(new LeaderboardScoresDownloaded_t
             {
                 m_hSteamLeaderboardEntries = S.StoreDownload(list),
