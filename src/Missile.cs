@@ -178,10 +178,11 @@ public class Missile : MonoBehaviour, IColorable
             }
             else if (otherLayer == LayerMask.NameToLayer("Len"))
             {
-                // Passing a Len recolors the missile and it keeps flying; return skips the
-                // explosion and deactivation.
+                // Passing a Len recolors the missile and it keeps flying, still able to hit; return
+                // skips the explosion and deactivation.
                 ColorPole otherPole = other.transform.parent.GetComponent<ColorPole>();
                 Colorize(otherPole.color, otherPole.colorKey);
+                hasCollided = false;
                 return;
             }
 

@@ -134,6 +134,8 @@ namespace Tests
             Assert.True(heal == null && arcs[1].health > 50);
             var m = Missiles(mbc).Single(x => x.gameObject.activeSelf && x.visual.activeSelf);
             Assert.True(m.key == pole.colorKey && m.color == pole.color);
+            m.transform.position = rock.transform.position; Host.Step();
+            Assert.True(rock.health < 70 && !m.visual.activeSelf);
             NoExceptions();
         }
     }
