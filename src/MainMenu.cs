@@ -300,10 +300,10 @@ public class MainMenu : MonoBehaviour
 
     public void Play()
     {
-        // The load starts one second after Play; once loading exists, further calls do not start
-        // another.
-        if (loading == null)
-            Invoke("LaunchLoad", 1);
+        // The load starts one second after Play; once it is queued, further calls change nothing.
+        if (loading != null || IsInvoking("LaunchLoad"))
+            return;
+        Invoke("LaunchLoad", 1);
 
         // No recorded games means the tutorial is forced on.
         if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("GameCount", 0) == 0)

@@ -132,8 +132,8 @@ namespace Tests
             ObscuredPrefs.SetInt("GameCount", 1);
             Menu();
             var m = M;
-            Click("Play");
-            Assert.Equal(("P1", "", false), (m.playersMouseTextIndicator.text, m.playersGPTextIndicator.text, S.isTutorial));
+            Click("Play"); Click("Tutorial");
+            Assert.Equal(("P1", "", true), (m.playersMouseTextIndicator.text, m.playersGPTextIndicator.text, S.isTutorial));
             RunFor(0.9f);
             Assert.False(m.PAKLabel.activeInHierarchy);
             RunFor(0.2f);
@@ -149,7 +149,7 @@ namespace Tests
 
         [Theory]
         [InlineData(1, "P1GP", "", "P1")]
-        [InlineData(1, "Coop", "P1", "P2")]
+        [InlineData(1, "Coop Play", "P1", "P2")]
         [InlineData(1, "Coop P1GP", "P2", "P1")]
         [InlineData(2, "Coop P2GP", "", "P1 + P2")]
         [InlineData(2, "Coop Toxic P2GP Tutorial", "", "P1")]

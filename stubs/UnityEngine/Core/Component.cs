@@ -72,6 +72,7 @@ namespace UnityEngine
             else if (!m_Destroyed) m_Invokes.Add((methodName, Time.s_Time + time, m));
         }
 
+        public bool IsInvoking(string methodName) => m_Invokes.Exists(i => i.name == methodName);
         public void CancelInvoke() => m_Invokes.Clear();
         public void CancelInvoke(string methodName) => m_Invokes.RemoveAll(i => i.name == methodName);
     }
