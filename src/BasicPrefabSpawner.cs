@@ -28,9 +28,8 @@ public class BasicPrefabSpawner : MonoBehaviour
         spawnTimer.Update();
         if (spawnTimer.isFinished)
         {
-            // A maxSpawnCount of 0 or less means no limit. Because of <=, a limit of 3 yields 4
-            // spawns (counts 0 to 3).
-            if (spawnCount <= maxSpawnCount || maxSpawnCount <= 0)
+            // A maxSpawnCount of 0 or less means no limit.
+            if (spawnCount < maxSpawnCount || maxSpawnCount <= 0)
             {
                 // The offset is along spawnPoint.up, anywhere within ±randomYMaxOffset.
                 GameObject g = Instantiate(prefab, spawnPoint.position + Random.Range(-randomYMaxOffset, randomYMaxOffset) * spawnPoint.up, spawnPoint.rotation) as GameObject;

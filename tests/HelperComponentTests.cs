@@ -105,7 +105,7 @@ public class HelperComponentTests : GameTest
         p.SetActive(true);
         RunFor(2.5f);
         var shots = Object.FindObjectsOfType<Rigidbody2D>();
-        Assert.Equal((3, 12), (shots.Length, s.spawnVFX.emittedCount));
+        Assert.Equal((2, 8), (shots.Length, s.spawnVFX.emittedCount));
         foreach (var r in shots) { Assert.True(r.velocity.y > 0.99f); Assert.InRange(r.transform.position.x, -0.5f, 0.5f); }
         RunFor(2.2f);
         Assert.Empty(Object.FindObjectsOfType<Rigidbody2D>());
