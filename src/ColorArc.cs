@@ -46,6 +46,7 @@ public class ColorArc : MonoBehaviour, IDamageable
         health = Mathf.Max(health - damage, 0);
         hasBeenDirectHit = true;
         ScoreManager.ResetNoHitMultiplier();
+        Common.IFXManager.screenDamage.FadeIn();
     }
 
     public void HealDamage(float heal)

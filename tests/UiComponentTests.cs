@@ -46,7 +46,7 @@ public class UiComponentTests : GameTest
         LoadMain();
         var f = Common.IFXManager.screenDamage;
         var (cg, max) = (f.GetComponent<CanvasGroup>(), 0f);
-        f.FadeIn();
+        Common.playerController.arcs[0].TakeDamage(1);
         for (int i = 0; i < 120; i++) { Host.Step(); max = Mathf.Max(max, cg.alpha); }
         Assert.True(max >= 0.45f && max <= 0.5f && cg.alpha < 0.01f);
         var d = With<UIDelayedCrossFadeAlpha>(Make<Image>());
