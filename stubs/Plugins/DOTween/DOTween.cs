@@ -87,12 +87,11 @@ namespace DG.Tweening
         private readonly bool rotation;
         private readonly float strength, randomness;
         private readonly int vibrato;
-        private readonly bool fadeOut;
         private Vector3 startPosition;
         private Quaternion startRotation;
         private Vector3[] points;
 
-        internal ShakeTweener(Transform transform, bool rotation, float duration, float strength, int vibrato, float randomness, bool fadeOut)
+        internal ShakeTweener(Transform transform, bool rotation, float duration, float strength, int vibrato, float randomness)
         {
             this.transform = transform;
             target = transform;
@@ -101,7 +100,6 @@ namespace DG.Tweening
             this.strength = strength;
             this.vibrato = Mathf.Max(1, vibrato);
             this.randomness = randomness;
-            this.fadeOut = fadeOut;
         }
 
         internal override void Begin()
@@ -112,7 +110,7 @@ namespace DG.Tweening
             Vector3 dir = Quaternion.Euler(Random.Range(0f, 360f), Random.Range(0f, 360f), Random.Range(0f, 360f)) * Vector3.right;
             for (int k = 1; k <= vibrato; k++)
             {
-                float size = fadeOut ? strength * (1f - (float)(k - 1) / vibrato) : strength;
+                float size = strength * (1f - (float)(k - 1) / vibrato);
                 points[k] = dir * size;
                 dir = Quaternion.Euler(Random.Range(-randomness, randomness), Random.Range(-randomness, randomness), Random.Range(-randomness, randomness)) * -dir;
             }
@@ -223,9 +221,9 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         public static Tweener DOShakePosition(this Camera target, float duration, float strength, int vibrato, float randomness, bool fadeOut)
-            => (Tweener)DOTween.Add(new ShakeTweener(target.transform, false, duration, strength, vibrato, randomness, fadeOut));
+            => (Tweener)DOTween.Add(new ShakeTweener(target.transform, false, duration, strength, vibrato, randomness));
 
         public static Tweener DOShakeRotation(this Transform target, float duration, float strength, int vibrato, float randomness, bool fadeOut)
-            => (Tweener)DOTween.Add(new ShakeTweener(target, true, duration, strength, vibrato, randomness, fadeOut));
+            => (Tweener)DOTween.Add(new ShakeTweener(target, true, duration, strength, vibrato, randomness));
     }
 }

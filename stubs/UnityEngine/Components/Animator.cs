@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         [NonSerialized] string m_State;
 
-        public float speed { get; set; } = 1f;
-
         public void Play(string stateName) => m_State = stateName;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(m_State);

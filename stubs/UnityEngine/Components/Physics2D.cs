@@ -21,15 +21,12 @@ namespace UnityEngine
 
     public class Physics2D
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>(PairComparer.Instance);
         static readonly List<(ParticleSystem ps, GameObject other, int events)> queuedParticleHits = new List<(ParticleSystem, GameObject, int)>();
         static readonly Dictionary<ParticleSystem, Dictionary<GameObject, int>> particleHits =
             new Dictionary<ParticleSystem, Dictionary<GameObject, int>>(ReferenceEqualityComparer.Instance);
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             var best = default(RaycastHit2D);
             foreach (var hit in Cast(origin, direction, distance, layerMask))
@@ -37,10 +34,10 @@ namespace UnityEngine
             return best;
         }
 
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask) =>
             Cast(origin, direction, distance, layerMask).OrderBy(h => h.distance).ToArray();
 
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
         {
             var found = new List<Collider2D>();
             foreach (var c in ActiveColliders())

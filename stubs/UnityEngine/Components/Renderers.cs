@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Renderer, SpriteRenderer, LineRenderer and TrailRenderer. Nothing is drawn;
 // they keep what the scripts set. isVisible is true while the renderer is on, its object active and its
-// bounds inside the main camera's view. Without sprite art, a sprite's bounds are a unit square scaled by
-// the object's lossyScale; a line's bounds enclose its (world) points.
+// bounds inside the main camera's view. Without sprite art, a renderer's bounds are a unit square scaled by
+// the object's lossyScale.
 using System;
 
 namespace UnityEngine
@@ -36,7 +36,7 @@ namespace UnityEngine
             }
         }
 
-        public virtual Bounds bounds
+        public Bounds bounds
         {
             get
             {
@@ -78,21 +78,6 @@ namespace UnityEngine
         }
 
         public Vector3 GetPosition(int index) => m_Positions[index];
-
-        public override Bounds bounds
-        {
-            get
-            {
-                if (m_Positions.Length == 0) return new Bounds(transform.position, Vector3.zero);
-                Vector3 lo = m_Positions[0], hi = lo;
-                foreach (var p in m_Positions)
-                {
-                    lo = Vector3.Min(lo, p);
-                    hi = Vector3.Max(hi, p);
-                }
-                return new Bounds((lo + hi) * 0.5f, hi - lo);
-            }
-        }
     }
 
     public sealed class TrailRenderer : Renderer

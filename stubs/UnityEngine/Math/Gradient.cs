@@ -1,11 +1,9 @@
-// Stand-in for the Unity engine: UnityEngine.Gradient with GradientColorKey, GradientAlphaKey and GradientMode
-// (colour and alpha keys evaluated separately, blended linearly between keys or held in Fixed mode).
+// Stand-in for the Unity engine: UnityEngine.Gradient with GradientColorKey and GradientAlphaKey
+// (colour and alpha keys evaluated separately, blended linearly between keys).
 using System;
 
 namespace UnityEngine
 {
-    public enum GradientMode { Blend = 0, Fixed = 1 }
-
     [Serializable]
     public struct GradientColorKey
     {
@@ -27,8 +25,6 @@ namespace UnityEngine
     {
         GradientColorKey[] m_ColorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
         GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
-
-        public GradientMode mode { get; } = GradientMode.Blend;
 
         public GradientColorKey[] colorKeys
         {
@@ -73,7 +69,6 @@ namespace UnityEngine
             {
                 float t1 = time(keys[i]);
                 if (t > t1) continue;
-                if (mode == GradientMode.Fixed) return color(keys[i]);
                 float t0 = time(keys[i - 1]);
                 return Color.LerpUnclamped(color(keys[i - 1]), color(keys[i]), t1 > t0 ? (t - t0) / (t1 - t0) : 1f);
             }
