@@ -179,12 +179,6 @@ namespace Steamworks
                 s.floatValue = 0f;
                 s.rateCount = s.rateLength = 0;
             }
-            if (bAchievementsToo)
-                foreach (var a in S.achievements.Values)
-                {
-                    a.achieved = a.toStore = false;
-                    a.unlockTime = 0;
-                }
             return true;
         }
 
@@ -215,8 +209,7 @@ namespace Steamworks
             // ForceUpdate (the only method the game uses): the score replaces the user's entry.
             var old = b.entries.FirstOrDefault(e => e.steamId == S.steamId);
             bool changed = old == null || old.score != nScore;
-            int n = Math.Max(0, Math.Min(cScoreDetailsCount, pScoreDetails?.Length ?? 0));
-            S.SetEntry(b, S.steamId, nScore, (pScoreDetails ?? new int[0]).Take(n).ToArray());
+            S.SetEntry(b, S.steamId, nScore);
             return CallbackDispatcher.PostCallResult(new LeaderboardScoreUploaded_t
             {
                 m_bSuccess = 1,
@@ -251,8 +244,6 @@ namespace Steamworks
             if (!S.downloads.TryGetValue(hSteamLeaderboardEntries, out var list) || index < 0 || index >= list.Count) return false;
             var e = list[index];
             pLeaderboardEntry = new LeaderboardEntry_t { m_steamIDUser = new CSteamID(e.SteamId), m_nGlobalRank = e.Rank, m_nScore = e.Score };
-            if (pDetails != null)
-                Array.Copy(e.Details, pDetails, Math.Max(0, Math.Min(Math.Min(cDetailsMax, pDetails.Length), e.Details.Length)));
             return true;
         }
     }

@@ -3,10 +3,10 @@
 //
 // Test control (SteamStandIn):
 //   Reset()                                     client stopped (the default: SteamAPI.Init fails), all data and callbacks dropped
-//   Start(appId, owned, personaName, steamId)   the Steam client runs, logged in as that user; Init succeeds when owned
+//   Start(appId, personaName)                   the Steam client runs, logged in as that user, and owns the game: Init succeeds
 //   SetStat(name, int|float)                    defines a stat of the game's Steam app (and sets its value)
 //   SetAchievement(name, achieved, unlockTime)  defines an achievement (unlockTime in Unix seconds)
-//   AddLeaderboard(name), AddLeaderboardEntry(name, steamId, score, details...)
+//   AddLeaderboard(name), AddLeaderboardEntry(name, steamId, score)
 //   StatsResult                                 the result RequestCurrentStats answers (OK; InvalidState = partly validated, still loaded)
 //   Post(callback)                              delivers a Steam event (e.g. one for another game) on the next RunCallbacks
 //   readers: GetStatInt, GetStatFloat, IsAchieved, StoreStatsCount, GetLeaderboardEntries(name) (ranked), LastOverlayPage
@@ -26,7 +26,6 @@ namespace Steamworks
             public ulong SteamId;
             public int Score;
             public int Rank;
-            public int[] Details;
         }
 
         internal sealed class Stat
@@ -48,7 +47,6 @@ namespace Steamworks
         {
             public ulong steamId;
             public int score;
-            public int[] details;
             public long order;
         }
 
@@ -68,10 +66,10 @@ namespace Steamworks
             }
         }
 
-        private static bool running, owned;
+        private static bool running;
         internal static uint appId;
         internal static string personaName;
-        internal static ulong steamId;
+        internal const ulong steamId = 76561197960265729UL;
         internal static bool initialized, statsReceived;
         internal static readonly Dictionary<string, Stat> stats = new Dictionary<string, Stat>();
         internal static readonly Dictionary<string, Ach> achievements = new Dictionary<string, Ach>();
@@ -88,10 +86,9 @@ namespace Steamworks
 
         public static void Reset()
         {
-            running = owned = false;
+            running = false;
             appId = 0;
             personaName = null;
-            steamId = 0;
             initialized = statsReceived = false;
             stats.Clear();
             achievements.Clear();
@@ -104,13 +101,11 @@ namespace Steamworks
             SteamManager.ResetInstance();
         }
 
-        public static void Start(uint appId, bool owned = true, string personaName = "Player", ulong steamId = 76561197960265729UL)
+        public static void Start(uint appId, string personaName = "Player")
         {
             running = true;
-            SteamStandIn.owned = owned;
             SteamStandIn.appId = appId;
             SteamStandIn.personaName = personaName;
-            SteamStandIn.steamId = steamId;
         }
 
         public static void SetStat(string name, int value) => stats[name] = new Stat { intValue = value };
@@ -128,10 +123,10 @@ namespace Steamworks
         }
 
         /// <summary>Sets a user's entry (replacing any), creating the leaderboard if needed.</summary>
-        public static void AddLeaderboardEntry(string name, ulong steamId, int score, params int[] details)
+        public static void AddLeaderboardEntry(string name, ulong steamId, int score)
         {
             AddLeaderboard(name);
-            SetEntry(FindBoard(name), steamId, score, details);
+            SetEntry(FindBoard(name), steamId, score);
         }
 
         public static IReadOnlyList<LeaderboardEntry> GetLeaderboardEntries(string name)
@@ -143,19 +138,18 @@ namespace Steamworks
         internal static Board FindBoard(string name) => boards.FirstOrDefault(b => b.name == name);
         internal static Board FindBoard(SteamLeaderboard_t handle) => boards.FirstOrDefault(b => b.handle == handle);
 
-        internal static void SetEntry(Board b, ulong id, int score, int[] details)
+        internal static void SetEntry(Board b, ulong id, int score)
         {
             var e = b.entries.FirstOrDefault(x => x.steamId == id);
             if (e == null) b.entries.Add(e = new Entry { steamId = id });
             e.score = score;
-            e.details = details?.ToArray() ?? new int[0];
             e.order = ++lastOrder;
         }
 
         internal static List<LeaderboardEntry> Snapshot(Board b, IEnumerable<Entry> picked)
         {
             var ranked = b.Ranked();
-            return picked.Select(e => new LeaderboardEntry { SteamId = e.steamId, Score = e.score, Rank = ranked.IndexOf(e) + 1, Details = e.details.ToArray() }).ToList();
+            return picked.Select(e => new LeaderboardEntry { SteamId = e.steamId, Score = e.score, Rank = ranked.IndexOf(e) + 1 }).ToList();
         }
 
         internal static SteamLeaderboardEntries_t StoreDownload(List<LeaderboardEntry> list)
@@ -165,7 +159,7 @@ namespace Steamworks
             return h;
         }
 
-        internal static bool CanInit => running && owned;
+        internal static bool CanInit => running;
 
         internal static void RequireInit()
         {
