@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Host, the one static class that the example, the tests and tries call in place of
 // the Unity player. This is its core part (objects, frames, scenes, quitting). The platform part
-// (Platform/Host.Platform.cs) sets keys, mouse, axes, screen, platform, internet reachability, the Random seed, the
-// prefs file and the data path, and reads GUI labels; the particle part (Components/HostParticles.cs) queues
+// (Platform/Host.Platform.cs) sets keys, mouse, axes, platform, internet reachability, the Random seed and the prefs
+// file, and reads GUI labels; the particle part (Components/HostParticles.cs) queues
 // particle collisions.
 //
 //   Host.Reset();                                    fresh world (every test starts with it)
