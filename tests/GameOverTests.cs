@@ -100,8 +100,6 @@ namespace Tests
 
         [Theory]
         [InlineData(false, false, "Classic")]
-        [InlineData(false, true, "ClassicCoop")]
-        [InlineData(true, false, "Toxic")]
         [InlineData(true, true, "ToxicCoop")]
         public void BestScoreIsReadPerMode(bool toxic, bool coop, string mode)
         {

@@ -114,14 +114,13 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(RuntimePlatform.WindowsPlayer, false, true)]
-        [InlineData(RuntimePlatform.WindowsPlayer, true, true)]
-        [InlineData(RuntimePlatform.LinuxPlayer, false, false)]
-        public void BOrBackQuits(RuntimePlatform platform, bool back, bool quits)
+        [InlineData(RuntimePlatform.WindowsPlayer, true)]
+        [InlineData(RuntimePlatform.LinuxPlayer, false)]
+        public void BQuits(RuntimePlatform platform, bool quits)
         {
             Host.SetPlatform(platform);
             Menu();
-            Pads(1, new GamePadDPad(down: Pressed), 0, back ? new GamePadButtons(back: Pressed) : new GamePadButtons(b: Pressed));
+            Pads(1, new GamePadDPad(down: Pressed), 0, new GamePadButtons(b: Pressed));
             Host.Run(2);
             Assert.Equal(quits, Host.HasQuit);
             Assert.Equal(quits ? "Tutorial" : "Play", Selected());

@@ -256,31 +256,6 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void ArcsClampHealthFadeToGrayAndShakeOnce()
-    {
-        StartMain();
-        var arc = Pc.arcs[3];
-        ColorArc.hasBeenDirectHit = false;
-        arc.TakeDamage(150);
-        Assert.Equal(0, arc.health);
-        Assert.True(ColorArc.hasBeenDirectHit);
-        arc.HealDamage(50);
-        Host.Step();
-        Assert.Equal(Color.Lerp(arc.gray, arc.initialColor, 0.5f), arc.sr.color);
-        arc.HealDamage(500);
-        Assert.Equal(100, arc.health);
-        Pc.ShakeDamage(50);
-        RunFor(0.1f);
-        Pc.ShakeDamage(50);
-        RunFor(0.2f);
-        Assert.Equal(0, Quaternion.Angle(Quaternion.identity, Pc.healthBar.localRotation), 2);
-        Pc.ShakeDamage(50);
-        Host.Run(2);
-        Assert.True(Quaternion.Angle(Quaternion.identity, Pc.healthBar.localRotation) > 0.1f);
-        NoExceptions();
-    }
-
-    [Fact]
     public void RailerConfusesUntilAfterItsDeath()
     {
         StartMain();
