@@ -77,19 +77,7 @@ namespace Example
 
             var hazard = HazardPrefab();
             var classicPool = Obj("ClassicPool");
-            var ew = common.ew = classicPool.AddComponent<EnemyWaves>();
-            var hazards = NewSpawner("HazardSpawner", classicPool.transform, hazard, 5, 14, 1.5f, 6, new Tip("Shoot a hazard with the opposite colour to destroy it", 5));
-            var bonusHazards = NewSpawner("BonusHazardSpawner", classicPool.transform, hazard, 0, 14, 1, 10, new Tip("Bonus wave !", 3));
-            ew.waves = new[]
-            {
-                NewWave("Wave 1", 40, 1, new SubWave { name = "Hazards", spawner = hazards }),
-                NewWave("Wave 2", 40, 1, new SubWave { name = "Hazards", spawner = hazards, difficultyMultiplier = 1.5f }),
-            };
-            ew.waves[0].tips.Add(new Wave.TipTimeTuple(new Tip("Turn the ring toward the mouse and hold the left button to fire", 5), 0));
-            ew.bonusWaves = new[] { NewWave("Bonus Hazards", 15, 2, new SubWave { name = "Burst", spawner = bonusHazards, burst = 6, startPurcent = 0.1f }) };
-            ew.spawnHealthInterval = 15;
-            ew.preventSpawnHealthBossIntervals = new float[] { 20, 20, 20, 20 };
-            ew.maxDemoWave = 10;
+            var ew = common.ew = ClassicWaves(classicPool, hazard);
             ew.debugCurrentWave = UI<Text>("DebugWave", canvas, new Vector3(0, 500));
             var toxicPool = Obj("ToxicPool");
 
@@ -280,26 +268,6 @@ namespace Example
             sm.encouragmentsWords = new[] { "Nice !", "Great !", "Amazing !", "Superb !" };
             sm.encouragementDeployingSpeed = 5;
             return sm;
-        }
-
-        static GameObject HazardPrefab()
-        {
-            var h = Add<Hazard>("Hazard");
-            h.gameObject.layer = Layer("Hazard");
-            h.gameObject.AddComponent<Rigidbody2D>();
-            Circle(h.gameObject, 0.5f);
-            h.colorDisplays = new[] { h.gameObject.AddComponent<SpriteRenderer>() };
-            h.cosmeticVFX = new ParticleSystem[0];
-            h.health = 10;
-            h.points = 10;
-            h.initialVelocity = 2;
-            h.isRandomized = true;
-            h.initialTorque = new Range(-30, 30);
-            h.sizeRange = new Range(0.8f, 1.2f);
-            h.randVelRange = new Range(-0.5f, 0.5f);
-            OffScreenDisable(h.gameObject, h.colorDisplays[0], 10);
-            Host.MakePrefab(h.gameObject);
-            return h.gameObject;
         }
 
         static GameObject HealSourcePrefab()
