@@ -43,9 +43,8 @@ namespace Example
 
             var m = main.transform;
             var play = Btn("Play", m, new Vector3(0, 200), menu.Play);
-            Btn("Tutorial", m, new Vector3(0, 150), menu.PlayTutorial);
+            var tutorial = Btn("Tutorial", m, new Vector3(0, 150), menu.PlayTutorial);
             menu.singleButton = Btn("Single", m, new Vector3(-100, 100), () => menu.ToggleCoop(false));
-            menu.coopButton = Btn("Coop", m, new Vector3(100, 100), () => menu.ToggleCoop(true));
             menu.singleScroll = Obj("SingleScroll", m, new Vector3(-100, 80));
             menu.coopScroll = Obj("CoopScroll", m, new Vector3(100, 80), false);
             Btn("Classic", m, new Vector3(-100, 50), () => menu.ToggleToxic(false));
@@ -54,6 +53,8 @@ namespace Example
             menu.toxicScroll = Obj("ToxicScroll", m, new Vector3(100, 30), false);
 
             menu.coopCanvas = UI<CanvasGroup>("CoopCanvas", m);
+            // In the panel that MainMenu locks with no pad connected.
+            menu.coopButton = Btn("Coop", menu.coopCanvas.transform, new Vector3(100, 100), () => menu.ToggleCoop(true));
             menu.coopInputCanvas = UI<CanvasGroup>("CoopInputCanvas", menu.coopCanvas.transform, new Vector3(0, -50));
             menu.p1MouseIcon = Btn("P1Mouse", menu.coopCanvas.transform, new Vector3(-100, 0), () => menu.SetP1UseGP(false));
             menu.p1GPIcon = Btn("P1GP", menu.coopCanvas.transform, new Vector3(100, 0), () => menu.SetP1UseGP(true));
@@ -78,7 +79,7 @@ namespace Example
             menu.exitButton = Btn("Quit", m, new Vector3(0, -450), menu.Quit);
 
             var loading = Obj("Loading", canvas, default, false);
-            play.onClick.AddListener(() => loading.SetActive(true));
+            foreach (var b in new[] { play, tutorial }) b.onClick.AddListener(() => loading.SetActive(true));
             menu.playersMouseTextIndicator = UI<Text>("PlayersMouse", loading.transform, new Vector3(-100, 0));
             menu.playersGPTextIndicator = UI<Text>("PlayersGP", loading.transform, new Vector3(100, 0));
             menu.PAKLabel = UI<Text>("PressAnyKey", loading.transform, new Vector3(0, -100)).gameObject;

@@ -50,10 +50,10 @@ namespace Tests
             Menu();
             var m = M;
             Assert.Equal("1001 01", Devices());
-            Assert.False(m.p1GPIcon.interactable || m.coopCanvas.interactable || S.isCoop);
+            Assert.False(m.p1GPIcon.interactable || m.coopButton.IsInteractable() || S.isCoop);
             Pads(1);
             Host.Step();
-            Assert.True(m.p1GPIcon.interactable && m.coopCanvas.interactable);
+            Assert.True(m.p1GPIcon.interactable && m.coopButton.IsInteractable());
             Assert.Equal("1001 01", Devices());
             Pads(2);
             Host.Step();
@@ -161,7 +161,7 @@ namespace Tests
             foreach (var c in clicks.Split(' ')) Click(c);
             if (!clicks.EndsWith("Tutorial")) Click("Play");
             Assert.Equal((mouse, gp), (M.playersMouseTextIndicator.text, M.playersGPTextIndicator.text));
-            Assert.True(S.isTutorial && !S.isToxic);
+            Assert.True(S.isTutorial && !S.isToxic && M.playersGPTextIndicator.isActiveAndEnabled);
         }
 
         static string Fx()
