@@ -27,7 +27,14 @@ namespace Example
             common.bossExplosionFX = Add<ParticleSystem>("BossExplosion", vfx);
             common.healSource = HealSourcePrefab();
 
-            Cam("Main Camera", "MainCamera").gameObject.AddComponent<AudioListener>();
+            var cam = Cam("Main Camera", "MainCamera");
+            cam.gameObject.AddComponent<AudioListener>();
+            // The game opens wide and zooms in to the arena's size (10) with the radial blur pan.
+            cam.orthographicSize = 13;
+            var zoom = cam.gameObject.AddComponent<ZoomInStart>();
+            zoom.orthoSize = 10;
+            zoom.speed = 2;
+            zoom.panDelay = 0.5f;
             // Settings.RecallEAP finds the contrast filter on "UICamera"; IFXManager's filters sit beside it.
             var uiCam = Cam("UICamera").gameObject;
             uiCam.AddComponent<CameraFilterPack_Color_Contrast>();
@@ -36,6 +43,16 @@ namespace Example
             Add<SteamManager>("SteamManager");
 
             var canvas = Obj("Canvas").transform;
+            // Before the Player: the stand-in runs Updates in creation order, and a lens's key that
+            // PlayerController.Update sets must come after the selector's ChangeKey of the frame.
+            var selector = UI<UIColorSelector>("ColorSelector", canvas, new Vector3(0, -450));
+            selector.selector = UI<Image>("Selector", selector.transform);
+            selector.selector2 = UI<Image>("Selector2", selector.transform);
+            selector.minPos = Obj("MinPos", selector.transform, new Vector3(-270, 0)).transform;
+            selector.maxPos = Obj("MaxPos", selector.transform, new Vector3(270, 0)).transform;
+            selector.speed = 1;
+            selector.gamePadSpeed = 0.15f;
+
             var pc = common.pc = Player(canvas, common);
             common.mbc = MissileBase();
 
@@ -112,14 +129,6 @@ namespace Example
             msgRotate.enabled = false;
 
             common.swm = Add<SteamworksManager>("SteamworksManager");
-
-            var selector = UI<UIColorSelector>("ColorSelector", canvas, new Vector3(0, -450));
-            selector.selector = UI<Image>("Selector", selector.transform);
-            selector.selector2 = UI<Image>("Selector2", selector.transform);
-            selector.minPos = Obj("MinPos", selector.transform, new Vector3(-270, 0)).transform;
-            selector.maxPos = Obj("MaxPos", selector.transform, new Vector3(270, 0)).transform;
-            selector.speed = 1;
-            selector.gamePadSpeed = 0.15f;
 
             var health = UI<HealthBar>("HealthBar", pc.healthBar);
             health.heart = UI<Image>("Heart", health.transform, new Vector3(-200, 0));
@@ -307,7 +316,8 @@ namespace Example
             var hs = Add<HealSource>("HealSource");
             hs.gameObject.layer = Layer("Heal");
             hs.gameObject.AddComponent<SpriteRenderer>();
-            hs.gameObject.AddComponent<Rigidbody2D>();
+            // Heavy enough that Common.SpawnHealSource's impulse (10 to 50) leaves it some seconds in the arena.
+            hs.gameObject.AddComponent<Rigidbody2D>().mass = 10;
             Circle(hs.gameObject, 0.5f);
             hs.heal = Add<ParticleSystem>("HealBeam", hs.transform);
             hs.healRate = 20;

@@ -84,7 +84,7 @@ namespace Tests
             var mbc = Coop();
             var pc = Common.playerController;
             pc.arcHealthDamageExponent = 2; pc.arcs[1].TakeDamage(50); pc.isConfused = confused;
-            Pad(1, 1, rs: true); RunFor(2);
+            Pad(1, 1, rs: true); RunFor(5);
             Near(new Vector2(160 / 9f, 10), mbc.cursor.transform.position);
             Assert.Equal(324, mbc.missileBase.eulerAngles.z, 2);
             Pad(a: true); RunFor(1);
@@ -101,7 +101,7 @@ namespace Tests
         [Fact]
         public void MouseShotsActOnFirstTriggerByLayer()
         {
-            var mbc = Coop(pad: false);
+            var mbc = Coop(pad: false); RunFor(5);
             var hole = Haz<HBlackHole>("BlackHole", "Hole", -7.5f); hole.spears = new ParticleSystem[0];
             var rock = Haz<Hazard>("Hazard", "Rock", -6);
             var iron = Haz<Hazard>("Hazard", "Iron", -4.5f);

@@ -26,16 +26,14 @@ public class EffectsTests : GameTest
         Assert.True(first == fx.currentFX && fx.complementGlitchFX.Count(f => f.enabled) == 1 && fx.glitchFX.enabled == !eap);
         fx.DeactivateRandomGlitchFX();
         Assert.True(fx.currentFX == null && !fx.complementGlitchFX.Append(fx.glitchFX).Any(f => f.enabled));
-        var z = Camera.main.gameObject.AddComponent<ZoomInStart>();
-        (z.orthoSize, z.speed, z.panDelay) = (5, 2, 1);
-        RunFor(0.9f);
-        Assert.True(!fx.radialBlur.enabled && Camera.main.orthographicSize == 10);
+        RunFor(0.4f);
+        Assert.True(!fx.radialBlur.enabled && Camera.main.orthographicSize == 13);
         RunFor(1.1f);
         Assert.Equal(!eap, fx.radialBlur.enabled);
         Assert.Equal(eap ? 0 : 0.5f, fx.radialBlur.Intensity, 1);
         RunFor(1.1f);
         Assert.Equal(0, fx.radialBlur.Intensity);
-        Assert.InRange(Camera.main.orthographicSize, 5, 5.1f);
+        Assert.InRange(Camera.main.orthographicSize, 10, 10.1f);
         NoExceptions();
     }
 

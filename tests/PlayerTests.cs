@@ -236,6 +236,7 @@ public class PlayerTests : GameTest
         Fire(h, 0);
         Assert.Equal(40 * 29 / 60f, hp - h.health, 1);
         Assert.True(Pc.lenNormalLaserLR.enabled);
+        Assert.Equal((0.5f, 1), (Pc.key, Pc.colorChangesCount));
         NoExceptions();
     }
 

@@ -112,6 +112,7 @@ namespace Tests
             var s = BossSpawner();
             RunFor(2.05f);
             Assert.Equal(2, Heals());
+            var first = Object.FindObjectsOfType<HealSource>();
             s.Spawn();
             Host.Step();
             var enemy = s.pooledObjects[0].GetComponent<Enemy>();
@@ -124,6 +125,7 @@ namespace Tests
             enemy.health = 0;
             RunFor(2);
             Assert.Equal(3, Heals());
+            Assert.All(first, h => Assert.True(h.GetComponent<SpriteRenderer>().isVisible));
             NoExceptions();
         }
 
