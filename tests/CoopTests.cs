@@ -49,11 +49,11 @@ namespace Tests
         public void PadShotHitsHazardThenMissileIsReused()
         {
             var mbc = Coop();
-            var rock = Haz<Hazard>("Hazard", "Rock", 6, -3);
-            Pad(1, -.5f); RunFor(.5f);
+            var rock = Haz<Hazard>("Hazard", "Rock", 0, 6);
+            Pad(0, 1); RunFor(.5f);
             Pad(a: true); Host.Step(); Pad();
             var m = Missiles(mbc)[0];
-            Near(new Vector2(6, -3), m.target);
+            Near(new Vector2(0, 6), m.target);
             RunFor(.6f); Assert.True(m.rb.velocity.magnitude > 10);
             RunFor(.8f);
             Assert.Equal(70, rock.health, 3);

@@ -1,10 +1,13 @@
 // Stand-in for the Unity engine: Physics2D and RaycastHit2D. Queries over the active, enabled circle
 // colliders by layer mask (triggers included, a ray starting inside a collider hits it at distance 0, as
 // Unity's defaults do), and the once-a-frame step the player loop calls: bodies move, colliders that start
-// to overlap get OnTriggerEnter2D (one of them a trigger) or OnCollisionEnter2D, then queued particle
-// collisions are delivered (see Host.QueueParticleCollision). Nothing runs while Time.deltaTime is 0.
+// to overlap get OnTriggerEnter2D (one of them a trigger) or OnCollisionEnter2D, unless their layers are a
+// pair that does not collide (the game's layer collision matrix: ProjectSettings/Physics2DSettings.txt beside
+// the running program, lines "layer, layer", '#' starts a comment), then queued particle collisions are
+// delivered (see Host.QueueParticleCollision). Nothing runs while Time.deltaTime is 0.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
@@ -81,6 +84,28 @@ namespace UnityEngine
             return hits;
         }
 
+        static int[] noContact;
+
+        /// <summary>Whether the layers' pair is one that does not collide, as Unity's layer collision matrix says.</summary>
+        static bool IgnoresLayers(int a, int b)
+        {
+            if (noContact == null)
+            {
+                var table = new int[32];
+                foreach (var raw in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Physics2DSettings.txt")))
+                {
+                    var line = raw.Trim();
+                    if (line.Length == 0 || line[0] == '#') continue;
+                    var pair = line.Split(',', StringSplitOptions.TrimEntries);
+                    int x = LayerMask.NameToLayer(pair[0]), y = LayerMask.NameToLayer(pair[1]);
+                    table[x] |= 1 << y;
+                    table[y] |= 1 << x;
+                }
+                noContact = table;
+            }
+            return (noContact[a] & (1 << b)) != 0;
+        }
+
         static List<Collider2D> ActiveColliders()
         {
             var list = new List<Collider2D>();
@@ -128,6 +153,7 @@ namespace UnityEngine
                     var a = cols[i]; var b = cols[j];
                     if (ReferenceEquals(a.gameObject, b.gameObject)) continue;
                     if (bodies[i] != null && ReferenceEquals(bodies[i], bodies[j])) continue;
+                    if (IgnoresLayers(a.gameObject.layer, b.gameObject.layer)) continue;
                     var d = centers[i] - centers[j];
                     float reach = radii[i] + radii[j];
                     if (d.x * d.x + d.y * d.y > reach * reach) continue;
