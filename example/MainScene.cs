@@ -21,6 +21,11 @@ namespace Example
             var vfx = Obj("VFX").transform;
             common.obstacleDestroyVFX = Add<ParticleSystem>("HazardDeath", vfx);
             common.bombVFX = Add<ParticleSystem>("Explosion", vfx);
+            // A bomb's blast hurts and pushes what its particles hit, shields at half damage.
+            var blast = common.bombVFX.gameObject.AddComponent<ParticleDamage>();
+            blast.damage = 20;
+            blast.enemyShieldRatio = 0.5f;
+            blast.force = 300;
             common.smgBoltDestroy = Add<ParticleSystem>("BoltDestroy", vfx);
             common.muzzFlash = Add<ParticleSystem>("MuzzleFlash", vfx);
             common.healthSpawnFX = Add<ParticleSystem>("HealthSpawn", vfx);

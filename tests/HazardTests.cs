@@ -11,24 +11,6 @@ public abstract class ArenaTest : GameTest, IDisposable
     void IDisposable.Dispose() { Dispose(); NoExceptions(); }
     protected static PlayerController P => Common.playerController;
 
-    protected static T Make<T>(float x, float y = 0, float angle = 0) where T : Component
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.transform.position = new Vector3(x, y);
-        go.transform.rotation = Quaternion.Euler(0, 0, angle);
-        var sr = go.AddComponent<SpriteRenderer>();
-        go.AddComponent<CircleCollider2D>().radius = 0.5f;
-        go.AddComponent<Rigidbody2D>();
-        var c = go.AddComponent<T>(); var none = new ParticleSystem[0];
-        go.layer = LayerMask.NameToLayer(c is Enemy ? "Enemy" : c is MegaPlasmaBolt ? "EnemyDamageableProjectile" : c is Bolt ? "EnemyProjectile"
-            : c is EnemyShield ? "EnemyShield" : c is HBlackHole || c is WormHole ? "BlackHole" : c is ColorPole ? "Len" : "Hazard");
-        if (c is Hazard h) { h.colorDisplays = new[] { sr }; h.cosmeticVFX = none; h.health = 10; h.points = 100; h.initialTorque = new Range(0, 0); }
-        if (c is Enemy e) { e.body = sr; e.bodyColorVariation = new Gradient(); e.colorDisplays = new[] { sr }; e.cosmeticVFX = none; e.health = 10; e.points = 100; }
-        if (c is EnemyShield es) { es.sr = sr; es.health = 10; es.points = 100; }
-        if (c is Bolt b) { go.GetComponent<CircleCollider2D>().isTrigger = true; sr.color = Color.blue; b.colorVFX = none; b.velocity = 10; b.damage = 5; }
-        return c;
-    }
-
     protected static T Child<T>(Component parent) where T : Component
     {
         var go = new GameObject(typeof(T).Name); go.transform.SetParent(parent.transform, false);
