@@ -115,16 +115,15 @@ public class HelperComponentTests : GameTest
     [Fact]
     public void JugglerNeeds60sWithTwoVisible()
     {
-        Cam();
-        var sp = Make<Spawner>(0, false);
-        var t = Make<TimedDisableOffScreen>(0, false);
-        (sp.onSpawn, sp.whileAlive, sp.pool, t.time, t.sr, sp.prefab) = (new UnityEvent(), new BoolUEvent(), sp.transform, 999, t.gameObject.AddComponent<SpriteRenderer>(), Host.MakePrefab(t.gameObject));
-        sp.gameObject.SetActive(true);
-        Make<JugglerAch>().spawner = sp;
-        var one = sp.SpawnAt(Vector2.left, 0);
-        sp.SpawnAt(Vector2.right, 0);
+        StartSteam(); Load("Main");
+        Common.waveManager.enabled = false;
+        var sp = Find<Spawner>("MetalSpawner");
+        var one = sp.SpawnAt(Vector2.left, 0).GetComponent<Hazard>();
+        var two = sp.SpawnAt(Vector2.right, 0).GetComponent<Hazard>();
+        Host.Step();
+        one.rb.velocity = two.rb.velocity = Vector2.zero;
         RunFor(30);
-        one.transform.position = new Vector3(100, 0); Host.Step(); one.transform.position = Vector3.zero;
+        one.gameObject.SetActive(false); Host.Step(); one.gameObject.SetActive(true); one.rb.velocity = Vector2.zero;
         RunFor(59);
         Assert.False(JugglerAch.metalJuggle);
         RunFor(1.1f);

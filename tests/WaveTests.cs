@@ -1,4 +1,4 @@
-// J11 waves, J12 spawner pooling and J23 the boss health bar, run from the Main scene.
+// J11 waves (the classic roster played from the Menu), J12 spawner pooling, J23 the boss health bar and the bosses' J19 achievements, in the Main scene.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -17,33 +17,64 @@ namespace Tests
             return ew;
         }
 
-        static Spawner BossSpawner()
-        {
-            var p = new GameObject("Boss");
-            p.SetActive(false);
-            p.AddComponent<Rigidbody2D>();
-            var b = p.AddComponent<Boss0>();
-            b.body = p.AddComponent<SpriteRenderer>();
-            b.bodyColorVariation = new Gradient();
-            b.colorDisplays = new SpriteRenderer[0];
-            b.cosmeticVFX = new ParticleSystem[0];
-            b.health = 100;
-            var s = Object.Instantiate(Find<Spawner>("BonusHazardSpawner"));
-            s.prefab = Host.MakePrefab(p);
-            return s;
-        }
-
         static int Alive(Spawner s) => s.pooledObjects.Count(g => g.activeSelf);
         static int Heals() => Object.FindObjectsOfType<HealSource>().Length;
         static string Tip() => Common.tipManager.tipText.text;
 
+        // Aims the mouse at the boss or the nearest foe on screen, takes the complementary colour with the number
+        // keys and holds the fire button.
+        static void PlayerBot(int frame)
+        {
+            Component foe = Common.bossHealthDisplay.boss;
+            foe ??= Object.FindObjectsOfType<Enemy>().Cast<Component>().Concat(Object.FindObjectsOfType<Hazard>().Where(h => h.HasColor))
+                .Where(c => c.GetComponent<SpriteRenderer>().isVisible).OrderBy(c => c.transform.position.magnitude).FirstOrDefault();
+            Host.SetMouseButton(0, foe != null);
+            if (foe == null) return;
+            Host.SetMousePosition(Camera.main.WorldToScreenPoint(foe.transform.position));
+            int slot = Mathf.RoundToInt(((float)foe.GetType().GetField("colorKey").GetValue(foe) + 0.5f) % 1 * 10) % 10;
+            Host.SetKey(KeyCode.Alpha0 + (slot + 1) % 10, frame % 2 == 0 && Mathf.Abs(Common.playerController.key - slot / 10f) > 0.01f);
+        }
+
         [Fact]
-        public void WavesAlternateRepeatAndEndTheDemo()
+        public void PlayFromTheMenuMeetsEveryFoeAndEndsTheDemoAfterTheBosses()
+        {
+            AchievementTests.DefineSteam();
+            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("GameCount", 1);
+            Common.isReturningToMainMenu = true;
+            Load("Menu");
+            Find<UnityEngine.UI.Button>("Play").onClick.Invoke();
+            RunFor(1.2f);
+            Press(KeyCode.Space);
+            Host.Run(3);
+            Assert.Equal("Main", Host.ActiveScene);
+            var met = new HashSet<System.Type>();
+            var messages = new HashSet<string>();
+            for (int f = 0; f < 20000 && !Common.gameManager.gameOver; f++)
+            {
+                PlayerBot(f);
+                Host.Step();
+                if (f % 30 == 0) met.UnionWith(Object.FindObjectsOfType<MonoBehaviour>().Select(c => c.GetType()));
+                messages.Add(Common.messageCaller.text.text);
+            }
+            var foes = typeof(Enemy).Assembly.GetTypes().Where(t => !t.IsAbstract && new[] { typeof(Hazard), typeof(Enemy), typeof(Bolt) }.Any(b => b.IsAssignableFrom(t)));
+            Assert.Equal("", string.Join(",", foes.Append(typeof(EnemyShield)).Append(typeof(ColorPole)).Append(typeof(ParticleHeal)).Except(met)));
+            Assert.Equal(4, Common.bossHealthDisplay.bossKilledCount);
+            Assert.Equal(9, Common.waveManager.waveIndex);
+            Assert.True(messages.Contains("Boss fight !") && messages.Overlaps(Common.bossHealthDisplay.bossWinMsg));
+            // The bosses' achievements: each kill, and the special ones that a colour switch during Boss0's fight
+            // loses and Boss3's unbroken lenses keep; the demo's end completes a game.
+            var got = System.Enum.GetNames(typeof(AchievementType)).Where(Steamworks.SteamStandIn.IsAchieved).ToHashSet();
+            Assert.Subset(got, new HashSet<string> { "KillBoss0", "KillBoss1", "KillBoss2", "KillBoss3", "SpecialBoss3", "CometKill", "GameCompleted1" });
+            Assert.DoesNotContain("SpecialBoss0", got);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void WavesAlternateWithoutRepeatingBonusesAndBossesFollowTheirWaves()
         {
             var ew = StartMain();
-            var b = ew.bonusWaves[0];
-            ew.bonusWaves = new[] { b, new Wave { name = "B2", subWaves = new SubWave[0], duration = 1 } };
-            ew.waves[1].pitchIncrease = 1;
+            foreach (var w in ew.waves) w.duration = 3;
+            ew.waves[1].pitchIncrease = 0.5f;
             var music = Common.audioManager.music;
             var seen = new List<string>();
             float pitch = 0, vol = 1;
@@ -54,22 +85,19 @@ namespace Tests
             {
                 Host.Step();
                 if (seen.LastOrDefault() != ew.currentWave.name) seen.Add(ew.currentWave.name);
+                if (Common.bossHealthDisplay.boss) Common.bossHealthDisplay.boss.health = 0;
                 if (ew.isBonusWave) Assert.Equal(1, music.pitch);
                 else pitch = Mathf.Max(pitch, music.pitch);
                 vol = Mathf.Min(vol, music.volume);
             }
-            Assert.Equal(new[] { "Wave 1", "Wave 2", "Wave 2", "Wave 2" }, seen.Where((n, i) => i % 2 == 0));
+            Assert.Equal(new[] { "Wave 1", "Wave 2", "Boss 1", "Wave 3" }, seen.Where((n, i) => i % 2 == 0));
             var bonus = seen.Where((n, i) => i % 2 == 1).ToList();
-            Assert.All(bonus, n => Assert.StartsWith("B", n));
+            Assert.All(bonus, n => Assert.StartsWith("Bonus", n));
             Assert.All(bonus.Skip(1), (n, i) => Assert.NotEqual(bonus[i], n));
-            Assert.InRange(pitch, 1.9f, 2.1f);
-            Assert.Equal("Wave 2 Music", music.clip.name);
+            Assert.InRange(pitch, 2.4f, 2.6f);
+            RunFor(2.5f);
+            Assert.Equal("Wave 3 Music", music.clip.name);
             Assert.True(vol < 0.01f && music.volume > vol);
-
-            ew.maxDemoWave = 1;
-            RunFor(1.2f);
-            Assert.True(Common.gameManager.gameOverUI.gameObject.activeSelf);
-            Assert.Equal(0, Time.timeScale);
             NoExceptions();
         }
 
@@ -109,7 +137,7 @@ namespace Tests
             ew.waves[0].healthSourceRatio = 0.5f;
             ew.spawnHealthInterval = 0.5f;
             Common.healthDropRateByHealth = AnimationCurve.Constant(0, 1, 2);
-            var s = BossSpawner();
+            var s = Find<Spawner>("ShooterSpawner");
             RunFor(2.05f);
             Assert.Equal(2, Heals());
             var first = Object.FindObjectsOfType<HealSource>();
@@ -133,11 +161,9 @@ namespace Tests
         public void BossWaveShowsBarAndBossDeathWinsTheFight()
         {
             var ew = StartMain();
-            ew.waves[0].duration = 1.5f;
             ew.spawnHealthInterval = 0.2f;
             ew.preventSpawnHealthBossIntervals[0] = 0.5f;
-            var sp = BossSpawner();
-            ew.waves[1] = new Wave { name = "Wave 2 Boss", duration = 1, music = ew.waves[1].music, subWaves = new[] { new SubWave { name = "Boss", spawner = sp, burst = 1, mustKill = true } } };
+            var sp = Find<Spawner>("Boss0Spawner");
             var bar = Common.bossHealthDisplay;
             do Host.Step(); while (!ew.currentWave.name.Contains("Boss"));
             Host.Step();
@@ -148,7 +174,7 @@ namespace Tests
             RunFor(0.6f);
             Assert.False(Common.canSpawnHealth);
             int heals = Heals();
-            boss.health = 50;
+            boss.health = 75;
             RunFor(3.7f);
             Assert.Equal(heals, Heals());
             Assert.Equal(0.5f, bar.healthBar.fillAmount, 3);
@@ -159,19 +185,19 @@ namespace Tests
 
             boss.health = 0;
             Vector3 at = boss.transform.position;
-            ew.bonusWaves[0].duration = 9;
+            foreach (var w in ew.bonusWaves) w.duration = 9;
             Host.Run(3);
             Assert.Equal(1, bar.bossKilledCount);
             Assert.Null(bar.boss);
             Assert.False(bar.backgroundVFX.isPlaying);
             Assert.True(Common.bossExplosionVFX.isPlaying);
-            Assert.Equal(at, Common.bossExplosionVFX.transform.position);
+            Assert.InRange((at - Common.bossExplosionVFX.transform.position).magnitude, 0, 0.1f);
             Assert.Contains(Common.messageCaller.text.text, bar.bossWinMsg);
             Assert.True(ew.isBonusWave && Common.canSpawnHealth);
             RunFor(2);
             Assert.False(bar.gameObject.activeSelf);
             RunFor(3);
-            Assert.Equal("Wave 1 Music", Common.audioManager.music.clip.name);
+            Assert.Equal("Wave 2 Music", Common.audioManager.music.clip.name);
             NoExceptions();
         }
 
