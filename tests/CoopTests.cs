@@ -24,22 +24,10 @@ namespace Tests
 
         static Missile[] Missiles(MissileBaseController b) => b.missileSpawner.pooledObjects.Select(g => g.GetComponent<Missile>()).ToArray();
 
-        static GameObject T(string layer, float x, float y = 3, bool child = false)
+        // A plain hazard standing still, of the missile's complementary colour.
+        static Hazard Rock(float x, float y)
         {
-            var go = new GameObject("T"); var c = go;
-            go.transform.position = new Vector3(x, y); go.AddComponent<Rigidbody2D>();
-            if (child) (c = new GameObject("C")).transform.SetParent(go.transform, false);
-            c.layer = LayerMask.NameToLayer(layer);
-            c.AddComponent<CircleCollider2D>();
-            return go;
-        }
-
-        static H Haz<H>(string layer, string name, float x, float y = 3) where H : Hazard
-        {
-            var h = T(layer, x, y).AddComponent<H>(); h.name = name;
-            h.colorDisplays = new SpriteRenderer[0]; h.cosmeticVFX = new ParticleSystem[0];
-            h.initialTorque = new Range(0, 0);
-            h.health = 100; h.color = Color.red; h.colorKey = .5f;
+            var h = Make<Hazard>(x, y); (h.isRandomized, h.initialVelocity, h.health) = (false, 0, 100); h.Colorize(Color.red, .5f);
             return h;
         }
 
@@ -49,7 +37,7 @@ namespace Tests
         public void PadShotHitsHazardThenMissileIsReused()
         {
             var mbc = Coop();
-            var rock = Haz<Hazard>("Hazard", "Rock", 0, 6);
+            var rock = Rock(0, 6);
             Pad(0, 1); RunFor(.5f);
             Pad(a: true); Host.Step(); Pad();
             var m = Missiles(mbc)[0];
@@ -102,40 +90,40 @@ namespace Tests
         public void MouseShotsActOnFirstTriggerByLayer()
         {
             var mbc = Coop(pad: false); RunFor(5);
-            var hole = Haz<HBlackHole>("BlackHole", "Hole", -7.5f); hole.spears = new ParticleSystem[0];
-            var rock = Haz<Hazard>("Hazard", "Rock", -6);
-            var iron = Haz<Hazard>("Hazard", "Iron", -4.5f);
-            var crystal = Haz<Hazard>("NonBlockingHazard", "Crystal", -3);
-            iron.isMetallic = crystal.isMetallic = true;
-            var nova = Haz<Hazard>("Hazard", "Supernova", -1.5f);
-            var plasma = Haz<Hazard>("EnemyDamageableProjectile", "Plasma", 0);
-            var enemy = T("Enemy", 1.5f).AddComponent<Healer>();
-            enemy.enabled = false; enemy.colorKey = .25f; enemy.health = 100;
-            var shield = T("EnemyShield", 3).AddComponent<EnemyShield>();
-            shield.sr = shield.gameObject.AddComponent<SpriteRenderer>(); shield.health = 100;
-            var heal = Object.Instantiate(Common.healSourcePrefab, new Vector3(4.5f, 3), Quaternion.identity).GetComponent<HealSource>();
-            var metal = T("Metal", 6, 3, true).GetComponent<Rigidbody2D>();
-            var pole = T("Len", 7.5f, 3, true).AddComponent<ColorPole>();
+            var hole = Make<HBlackHole>(-15, -3); hole.damageRate = 0;
+            var rock = Rock(12, 3);
+            var iron = Object.Instantiate(Prefabs().Find(p => p.name == "Metal"), new Vector3(9, 3), Quaternion.identity).GetComponent<Hazard>();
+            iron.gameObject.SetActive(true);
+            var crystal = Make<Crystal>(6, 3); iron.initialVelocity = crystal.initialVelocity = 0;
+            var enemy = Make<Railer>(3, 3); enemy.colorKey = .25f;
+            var healer = Make<Healer>(0, 3); var shield = In<EnemyShield>(healer);
+            var heal = Object.Instantiate(Common.healSourcePrefab, new Vector3(-3, 3), Quaternion.identity).GetComponent<HealSource>();
+            var spinner = Make<SteelSpinner>(-6, 3);
+            var plasma = Make<MegaPlasmaBolt>(-15, 9);
+            var device = Make<SecurityDevice>(-12, 3); var pole = device.poles[0];
+            // Standing still: the missiles act on them through their layers and components only.
+            foreach (var b in new Behaviour[] { enemy, healer, spinner, plasma, device }) b.enabled = false;
             var arcs = Common.playerController.arcs; arcs[1].TakeDamage(50);
             Host.SetMousePosition(new Vector3(1440, 270)); Host.Step();
             Near(new Vector2(80 / 9f, -5), mbc.cursor.transform.position);
-            shield.colorKey = .25f; heal.colorKey = 0;
-            foreach (var t in new Component[] { hole, rock, iron, crystal, nova, plasma, enemy, shield, heal, metal, pole })
+            shield.colorKey = .25f; heal.colorKey = 0; pole.colorKey = .25f;
+            foreach (var t in new Component[] { hole, rock, iron, crystal, enemy, shield, heal, spinner, plasma, pole })
             {
                 RunFor(.3f);
                 Host.SetMouseButton(0, true); Host.Step(); Host.SetMouseButton(0, false);
-                Missiles(mbc).Last(x => x.gameObject.activeSelf && x.visual.activeSelf).transform.position = t.transform.position;
+                // The shield and the blade met from outside, clear of the healer's and spinner's bodies.
+                Missiles(mbc).Last(x => x.gameObject.activeSelf && x.visual.activeSelf).transform.position = t.transform.position + (t == spinner || t == shield ? Vector3.down : default);
                 Host.Step();
             }
             RunFor(.5f);
-            Assert.Equal(new[] { 85, 70, 100, 70, 85, 85, 92.5f }, new[] { hole.health, rock.health, iron.health, nova.health, plasma.health, enemy.health, shield.health });
-            Assert.True(iron.rb.velocity.y > 0 && nova.rb.velocity.y > 0 && metal.velocity.y > 0);
+            Assert.Equal(new[] { 15, 70, 1, 10, 7.5f, -5 }, new[] { hole.health, rock.health, iron.healthPurcent, enemy.health, shield.health, plasma.health });
+            Assert.True(iron.rb.velocity.y > 0 && spinner.GetComponent<Rigidbody2D>().velocity.y > 0);
             Assert.True(!crystal.isMetallic && crystal.color == mbc.color);
-            Assert.True(heal == null && arcs[1].health > 50);
+            Assert.True(heal == null && plasma == null && arcs[1].health > 50);
             var m = Missiles(mbc).Single(x => x.gameObject.activeSelf && x.visual.activeSelf);
             Assert.True(m.key == pole.colorKey && m.color == pole.color);
             m.transform.position = rock.transform.position; Host.Step();
-            Assert.True(rock.health < 70 && !m.visual.activeSelf);
+            Assert.True(rock.health == 55 && !m.visual.activeSelf);
             NoExceptions();
         }
     }

@@ -47,67 +47,16 @@ public class PlayerTests : GameTest
 
     static float Hp(Component c) => (float)c.GetType().GetField("health").GetValue(c);
 
-    static GameObject Body(string layer, float x = 4, float y = 0, Transform parent = null)
+    // Colours the target, aims at it for half a second, then fires for the given frames, following it as it moves.
+    static void Fire(Component target, float key, int frames = 30)
     {
-        var go = new GameObject("T");
-        go.layer = LayerMask.NameToLayer(layer);
-        go.transform.SetParent(parent);
-        go.transform.position = new Vector3(x, y);
-        go.AddComponent<CircleCollider2D>();
-        go.AddComponent<SpriteRenderer>();
-        if (!parent) go.AddComponent<Rigidbody2D>();
-        return go;
-    }
-
-    static Hazard Hazard(string name = "Hazard", float x = 4, float y = 0)
-    {
-        var h = Object.Instantiate(Common.waveManager.waves[0].subWaves[0].spawner.prefab, new Vector3(x, y), Quaternion.identity).GetComponent<Hazard>();
-        h.name = name;
-        h.initialVelocity = 0;
-        h.health = 1000;
-        h.gameObject.SetActive(true);
-        return h;
-    }
-
-    static Railer NewRailer(float hp)
-    {
-        var r = Body("Enemy").AddComponent<Railer>();
-        r.body = r.GetComponent<SpriteRenderer>();
-        r.bodyColorVariation = new Gradient();
-        r.colorDisplays = new SpriteRenderer[0];
-        r.cosmeticVFX = new ParticleSystem[0];
-        r.health = hp;
-        r.beam = r.gameObject.AddComponent<ParticleSystem>();
-        return r;
-    }
-
-    static HBlackHole BlackHole(float damageRate)
-    {
-        var b = Body("BlackHole").AddComponent<HBlackHole>();
-        b.spears = new ParticleSystem[0];
-        b.minDistance = 100;
-        b.damageRate = damageRate;
-        b.health = 1000;
-        return b;
-    }
-
-    static Component Target(string kind) => kind switch
-    {
-        "Enemy" => NewRailer(1000),
-        "BlackHole" => BlackHole(0),
-        "EnemyDamageableProjectile" => Body(kind).AddComponent<MegaPlasmaBolt>(),
-        _ => Body(kind).AddComponent<EnemyShield>(),
-    };
-
-    // Aims for half a second, colours the target, then fires for the given frames.
-    static void Fire(Component target, float key, int frames = 30, float x = 4, float y = 0)
-    {
-        Host.SetMouseButton(0, false);
-        Mouse(x, y);
-        RunFor(0.5f);
         (target as IColorable)?.Colorize(Color.white, key);
-        Host.SetMouseButton(0, true);
-        Host.Run(frames);
+        for (int i = -30; i < frames; i++)
+        {
+            Host.SetMouseButton(0, i >= 0);
+            Mouse(target.transform.position.x, target.transform.position.y);
+            Host.Step();
+        }
     }
 
     [Fact]
@@ -144,7 +93,9 @@ public class PlayerTests : GameTest
     public void LaserDamagesComplementaryHazard()
     {
         StartMain();
-        var h = Hazard();
+        var h = Make<Hazard>(4);
+        h.initialVelocity = 0;
+        h.health = 1000;
         Host.Step();
         float hp = h.health;
         Fire(h, 0.5f, 60);
@@ -167,9 +118,17 @@ public class PlayerTests : GameTest
     public void LaserDamageByTargetKind(string kind, float key, float ratio)
     {
         StartMain();
-        var t = Target(kind);
-        if (t is MegaPlasmaBolt b) b.colorVFX = new ParticleSystem[0];
-        if (t is EnemyShield s) s.sr = s.GetComponent<SpriteRenderer>();
+        Component t = kind switch
+        {
+            "Enemy" => Make<Railer>(4),
+            "EnemyShield" => Make<Healer>(4),
+            "BlackHole" => Make<HBlackHole>(4),
+            _ => Make<MegaPlasmaBolt>(4),
+        };
+        // The railer too far to confuse, the healer not mending its shield, the hole not draining the arcs.
+        if (t is Railer r) r.maxDistance = 0;
+        if (t is Healer h) (h.healRate, t) = (0, In<EnemyShield>(h));
+        if (t is HBlackHole b) b.damageRate = 0;
         t.GetType().GetField("health").SetValue(t, 1000f);
         Host.Step();
         float hp = Hp(t);
@@ -183,21 +142,24 @@ public class PlayerTests : GameTest
     {
         StartMain();
         Press(KeyCode.Alpha4);
-        var metal = Hazard("Metal(Clone)", 3);
-        var crystal = Hazard("Crystal(Clone)", -3);
-        var nova = Hazard("Supernova(Clone)", 0, 3);
-        metal.isMetallic = crystal.isMetallic = true;
-        var spinner = new GameObject("Spinner").AddComponent<Rigidbody2D>();
-        Body("Metal", 0, -3, spinner.transform);
+        var metal = Object.Instantiate(Prefabs().Find(p => p.name == "Metal"), new Vector3(3, 0), Quaternion.identity).GetComponent<Hazard>();
+        metal.gameObject.SetActive(true);
+        var crystal = Make<Crystal>(-3, -3);
+        var nova = Make<Supernova>(0, -3);
+        var spinner = Make<SteelSpinner>(0, 3);
+        metal.initialVelocity = crystal.initialVelocity = 0;
+        spinner.localPropulsingForce = Vector2.zero;
         Host.Step();
-        Fire(metal, 0, 10, 3);
-        float push = metal.rb.velocity.x * metal.rb.mass;
+        Fire(metal, 0, 10);
+        float push = metal.rb.velocity.x * metal.rb.mass, r = nova.transform.position.magnitude;
         Assert.InRange(push, 1, 1.3f);
-        Fire(nova, 0, 10, 0, 3);
-        Assert.Equal(0.02f * push, nova.rb.velocity.y * nova.rb.mass, 3);
-        Fire(spinner, 0, 10, 0, -3);
-        Assert.InRange(spinner.velocity.y, 2, 3);
-        Fire(crystal, 0, 2, -3);
+        // The supernova sets its own velocity each frame, so each frame's push moves it outward for one step only.
+        Fire(nova, 0, 10);
+        Assert.Equal(0.02f * push / 60, (nova.transform.position.magnitude - r) * nova.rb.mass, 4);
+        Fire(spinner, 0, 10);
+        Assert.InRange(spinner.rb.velocity.magnitude, 2, 3);
+        // Its transform, not the crystal, so that Fire does not colour it.
+        Fire(crystal.transform, 0, 2);
         Assert.False(crystal.isMetallic);
         Assert.Equal(0.3f, crystal.colorKey, 4);
         NoExceptions();
@@ -227,14 +189,14 @@ public class PlayerTests : GameTest
     public void LensSwapsLaserColour()
     {
         StartMain();
-        var h = Hazard(x: 5);
-        var pole = new GameObject("Pole").AddComponent<ColorPole>();
-        Body("Len", 3, 0, pole.transform);
+        var d = Make<SecurityDevice>(4.5f);
+        // Still, so that its near lens stays on the line of fire.
+        d.initialTorque = new Range(0, 0);
         Host.Step();
-        pole.colorKey = 0.5f;
-        float hp = h.health;
-        Fire(h, 0);
-        Assert.Equal(40 * 29 / 60f, hp - h.health, 1);
+        d.poles[1].colorKey = 0.5f;
+        float hp = d.health;
+        Fire(d, 0);
+        Assert.Equal(40 * 29 / 60f, hp - d.health, 1);
         Assert.True(Pc.lenNormalLaserLR.enabled);
         Assert.Equal((0.5f, 1), (Pc.key, Pc.colorChangesCount));
         NoExceptions();
@@ -244,7 +206,7 @@ public class PlayerTests : GameTest
     public void BlackHoleDrainsAllArcsToDeathThenGameOver()
     {
         StartMain();
-        BlackHole(600);
+        Make<HBlackHole>(4).damageRate = 600;
         RunFor(0.5f);
         foreach (var a in Pc.arcs) Assert.Equal(70, a.health, 0);
         RunFor(1.5f);
@@ -260,18 +222,16 @@ public class PlayerTests : GameTest
     public void RailerConfusesUntilAfterItsDeath()
     {
         StartMain();
-        var r = NewRailer(5);
-        r.maxDistance = 10;
-        r.confuseTime = 1;
+        var r = Make<Railer>(4);
         Mouse(0, 5);
         Host.Run(2);
         Assert.True(Pc.isConfused && r.beam.isPlaying);
         Assert.Equal(6, Turn(), 1);
-        Fire(r, 0.5f);
-        Assert.Equal(180, Mathf.Abs(AngleOf(Pc.arcs[0].transform.position)), 1);
+        Fire(r, 0.5f, 45);
+        Assert.Equal(180, Mathf.Abs(Mathf.DeltaAngle(AngleOf(Pc.arcs[0].transform.position), AngleOf(r.transform.position))), 1);
         Assert.False(r.gameObject.activeSelf);
         Assert.True(Pc.isConfused);
-        RunFor(1);
+        RunFor(2);
         Assert.False(Pc.isConfused);
         NoExceptions();
     }
