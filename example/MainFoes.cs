@@ -83,7 +83,8 @@ namespace Example
                 h.points = points;
                 h.initialVelocity = speed;
                 h.isRandomized = speed > 0;
-                h.initialTorque = new Range(-30, 30);
+                // A hazard that isn't randomized takes initialTorque.max as its spin.
+                h.initialTorque = speed > 0 ? new Range(-30, 30) : new Range(0, 0);
                 h.sizeRange = new Range(0.8f, 1.2f);
                 h.randVelRange = new Range(-0.5f, 0.5f);
                 if (speed > 0) OffScreenDisable(go, sr, 10);
