@@ -155,7 +155,7 @@ namespace Example
             h.distance = 8;
             h.healRate = 3;
             h.range = 4;
-            h.enemyLayer = LayerMask.GetMask("Enemy", "EnemyShield", "Heal");
+            h.enemyLayer = LayerMask.GetMask("Enemy", "Heal");
             var shield = Add<EnemyShield>("Shield", h.transform);
             shield.gameObject.layer = Layer("EnemyShield");
             Circle(shield.gameObject, 1.2f, true);

@@ -62,8 +62,7 @@ public class EnemyTests : ArenaTest
     public void EnemyShieldColourFadeDeath()
     {
         var h = Make<Healer>(8); var sh = In<EnemyShield>(h);
-        // Off: its heal would mend the shield between a hit and the shield's death check.
-        h.healRate = 0; Host.Step();
+        Host.Step();
         var full = sh.color.SetAlpha(0.5f);
         Assert.True(full == sh.sr.color);
         sh.TakeDamage(5); Host.Step();
