@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine: LayerMask, with the layer names read from the game's project settings
 // (ProjectSettings/TagManager.txt beside the running program: lines "index name", '#' starts a comment).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -21,10 +23,8 @@ namespace UnityEngine
             {
                 if (names != null) return names;
                 var table = new string[32];
-                foreach (var raw in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.txt")))
+                foreach (var line in SettingsLines("TagManager.txt"))
                 {
-                    var line = raw.Trim();
-                    if (line.Length == 0 || line[0] == '#') continue;
                     int space = line.IndexOf(' ');
                     if (space > 0 && int.TryParse(line.Substring(0, space), out int index) && index >= 0 && index < 32)
                         table[index] = line.Substring(space + 1).Trim();
@@ -32,6 +32,10 @@ namespace UnityEngine
                 return names = table;
             }
         }
+
+        // The lines of one of the game's project settings files beside the running program, less blanks and comments.
+        internal static IEnumerable<string> SettingsLines(string file) =>
+            File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", file)).Select(l => l.Trim()).Where(l => l.Length > 0 && l[0] != '#');
 
         public static int NameToLayer(string layerName) => Array.IndexOf(Names, layerName);
 

@@ -7,7 +7,6 @@
 // delivered (see Host.QueueParticleCollision). Nothing runs while Time.deltaTime is 0.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
@@ -89,10 +88,8 @@ namespace UnityEngine
             if (noContact == null)
             {
                 var table = new int[32];
-                foreach (var raw in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Physics2DSettings.txt")))
+                foreach (var line in LayerMask.SettingsLines("Physics2DSettings.txt"))
                 {
-                    var line = raw.Trim();
-                    if (line.Length == 0 || line[0] == '#') continue;
                     var pair = line.Split(',', StringSplitOptions.TrimEntries);
                     int x = LayerMask.NameToLayer(pair[0]), y = LayerMask.NameToLayer(pair[1]);
                     table[x] |= 1 << y;
