@@ -40,8 +40,9 @@ public class EnemyWaves : MonoBehaviour {
 	{
 		for (;;)
 		{
-			// Interval is divided by the wave's ratio: a ratio of 0.5 doubles the wait. A ratio of
-			// 0 gives an infinite wait.
+			// Interval is divided by the wave's ratio: a ratio of 0.5 doubles the wait. A wave with a
+			// ratio of 0 spawns none; the wait starts once a wave with a ratio is current.
+			yield return new WaitUntil(() => Common.waveManager.currentWave.healthSourceRatio > 0);
 			yield return new WaitForSeconds(spawnHealthInterval * (1/Common.waveManager.currentWave.healthSourceRatio));
 			Common.SpawnHealSource(Random.insideUnitCircle.normalized * Random.Range(3f, 9f));
 		}

@@ -153,6 +153,11 @@ namespace Tests
             enemy.health = 0;
             RunFor(2);
             Assert.Equal(3, Heals());
+            (Common.canSpawnHealth, ew.waves[0].healthSourceRatio) = (true, 0);
+            RunFor(2);
+            ew.waves[0].healthSourceRatio = 0.5f;
+            RunFor(1.1f);
+            Assert.Equal(5, Heals());
             Assert.All(first, h => Assert.True(h.GetComponent<SpriteRenderer>().isVisible));
             NoExceptions();
         }
