@@ -32,6 +32,7 @@ public class FSMessageCaller : MonoBehaviour
 		{
 			this.text.text = message;
 			this.requestedMessage = true;
+			base.CancelInvoke("DisableText");
 			this.holder.SetActive(true);
 			this.sa.enabled = (this.ppr.enabled = true);
 			base.Invoke("RemoveMessage", time);

@@ -78,6 +78,9 @@ namespace Tests
             Assert.True(h.activeSelf && h.transform.localScale.x < 0.1f);
             RunFor(1.6f);
             Assert.False(h.activeSelf || m.GetComponent<ScalerAnimation>().enabled);
+            m.DisplayMessage("Next", 1); RunFor(1.1f);
+            m.DisplayMessage("Last", 3); RunFor(2.5f);
+            Assert.True(h.activeSelf && m.text.text == "Last");
             NoExceptions();
         }
     }
