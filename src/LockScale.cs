@@ -14,6 +14,7 @@ public class LockScale : MonoBehaviour
     /// </summary>
     void LateUpdate()
     {
-        transform.localScale = initialScale;
+        Vector3 parentScale = transform.parent ? transform.parent.lossyScale : Vector3.one;
+        transform.localScale = new Vector3(initialScale.x / parentScale.x, initialScale.y / parentScale.y, initialScale.z / parentScale.z);
     }
 }

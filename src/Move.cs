@@ -10,7 +10,7 @@ public class Move : MonoBehaviour
         if (!isLocal)
         {
             // Unscaled time keeps this moving while Time.timeScale is zero.
-            transform.Translate(velocity * Time.unscaledDeltaTime);
+            transform.Translate(velocity * Time.unscaledDeltaTime, Space.World);
         }
         else
         {

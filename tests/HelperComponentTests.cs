@@ -28,14 +28,14 @@ public class HelperComponentTests : GameTest
         (look.speed, fv.viewPortPosition) = (60, new Vector3(0.5f, 0.25f, 3));
         Host.SetMousePosition(new Vector3(Screen.width / 2, Screen.height));
         Host.Step();
-        t.localScale = Vector3.one * 5;
+        (t.localScale, ra.transform.localScale) = (Vector3.one * 5, Vector3.one * 2);
         Host.Run(59);
         Near(2, 0, t);
-        Assert.Equal($"{Quaternion.identity} {Vector3.one}", $"{t.rotation} {t.localScale}");
+        Assert.Equal($"{Quaternion.identity} {Vector3.one}", $"{t.rotation} {t.lossyScale}");
         Assert.Equal("90 90", $"{r.transform.eulerAngles.z:0} {look.transform.eulerAngles.z:0}");
         Near(0, 1, ra); Near(1, 2, sh); Near(1, 3, f); Near(0, 5, fm); Near(Screen.width / 2, Screen.height / 4, fv, 3);
         var m = Make<Move>();
-        (m.velocity, Time.timeScale) = (Vector2.up, 0);
+        (m.velocity, Time.timeScale, m.transform.rotation) = (Vector2.up, 0, Quaternion.Euler(0, 0, 90));
         RunFor(1);
         Near(0, 1, m);
         NoExceptions();

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { Self = 1 }
+    public enum Space { World = 0, Self = 1 }
 
     public class Transform : Component, IEnumerable
     {
@@ -74,8 +74,8 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        /// <summary>Moves along the transform's own axes (Space.Self, the only space the game uses).</summary>
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += TransformDirection(translation);
+        /// <summary>Moves along the transform's own axes (Space.Self) or the world's (Space.World).</summary>
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
