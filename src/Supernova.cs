@@ -125,6 +125,7 @@ public class Supernova : Hazard
     public override void Death(bool addScore = true)
     {
         isDead = true;
+        CancelInvoke("TimedDeath");
 
         Extensions.ChangeColor(Common.genericHazardDeathVFX, color);
         Extensions.EmitAt(Common.genericHazardDeathVFX, 26, transform.position);

@@ -89,6 +89,9 @@ public class HazardTests : ArenaTest
         Assert.InRange(Time.timeScale, 0.501f, 0.99f);
         RunFor(4);
         Assert.True(!s.gameObject.activeSelf && Time.timeScale == 1);
+        s.gameObject.SetActive(true); Host.Step(); s.TakeDamage(999); RunFor(8);
+        s.gameObject.SetActive(true); RunFor(7);
+        Assert.True(s.gameObject.activeSelf);
     }
 
     [Fact]
