@@ -12,6 +12,8 @@ public class MegaPlasmaBolt : Bolt, IDamageable
 
     public float health;
 
+    bool isDead;
+
     protected override void Start()
     {
         base.Start();
@@ -47,6 +49,9 @@ public class MegaPlasmaBolt : Bolt, IDamageable
 
     public void Death()
     {
+        // Destroy waits for the frame's end, so a second hit or the Update check must not burst it again.
+        if (isDead) return;
+        isDead = true;
         // Explostion VFX
         Common.explosionVFX.ChangeColor(color);
         Common.explosionVFX.EmitAt(7, transform.position);

@@ -99,10 +99,10 @@ namespace Tests
             var healer = Make<Healer>(0, 3); var shield = In<EnemyShield>(healer);
             var heal = Object.Instantiate(Common.healSourcePrefab, new Vector3(-3, 3), Quaternion.identity).GetComponent<HealSource>();
             var spinner = Make<SteelSpinner>(-6, 3);
-            var plasma = Make<MegaPlasmaBolt>(-15, 9);
+            var plasma = Make<MegaPlasmaBolt>(-15, 9); plasma.velocity = 0;
             var device = Make<SecurityDevice>(-12, 3); var pole = device.poles[0];
             // Standing still: the missiles act on them through their layers and components only.
-            foreach (var b in new Behaviour[] { enemy, healer, spinner, plasma, device }) b.enabled = false;
+            foreach (var b in new Behaviour[] { enemy, healer, spinner, device }) b.enabled = false;
             var arcs = Common.playerController.arcs; arcs[1].TakeDamage(50);
             Host.SetMousePosition(new Vector3(1440, 270)); Host.Step();
             Near(new Vector2(80 / 9f, -5), mbc.cursor.transform.position);
@@ -120,6 +120,7 @@ namespace Tests
             Assert.True(iron.rb.velocity.y > 0 && spinner.GetComponent<Rigidbody2D>().velocity.y > 0);
             Assert.True(!crystal.isMetallic && crystal.color == mbc.color);
             Assert.True(heal == null && plasma == null && arcs[1].health > 50);
+            Assert.Equal(7, Common.explosionVFX.emittedCount);
             var m = Missiles(mbc).Single(x => x.gameObject.activeSelf && x.visual.activeSelf);
             Assert.True(m.key == pole.colorKey && m.color == pole.color);
             m.transform.position = rock.transform.position; Host.Step();
