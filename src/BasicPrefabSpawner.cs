@@ -32,7 +32,7 @@ public class BasicPrefabSpawner : MonoBehaviour
             if (spawnCount < maxSpawnCount || maxSpawnCount <= 0)
             {
                 // The offset is along spawnPoint.up, anywhere within ±randomYMaxOffset.
-                GameObject g = Instantiate(prefab, spawnPoint.position + Random.Range(-randomYMaxOffset, randomYMaxOffset) * spawnPoint.up, spawnPoint.rotation) as GameObject;
+                GameObject g = Instantiate(prefab, spawnPoint.position + Random.Range(-randomYMaxOffset, randomYMaxOffset) * spawnPoint.up, spawnPoint.rotation);
                 if (destroyTime > 0)
                     Destroy(g, destroyTime);
                 if (hasRB2D)

@@ -63,7 +63,7 @@ public class GameManager : MonoBehaviour
 		{
 			// Unscaled time is used because timeScale is 0 after game over. The bar is capped at
 			// half: a score of 300 against a best of 600 fills 0.25.
-			this.scoreProgress.fillAmount = Mathf.Clamp(Mathf.Lerp(this.scoreProgress.fillAmount, (float)ScoreManager.score / (float)this.bestScore / 2f, Time.unscaledDeltaTime), 0f, 0.5f);
+			this.scoreProgress.fillAmount = Mathf.Clamp(Mathf.Lerp(this.scoreProgress.fillAmount, ScoreManager.score / this.bestScore / 2f, Time.unscaledDeltaTime), 0f, 0.5f);
 		}
 		this.gameTime += Time.deltaTime;
 	}
@@ -174,7 +174,7 @@ public class GameManager : MonoBehaviour
 	{
 		UnityEngine.Debug.Log(this.bestScore);
 		// Compared before saving, so a new record is detected against the previous best.
-		if ((float)ScoreManager.score > this.bestScore)
+		if (ScoreManager.score > this.bestScore)
 		{
 			this.medalFX.enabled = (this.bestScoreFX.enabled = true);
 			this.bestScoreText.text = this.scoreText.text;

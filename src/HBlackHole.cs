@@ -68,7 +68,7 @@ public class HBlackHole : Hazard
 		if (this.isDead)
 		{
 			// After death it shrinks towards zero instead of growing.
-			base.transform.localScale = Vector3.Lerp(base.transform.localScale, Vector3.zero, Time.deltaTime * 1f / this.minimizingRate);
+			base.transform.localScale = Vector3.Lerp(base.transform.localScale, Vector3.zero, Time.deltaTime / this.minimizingRate);
 		}
 		else
 		{

@@ -10,7 +10,7 @@ public struct ProgressiveAverage
 		// The count is incremented before dividing, so the first Add never divides by zero. Adding
 		// 2 then 4 gives 3.
 		this.EntryCount++;
-		this.CurrentAverage = this.tot / (float)this.EntryCount;
+		this.CurrentAverage = this.tot / this.EntryCount;
 	}
 
 	public void Reset()

@@ -61,9 +61,7 @@ public class SteamworksManager : MonoBehaviour
         // Weighted by 1, so each upload counts as one sample in the rate average.
         SteamUserStats.UpdateAvgRateStat("AvgAccuracy", Common.playerController.accuracy.CurrentAverage, 1);
 
-        // ScoreManager.score is presumably an obscured value, cast through float and then
-        // truncated to int.
-        leaderboardManager.UploadScore((int)(float)ScoreManager.score, false);
+        leaderboardManager.UploadScore((int)ScoreManager.score, false);
         SteamUserStats.StoreStats();
     }
 

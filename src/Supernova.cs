@@ -102,7 +102,7 @@ public class Supernova : Hazard
         {
             // Shrinks toward zero by a factor of deltaTime / minimizingRate each frame, so
             // minimizingRate must be above zero. With a rate of 0.5 the factor is deltaTime * 2.
-            transform.localScale = Vector3.Lerp(transform.localScale, Vector3.zero, Time.deltaTime * 1 / minimizingRate);
+            transform.localScale = Vector3.Lerp(transform.localScale, Vector3.zero, Time.deltaTime / minimizingRate);
             // Eases the global time scale back toward 1 while the hazard dies.
             Time.timeScale = Mathf.Lerp(Time.timeScale, 1, Time.deltaTime);
         }

@@ -66,7 +66,7 @@ public class UIColorSelector : MonoBehaviour
             {
                 // The harder-pressed trigger wins. A tie counts as left, but two zero triggers
                 // give -0, which triggers no move.
-                moveDir = (float)Mathf.Max(GPInterface.Value.Triggers.Left, GPInterface.Value.Triggers.Right);
+                moveDir = Mathf.Max(GPInterface.Value.Triggers.Left, GPInterface.Value.Triggers.Right);
 
                 if (moveDir == GPInterface.Value.Triggers.Left)
                 {
@@ -105,7 +105,7 @@ public class UIColorSelector : MonoBehaviour
 
             if (GP2Interface.HasValue)
             {
-                moveDir2 = (float)Mathf.Max(GP2Interface.Value.Triggers.Left, GP2Interface.Value.Triggers.Right);
+                moveDir2 = Mathf.Max(GP2Interface.Value.Triggers.Left, GP2Interface.Value.Triggers.Right);
 
                 if (moveDir2 == GP2Interface.Value.Triggers.Left)
                 {

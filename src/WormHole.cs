@@ -58,9 +58,9 @@ public class WormHole : Hazard {
 
     public override void Update(){
         base.Update();
-        if(Vector2.Distance((Vector2)transform.position, (Vector2)Common.playerController.transform.position) > minDistance){
+        if(Vector2.Distance(transform.position, Common.playerController.transform.position) > minDistance){
             // Drifts forward at unit speed until within minDistance of the player.
-            rb.velocity = (Vector2)transform.right;
+            rb.velocity = transform.right;
         }
         else{
             rb.velocity = Vector2.zero;
@@ -71,7 +71,7 @@ public class WormHole : Hazard {
         if(!Common.gameManager.gameOver && !Common.gameManager.isPaused){
             if(isDead){
                 // While dying, shrinks toward zero and eases time scale back to 1.
-                transform.localScale = Vector3.Lerp(transform.localScale, Vector3.zero, Time.deltaTime * 1f/minimizingRate);
+                transform.localScale = Vector3.Lerp(transform.localScale, Vector3.zero, Time.deltaTime / minimizingRate);
                 Time.timeScale = Mathf.Lerp(Time.timeScale, 1f, Time.deltaTime);
             }
             else if(!Common.gameManager.isPaused){
