@@ -6,7 +6,7 @@ public class AsteroidGuide : MonoBehaviour
 
     public Hazard asteroid;
 
-    float f;
+    float complementaryKey;
 
     void Start()
     {
@@ -17,6 +17,6 @@ public class AsteroidGuide : MonoBehaviour
     {
         // Refreshed each frame so the half-transparent guide follows the asteroid's colour
         // changes.
-        sr.color = ColorManager.GetComplementaryColor(asteroid.colorKey, out f).SetAlpha(.5f);
+        sr.color = ColorManager.GetComplementaryColor(asteroid.colorKey, out complementaryKey).SetAlpha(.5f);
     }
 }

@@ -20,8 +20,8 @@ public class FPSCounter : MonoBehaviour
 				{
 					yield return new WaitForSeconds(this.delay);
 					// This is a single-frame estimate: a 0.02 s frame reads as 50 fps.
-					this.count = 1f / Time.deltaTime;
-					this.label = Mathf.Round(this.count) + " fps";
+					this.fps = 1f / Time.deltaTime;
+					this.label = Mathf.Round(this.fps) + " fps";
 				}
 				else
 				{
@@ -47,7 +47,7 @@ public class FPSCounter : MonoBehaviour
 
 	public bool displayFPS;
 
-	private float count;
+	private float fps;
 
 	private string label = string.Empty;
 }

@@ -11,44 +11,44 @@ public class Follow : MonoBehaviour
 		if (this.toFollow != null)
 		{
 			// Axes that are not flagged keep their current value.
-			float num = base.transform.position.x;
-			float num2 = base.transform.position.y;
-			float num3 = base.transform.position.z;
+			float newX = base.transform.position.x;
+			float newY = base.transform.position.y;
+			float newZ = base.transform.position.z;
 			if (this.x)
 			{
 				// When the range's Length is not positive, the axis follows the target unclamped.
 				if (this.xRange.Length > 0f)
 				{
-					num = Mathf.Clamp(this.toFollow.position.x, this.xRange.min, this.xRange.max);
+					newX = Mathf.Clamp(this.toFollow.position.x, this.xRange.min, this.xRange.max);
 				}
 				else
 				{
-					num = this.toFollow.position.x;
+					newX = this.toFollow.position.x;
 				}
 			}
 			if (this.y)
 			{
 				if (this.yRange.Length > 0f)
 				{
-					num2 = Mathf.Clamp(this.toFollow.position.y, this.yRange.min, this.yRange.max);
+					newY = Mathf.Clamp(this.toFollow.position.y, this.yRange.min, this.yRange.max);
 				}
 				else
 				{
-					num2 = this.toFollow.position.y;
+					newY = this.toFollow.position.y;
 				}
 			}
 			if (this.z)
 			{
 				if (this.zRange.Length > 0f)
 				{
-					num3 = Mathf.Clamp(this.toFollow.position.z, this.zRange.min, this.zRange.max);
+					newZ = Mathf.Clamp(this.toFollow.position.z, this.zRange.min, this.zRange.max);
 				}
 				else
 				{
-					num3 = this.toFollow.position.z;
+					newZ = this.toFollow.position.z;
 				}
 			}
-			base.transform.position = new Vector3(num, num2, num3);
+			base.transform.position = new Vector3(newX, newY, newZ);
 		}
 	}
 

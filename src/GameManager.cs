@@ -126,20 +126,20 @@ public class GameManager : MonoBehaviour
 		{
 			this.gameOver = true;
 			this.gamePlayed++;
-			float num;
+			float shownAccuracy;
 			// On a first game there is no stored average, so this game's accuracy is shown
 			// instead.
 			if (this.gamePlayed > 1)
 			{
-				num = this.averageAccuracy;
+				shownAccuracy = this.averageAccuracy;
 			}
 			else
 			{
-				num = Common.playerController.accuracy.CurrentAverage;
+				shownAccuracy = Common.playerController.accuracy.CurrentAverage;
 			}
-			this.avgAccuracyPointer.SetPos(num);
+			this.avgAccuracyPointer.SetPos(shownAccuracy);
 			this.accuracyBar.fillAmount = Common.playerController.accuracy.CurrentAverage;
-			UnityEngine.Debug.Log("Current Accuracy :" + num);
+			UnityEngine.Debug.Log("Current Accuracy :" + shownAccuracy);
 			Common.IFXManager.DeactivateRandomGlitchFX();
 			Common.tipManager.gameObject.SetActive(false);
 			Common.messageCaller.gameObject.SetActive(false);

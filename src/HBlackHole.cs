@@ -17,12 +17,12 @@ public class HBlackHole : Hazard
 	{
 		// Aimed at the player, with an optional random offset added before normalizing, so the
 		// speed stays initialVelocity.
-		Vector2 a = Common.playerController.transform.position - base.transform.position;
+		Vector2 initialDir = Common.playerController.transform.position - base.transform.position;
 		if (this.isRandomized)
 		{
-			a += Vector2.right * this.randVelRange.RandomNumberInRange() + Vector2.up * this.randVelRange.RandomNumberInRange();
+			initialDir += Vector2.right * this.randVelRange.RandomNumberInRange() + Vector2.up * this.randVelRange.RandomNumberInRange();
 		}
-		this.rb.velocity = this.initialVelocity * a.normalized;
+		this.rb.velocity = this.initialVelocity * initialDir.normalized;
 		foreach (ParticleSystem particleSystem in this.spears)
 		{
 			particleSystem.Play();

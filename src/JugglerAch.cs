@@ -15,14 +15,14 @@ public class JugglerAch : MonoBehaviour
         if (!metalJuggle && spawner.count >= 2)
         {
             // List of active metallic triangle
-            var ams = spawner.pooledObjects.FindAll(
+            var activeMetals = spawner.pooledObjects.FindAll(
                 delegate (GameObject o)
                 {
                     return o.activeInHierarchy;
                 });
 
             // if at least 2 of them are visible, accumulate time else reset time
-            if (ams.Count(
+            if (activeMetals.Count(
                 delegate (GameObject o)
                 {
                     return o.GetComponent<TimedDisableOffScreen>().sr.isVisible;

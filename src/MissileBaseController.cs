@@ -39,8 +39,8 @@ public class MissileBaseController : MonoBehaviour
 
     int spawnIndex;
 
-    GamePadState? GPInterface;
-    GamePadState? oldGPInterface;
+    GamePadState? gamePadState;
+    GamePadState? oldGamePadState;
 
     void Start()
     {
@@ -61,8 +61,8 @@ public class MissileBaseController : MonoBehaviour
     void Update()
     {
         // A null state selects the mouse branch below.
-        Common.PassCorrController(2, out GPInterface);
-        Common.PassCorrOldController(2, out oldGPInterface);
+        Common.PassCorrController(2, out gamePadState);
+        Common.PassCorrOldController(2, out oldGamePadState);
 
 
         // Color indices start at 1, and each step is 36 degrees: index 3 gives 72, applied as -72
@@ -78,9 +78,9 @@ public class MissileBaseController : MonoBehaviour
             // angularSpeed is degrees per frame, because it is not scaled by deltaTime.
             missileBase.localRotation = Quaternion.RotateTowards(missileBase.localRotation, Quaternion.Euler(0, 0, -targetRotation), angularSpeed);
 
-            if (GPInterface != null)
+            if (gamePadState != null)
             {
-                Vector2 input = new Vector2(GPInterface.Value.ThumbSticks.Left.X, GPInterface.Value.ThumbSticks.Left.Y);
+                Vector2 input = new Vector2(gamePadState.Value.ThumbSticks.Left.X, gamePadState.Value.ThumbSticks.Left.Y);
                 // At full stick the cursor moves cursorSensitivity world units per second, clamped
                 // to the camera view.
                 cursor.transform.position += (Vector3)input * cursorSensitivity * Time.deltaTime;
@@ -97,7 +97,7 @@ public class MissileBaseController : MonoBehaviour
                 if (fireRateTimer.isFinished)
                 {
                     // Holding A keeps firing at the fire rate.
-                    if (GPInterface.Value.Buttons.A.isPressed())
+                    if (gamePadState.Value.Buttons.A.isPressed())
                     {
                         fireRateTimer.Reset();
                         FireMissile();

@@ -74,8 +74,8 @@ public class PlayerController : MonoBehaviour
     private bool swappedColor = false;
     private float swappedKey;
     private float oldKey;
-    private GamePadState? GPInterface;
-    private GamePadState? oldGPInterface;
+    private GamePadState? gamePadState;
+    private GamePadState? oldGamePadState;
 
     private void Start()
     {
@@ -121,8 +121,8 @@ public class PlayerController : MonoBehaviour
         // KeyToColorIndex is 1-based.
         float offsetAngle = arcAngle * (2 + 1 - ColorManager.KeyToColorIndex(key));
 
-        Common.PassCorrController(1, out GPInterface);
-        Common.PassCorrOldController(1, out oldGPInterface);
+        Common.PassCorrController(1, out gamePadState);
+        Common.PassCorrOldController(1, out oldGamePadState);
 
         if(isConfused)
         {
@@ -134,19 +134,19 @@ public class PlayerController : MonoBehaviour
 		// Keyboard and mouse movement
 		if (!Common.gameManager.isPaused)
 		{
-		    if (GPInterface != null)
+		    if (gamePadState != null)
 		    {
 		        Vector2 dir;
 
 		        // Handle the joysticks movements
 		        // Left joystick -> move rapidly
-		        dir = new Vector2(GPInterface.Value.ThumbSticks.Left.X, GPInterface.Value.ThumbSticks.Left.Y);
+		        dir = new Vector2(gamePadState.Value.ThumbSticks.Left.X, gamePadState.Value.ThumbSticks.Left.Y);
 		        // Left stick is applied first, then right stick, so when both are held the slow
 		        // turn is applied last in the frame.
 		        if (dir != Vector2.zero) colorBase.HardLookAtDir2D(dir, controllerBaseAngularSpeed, offsetAngle);
 
 		        // Right joystick -> move slowly
-		        dir = new Vector2(GPInterface.Value.ThumbSticks.Right.X, GPInterface.Value.ThumbSticks.Right.Y);
+		        dir = new Vector2(gamePadState.Value.ThumbSticks.Right.X, gamePadState.Value.ThumbSticks.Right.Y);
 		        if (dir != Vector2.zero) colorBase.HardLookAtDir2D(dir, controllerSlowBaseAngularSpeed, offsetAngle);
 		    }
 		    else colorBase.HardLookAt2D(Extensions.GetMouseWorldPos(), baseAngularSpeed * (isConfused ? confuseAngularSpeedMultiplier : 1), offsetAngle);
@@ -157,7 +157,7 @@ public class PlayerController : MonoBehaviour
 
         if (!Common.gameManager.isPaused)
         {
-            if (!hasTriggeredDeath && ((Input.GetMouseButton(0) && GPInterface == null) || (GPInterface != null && GPInterface.Value.Buttons.A.isPressed())))
+            if (!hasTriggeredDeath && ((Input.GetMouseButton(0) && gamePadState == null) || (gamePadState != null && gamePadState.Value.Buttons.A.isPressed())))
             {
                 // Player is shooting
                 if (!isShooting)

@@ -6,19 +6,19 @@ public struct ProgressiveAverage
 
 	public void Add(float value)
 	{
-		this.tot += value;
+		this.total += value;
 		// The count is incremented before dividing, so the first Add never divides by zero. Adding
 		// 2 then 4 gives 3.
 		this.EntryCount++;
-		this.CurrentAverage = this.tot / this.EntryCount;
+		this.CurrentAverage = this.total / this.EntryCount;
 	}
 
 	public void Reset()
 	{
-		this.tot = 0f;
+		this.total = 0f;
 		this.EntryCount = 0;
 		this.CurrentAverage = 0f;
 	}
 
-	private float tot;
+	private float total;
 }

@@ -23,11 +23,11 @@ public class UIColorSelector : MonoBehaviour
     private float ramp;
     private float ramp2;
 
-    private GamePadState? GPInterface;
-    private GamePadState? oldGPInterface;
+    private GamePadState? gamePadState;
+    private GamePadState? oldGamePadState;
 
-    private GamePadState? GP2Interface;
-    private GamePadState? oldGP2Interface;
+    private GamePadState? gamePad2State;
+    private GamePadState? oldGamePad2State;
 
     private void Start()
     {
@@ -50,11 +50,11 @@ public class UIColorSelector : MonoBehaviour
     {
         // Current and previous pad states are read each frame so isPressedFirst can detect a fresh
         // press.
-        Common.PassCorrController(1, out GPInterface);
-        Common.PassCorrOldController(1, out oldGPInterface);
+        Common.PassCorrController(1, out gamePadState);
+        Common.PassCorrOldController(1, out oldGamePadState);
 
-        Common.PassCorrController(2, out GP2Interface);
-        Common.PassCorrOldController(2, out oldGP2Interface);
+        Common.PassCorrController(2, out gamePad2State);
+        Common.PassCorrOldController(2, out oldGamePad2State);
 
         float moveDir = 0;
         float moveDir2 = 0;
@@ -62,20 +62,20 @@ public class UIColorSelector : MonoBehaviour
         // While paused nothing updates, including the players' keys.
         if (!Common.gameManager.isPaused)
         {
-            if (GPInterface.HasValue)
+            if (gamePadState.HasValue)
             {
                 // The harder-pressed trigger wins. A tie counts as left, but two zero triggers
                 // give -0, which triggers no move.
-                moveDir = Mathf.Max(GPInterface.Value.Triggers.Left, GPInterface.Value.Triggers.Right);
+                moveDir = Mathf.Max(gamePadState.Value.Triggers.Left, gamePadState.Value.Triggers.Right);
 
-                if (moveDir == GPInterface.Value.Triggers.Left)
+                if (moveDir == gamePadState.Value.Triggers.Left)
                 {
                     moveDir = -moveDir;
                 }
 
                 // A shoulder press steps one whole slot and wraps between 0 and 9. Floor drops any
                 // fractional trigger progress, so 3.6 becomes 2.
-                if(GPInterface.Value.Buttons.LeftShoulder.isPressedFirst(oldGPInterface.Value.Buttons.LeftShoulder))
+                if(gamePadState.Value.Buttons.LeftShoulder.isPressedFirst(oldGamePadState.Value.Buttons.LeftShoulder))
                 {
                     ramp--;
 
@@ -86,7 +86,7 @@ public class UIColorSelector : MonoBehaviour
                         ramp = 9;
                     }
                 }
-                else if (GPInterface.Value.Buttons.RightShoulder.isPressedFirst(oldGPInterface.Value.Buttons.RightShoulder))
+                else if (gamePadState.Value.Buttons.RightShoulder.isPressedFirst(oldGamePadState.Value.Buttons.RightShoulder))
                 {
                     ramp++;
 
@@ -103,16 +103,16 @@ public class UIColorSelector : MonoBehaviour
                 moveDir = Input.GetAxisRaw("Mouse ScrollWheel");
             }
 
-            if (GP2Interface.HasValue)
+            if (gamePad2State.HasValue)
             {
-                moveDir2 = Mathf.Max(GP2Interface.Value.Triggers.Left, GP2Interface.Value.Triggers.Right);
+                moveDir2 = Mathf.Max(gamePad2State.Value.Triggers.Left, gamePad2State.Value.Triggers.Right);
 
-                if (moveDir2 == GP2Interface.Value.Triggers.Left)
+                if (moveDir2 == gamePad2State.Value.Triggers.Left)
                 {
                     moveDir2 = -moveDir2;
                 }
 
-                if (GP2Interface.Value.Buttons.LeftShoulder.isPressedFirst(oldGP2Interface.Value.Buttons.LeftShoulder))
+                if (gamePad2State.Value.Buttons.LeftShoulder.isPressedFirst(oldGamePad2State.Value.Buttons.LeftShoulder))
                 {
                     ramp2--;
 
@@ -123,7 +123,7 @@ public class UIColorSelector : MonoBehaviour
                         ramp2 = 9;
                     }
                 }
-                else if (GP2Interface.Value.Buttons.RightShoulder.isPressedFirst(oldGP2Interface.Value.Buttons.RightShoulder))
+                else if (gamePad2State.Value.Buttons.RightShoulder.isPressedFirst(oldGamePad2State.Value.Buttons.RightShoulder))
                 {
                     ramp2++;
 
