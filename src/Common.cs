@@ -159,7 +159,6 @@ public class Common : MonoBehaviour {
 		{
 			GameObject hs = Instantiate(healSourcePrefab, pos, Quaternion.identity);
 			Rigidbody2D hsrb = hs.GetComponent<Rigidbody2D>();
-			HealSource hss = hs.GetComponent<HealSource>();
 			// Random spin of up to 180 degrees per second either way plus an impulse of 10 to 50
 			// in a random direction, scattering the pickup from its spawn point.
 			hsrb.angularVelocity = Random.Range(-180f, 180f);

@@ -147,14 +147,12 @@ public class LeaderboardManager
     }
     public void SetRank(int newRank)
     {
-        var numRank = newRank;
-        string r = numRank.ToString();
         //Is first :)
         if (newRank == 1)
         {
             isFirst = true;
         }
         // A rank of 0 or less shows as "-".
-        Common.gameManager.rank.text = numRank > 0 ? r : "-";
+        Common.gameManager.rank.text = newRank > 0 ? newRank.ToString() : "-";
     }
 }

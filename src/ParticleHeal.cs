@@ -21,8 +21,6 @@ public class ParticleHeal : MonoBehaviour
     {
         int eventCount = ps.GetCollisionEvents(other, collisionEvents);
 
-        string collidedObjectLayerName = LayerMask.LayerToName(collisionEvents[0].colliderComponent.gameObject.layer);
-
         if (LayerMask.LayerToName(gameObject.layer) == "EnemyProjectile")
         {
             var target = other.transform.GetComponent<IDamageable>();

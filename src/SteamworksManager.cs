@@ -20,7 +20,7 @@ public class SteamworksManager : MonoBehaviour
         if (SteamManager.Initialized) {
             steamID = SteamUser.GetSteamID();
             // Callbacks compare against this ID to ignore events for other games.
-            gameID = new CGameID((AppId_t)SteamUtils.GetAppID());
+            gameID = new CGameID(SteamUtils.GetAppID());
             achievementManager = new AchievementManager();
             leaderboardManager = new LeaderboardManager();
             leaderboardManager.Initialize();

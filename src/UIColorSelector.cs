@@ -203,8 +203,6 @@ public class UIColorSelector : MonoBehaviour
                 }
             }
 
-            Vector2 dir = Camera.main.ScreenToWorldPoint((maxPos.position - minPos.position) / 9);
-
             // The cast to int snaps the selector to its slot. Slot i sits i/9 of the way from
             // minPos to maxPos, so slot 3 is one third of the way along.
             selector.transform.position = Vector3.Lerp(minPos.position, maxPos.position, (int)ramp / 9f);
