@@ -1,4 +1,4 @@
-// J19: achievements read from and set on the Steam stand-in, polled once the stats have arrived.
+// Achievements read from and set on the Steam stand-in, polled once the stats have arrived.
 using System;
 using System.Linq;
 using Steamworks;

@@ -1,4 +1,4 @@
-// J10: the co-op missile base (coop set in the Menu's Settings) and its missiles in the Main scene.
+// The co-op missile base (coop set in the Menu's Settings) and its missiles in the Main scene.
 using System.Linq;
 using UnityEngine;
 using XInputDotNetPure;

@@ -1,4 +1,4 @@
-// J24: screen effects by EAP mode (and ZoomInStart's pan), audio fades and one-shots, ShakeDamage.
+// Screen effects by EAP mode (and ZoomInStart's pan), audio fades and one-shots, ShakeDamage.
 using System.Linq;
 using UnityEngine;
 using Xunit;

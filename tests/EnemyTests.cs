@@ -1,4 +1,4 @@
-// J14: enemies as their prefabs hold them, in the Main scene.
+// Enemies as their prefabs hold them, in the Main scene.
 using System.Linq;
 using UnityEngine;
 using Xunit;

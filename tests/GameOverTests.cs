@@ -1,4 +1,4 @@
-// J17 pause and J18 game over: saved stats, best score per mode, retry, back to the menu.
+// Pause and game over: saved stats, best score per mode, retry, back to the menu.
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Steamworks;

@@ -1,4 +1,4 @@
-// J13: hazards as their prefabs hold them, in the Main scene; ArenaTest is the J13-J15 base.
+// Hazards as their prefabs hold them, in the Main scene; ArenaTest is the base of the hazard, enemy and projectile tests.
 using System;
 using System.Linq;
 using UnityEngine;

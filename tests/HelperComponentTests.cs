@@ -1,4 +1,4 @@
-// J26: transform, lifetime and helper components (ZoomInStart: EffectsTests).
+// Transform, lifetime and helper components (ZoomInStart: EffectsTests).
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

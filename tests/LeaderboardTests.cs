@@ -1,4 +1,4 @@
-// J20: Steam stats and the mode's leaderboard (rank, best score, corrections, uploads at game over, overlay pages).
+// Steam stats and the mode's leaderboard (rank, best score, corrections, uploads at game over, overlay pages).
 using System.Linq;
 using Steamworks;
 using CodeStage.AntiCheat.ObscuredTypes;

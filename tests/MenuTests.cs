@@ -1,4 +1,4 @@
-// J2-J6: the Menu scene's devices, pad navigation, Play, settings and extras.
+// The Menu scene's devices, pad navigation, Play, settings and extras.
 using System;
 using System.IO;
 using System.Linq;

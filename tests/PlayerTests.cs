@@ -1,4 +1,4 @@
-// J7-J9 in the Main scene: aiming the ring, colour slots, the laser on each kind of target, arcs, confusion, death.
+// Aiming the ring, colour slots, the laser on each kind of target, arcs, confusion, death, in the Main scene.
 using UnityEngine;
 using XInputDotNetPure;
 using Xunit;

@@ -1,4 +1,4 @@
-// J15: bolts, damaging and healing particles, as their prefabs hold them, in the Main scene.
+// Bolts, damaging and healing particles, as their prefabs hold them, in the Main scene.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J16: score from time and kills, the combo and its displays.
+// Score from time and kills, the combo and its displays.
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;

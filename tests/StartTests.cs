@@ -1,4 +1,4 @@
-// J1: the start (Menu scene and the Steam check) and the Main scene running.
+// The start (Menu scene and the Steam check) and the Main scene running.
 using System.IO;
 using Steamworks;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J21: the tutorial, from the menu's Play with no recorded game or its Tutorial button.
+// The tutorial, from the menu's Play with no recorded game or its Tutorial button.
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J25: UI and cosmetic components.
+// UI and cosmetic components.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

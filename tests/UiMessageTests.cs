@@ -1,4 +1,4 @@
-// J22 tips (TipManager) and full-screen messages (FSMessageCaller), run from the Main scene.
+// Tips (TipManager) and full-screen messages (FSMessageCaller), run from the Main scene.
 using UnityEngine;
 using Xunit;
 

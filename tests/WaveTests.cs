@@ -1,4 +1,4 @@
-// J11 waves (the classic roster played from the Menu), J12 spawner pooling, J23 the boss health bar and the bosses' J19 achievements, in the Main scene.
+// Waves (the classic roster played from the Menu), spawner pooling, the boss health bar and the bosses' achievements, in the Main scene.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
