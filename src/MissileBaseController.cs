@@ -191,10 +191,10 @@ public class MissileBaseController : MonoBehaviour
         Common.playerController.arcs[nextIndex - 1].HealDamage(Mathf.Pow(1 - ColorManager.ComplementarityRatio(ColorManager.ColorIndexToKey(nextIndex - 1), key), 2) * healRate * Time.deltaTime);
 
         // Below index 1, the previous neighbour wraps to 10.
-        int lastIndex = colorIndex - 1;
-        if (lastIndex <= 0)
-            lastIndex = 10;
-        Common.playerController.arcs[lastIndex - 1].HealDamage(Mathf.Pow(1 - ColorManager.ComplementarityRatio(ColorManager.ColorIndexToKey(lastIndex - 1), key), 2) * healRate * Time.deltaTime);
+        int prevIndex = colorIndex - 1;
+        if (prevIndex <= 0)
+            prevIndex = 10;
+        Common.playerController.arcs[prevIndex - 1].HealDamage(Mathf.Pow(1 - ColorManager.ComplementarityRatio(ColorManager.ColorIndexToKey(prevIndex - 1), key), 2) * healRate * Time.deltaTime);
 
         Common.playerController.healParticles.Play();
     }

@@ -346,10 +346,9 @@ public class PlayerController : MonoBehaviour
             color = arcs[colorIndex - 1].sr.color;
         else
         {
-            // Local colorIndex shadows the field; this.colorIndex below refers to the field.
-            int colorIndex = Mathf.Clamp(ColorManager.KeyToColorIndex(UIColorSelector.computedKey) - 1, 0, 9);
-            color = Color.Lerp(arcs[colorIndex].gray, arcs[this.colorIndex - 1].initialColor, arcs[colorIndex].healthPurcent);
-            lenNormalLaserLR.material.color = Color.Lerp(arcs[colorIndex].gray, arcs[colorIndex].initialColor, arcs[colorIndex].healthPurcent);
+            int computedIndex = Mathf.Clamp(ColorManager.KeyToColorIndex(UIColorSelector.computedKey) - 1, 0, 9);
+            color = Color.Lerp(arcs[computedIndex].gray, arcs[colorIndex - 1].initialColor, arcs[computedIndex].healthPurcent);
+            lenNormalLaserLR.material.color = Color.Lerp(arcs[computedIndex].gray, arcs[computedIndex].initialColor, arcs[computedIndex].healthPurcent);
         }
         laserLR.sharedMaterial.color = color;
 

@@ -21,7 +21,7 @@ public class SecurityDevice : Hazard
     {
 
         gradient = new Gradient();
-        List<GradientColorKey> ck = new List<GradientColorKey>();
+        List<GradientColorKey> colorKeys = new List<GradientColorKey>();
         float index = 0;
 
         foreach(ColorPole cp in poles)
@@ -31,11 +31,11 @@ public class SecurityDevice : Hazard
             cp.Start();
             // Keys land at 1/n..n/n, so with 4 poles the times are 0.25, 0.5, 0.75, 1; the first
             // pole is not at time 0.
-            ck.Add(new GradientColorKey(cp.color, index / poles.Length));
+            colorKeys.Add(new GradientColorKey(cp.color, index / poles.Length));
         }
         
         // Reuses the gradient's existing alpha keys; only the colour keys come from the poles.
-        gradient.SetKeys(ck.ToArray(), gradient.alphaKeys);
+        gradient.SetKeys(colorKeys.ToArray(), gradient.alphaKeys);
 
         base.Initialize();
     }
