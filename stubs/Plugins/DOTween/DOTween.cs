@@ -80,7 +80,8 @@ namespace DG.Tweening
         internal override void End() => setter(endValue);
     }
 
-    /// <summary>Moves a transform through random offsets that shrink over the duration (fadeOut) and ends where it started.</summary>
+    /// <summary>Shakes a transform's local position or rotation through random offsets that always shrink over the duration
+    /// (as fadeOut does, which the game always sets) and ends where it started.</summary>
     internal sealed class ShakeTweener : Tweener
     {
         private readonly Transform transform;

@@ -63,7 +63,7 @@ namespace UnityEngine
 
     public sealed class LineRenderer : Renderer
     {
-        Vector3[] m_Positions = { Vector3.zero, new Vector3(0f, 0f, 1f) };
+        Vector3[] m_Positions = { Vector3.zero, Vector3.forward };
 
         public float widthMultiplier { get; set; } = 1f;
 

@@ -47,7 +47,7 @@ namespace UnityEngine
         }
 
         public void AddRelativeForce(Vector2 relativeForce, ForceMode2D mode = ForceMode2D.Force) =>
-            AddForce((Vector2)(transform.rotation * (Vector3)relativeForce), mode);
+            AddForce(transform.rotation * relativeForce, mode);
 
         public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
         {

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Application, RuntimePlatform and NetworkReachability
-// (platform, reachability and data folder set by the host; Quit ends the run through the host).
+// (platform and reachability set by the host; the data folder is Game_Data beside the program; Quit ends the run
+// through the host).
 using System;
 using System.IO;
 

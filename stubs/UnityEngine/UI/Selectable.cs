@@ -11,7 +11,7 @@ namespace UnityEngine.UI
     {
         public Color normalColor { get; set; }
 
-        public static ColorBlock defaultColorBlock => new ColorBlock { normalColor = new Color(1f, 1f, 1f, 1f) };
+        public static ColorBlock defaultColorBlock => new ColorBlock { normalColor = Color.white };
     }
 
     public class Selectable : UIBehaviour, IMoveHandler
