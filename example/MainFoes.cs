@@ -167,8 +167,8 @@ namespace Example
             var spray = Add<ParticleHeal>("HealSpray", h.transform);
             spray.gameObject.layer = Layer("EnemyProjectile");
             spray.heal = 2;
-            var ps = spray.gameObject.AddComponent<ParticleSystem>().collision;
-            ps.collidesWith = LayerMask.GetMask("Enemy");
+            var col = spray.gameObject.AddComponent<ParticleSystem>().collision;
+            col.collidesWith = LayerMask.GetMask("Enemy");
         });
 
         static GameObject SteelSpinnerPrefab() => Prefab(Foe<SteelSpinner>("SteelSpinner", "Enemy", 0.6f, 30, 150), s =>

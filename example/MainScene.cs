@@ -103,13 +103,13 @@ namespace Example
             ew.debugCurrentWave = UI<Text>("DebugWave", canvas, new Vector3(0, 500));
             var toxicPool = Obj("ToxicPool");
 
-            var boss = common.uiBossHealth = UI<UIBossHealth>("BossHealth", canvas, new Vector3(0, 450));
-            boss.healthBar = UI<Image>("Health", boss.transform);
-            boss.symbol = UI<Image>("Symbol", boss.transform, new Vector3(-300, 0));
-            boss.hidden = Obj("Hidden", canvas, new Vector3(0, 700)).transform;
-            boss.backgroundVFX = Add<ParticleSystem>("Background", boss.transform);
-            boss.showSpeed = 3;
-            boss.bossWinMsg = new[] { "Boss destroyed !", "Well done !" };
+            var bossBar = common.uiBossHealth = UI<UIBossHealth>("BossHealth", canvas, new Vector3(0, 450));
+            bossBar.healthBar = UI<Image>("Health", bossBar.transform);
+            bossBar.symbol = UI<Image>("Symbol", bossBar.transform, new Vector3(-300, 0));
+            bossBar.hidden = Obj("Hidden", canvas, new Vector3(0, 700)).transform;
+            bossBar.backgroundVFX = Add<ParticleSystem>("Background", bossBar.transform);
+            bossBar.showSpeed = 3;
+            bossBar.bossWinMsg = new[] { "Boss destroyed !", "Well done !" };
 
             var msg = common.fsmc = UI<FSMessageCaller>("Message", canvas);
             msg.holder = Obj("Holder", msg.transform);

@@ -51,13 +51,13 @@ public class UiComponentTests : GameTest
         Assert.True(max >= 0.45f && max <= 0.5f && cg.alpha < 0.01f);
         var d = With<UIDelayedCrossFadeAlpha>(Make<Image>());
         (d.targetAlpha, d.duration, d.timeDelay, d.destroy) = (0.2f, 1, 0.5f, true);
-        var (g, i2) = (d.GetComponent<Image>(), Make<Image>());
-        var u = With<UIFadeDisable>(i2);
-        (u.time, u.wait, u.setImageAlphaTo1, i2.color) = (1, 0.5f, true, Color.clear);
+        var (crossFaded, fadeDisabled) = (d.GetComponent<Image>(), Make<Image>());
+        var u = With<UIFadeDisable>(fadeDisabled);
+        (u.time, u.wait, u.setImageAlphaTo1, fadeDisabled.color) = (1, 0.5f, true, Color.clear);
         RunFor(1);
-        Assert.Equal("0.6 0.5 1", $"{g.canvasAlpha:0.0} {i2.canvasAlpha:0.0} {i2.color.a}");
+        Assert.Equal("0.6 0.5 1", $"{crossFaded.canvasAlpha:0.0} {fadeDisabled.canvasAlpha:0.0} {fadeDisabled.color.a}");
         RunFor(0.6f);
-        Assert.True(g == null && !i2.gameObject.activeSelf);
+        Assert.True(crossFaded == null && !fadeDisabled.gameObject.activeSelf);
         NoExceptions();
     }
 
@@ -94,9 +94,9 @@ public class UiComponentTests : GameTest
         LoadMain();
         var m = new Material();
         SpriteRenderer R() { var r = Make<SpriteRenderer>(); r.sharedMaterial = m; return r; }
-        var (o1, r2, r3) = (With<MaterialOffseter>(R()), R(), R());
-        (o1.useShared, o1.offsetSpeed, With<MaterialOffseter>(r2).offsetSpeed) = (true, Vector2.right, Vector2.up);
-        With<CreateMaterialInstance>(r3);
+        var (shared, ownOffset, instanced) = (With<MaterialOffseter>(R()), R(), R());
+        (shared.useShared, shared.offsetSpeed, With<MaterialOffseter>(ownOffset).offsetSpeed) = (true, Vector2.right, Vector2.up);
+        With<CreateMaterialInstance>(instanced);
         var (parent, child, guide) = (Make<SpriteRenderer>(), With<MiscCorrectColor>(Make<SpriteRenderer>()), Make<SpriteRenderer>());
         child.transform.SetParent(parent.transform);
         var h = Object.FindObjectOfType<Spawner>().pooledObjects[0].GetComponent<Hazard>();
@@ -104,7 +104,7 @@ public class UiComponentTests : GameTest
         var fps = Make<FPSCounter>();
         (fps.capFPS, fps.displayFPS, fps.delay) = (30, true, 0.5f);
         RunFor(1);
-        Assert.Equal("(1.0, 0.0) (0.0, 1.0) (0.0, 0.0)", $"{m.mainTextureOffset} {r2.sharedMaterial.mainTextureOffset} {r3.sharedMaterial.mainTextureOffset}");
+        Assert.Equal("(1.0, 0.0) (0.0, 1.0) (0.0, 0.0)", $"{m.mainTextureOffset} {ownOffset.sharedMaterial.mainTextureOffset} {instanced.sharedMaterial.mainTextureOffset}");
         Assert.Equal(Color.green, child.GetComponent<SpriteRenderer>().color);
         Assert.Equal(Common.hueGradient2.Evaluate(0.2f).SetAlpha(0.5f).ToString(), guide.color.ToString());
         Assert.Equal((30, "60 fps"), (Application.targetFrameRate, Host.GetLabel(new Rect(5, 40, 100, 25))));
