@@ -52,7 +52,7 @@ public class AchievementManager
         new Achievement(AchievementType.BombChain3, () => { return Bomb.maxBombChainCount >= 3; }),
         new Achievement(AchievementType.BombChain4, () => { return Bomb.maxBombChainCount >= 4; }),
         new Achievement(AchievementType.BombBlackHoleKill, () => { return Bomb.hasKilledBlackHole; }),
-        new Achievement(AchievementType.DodgedSuperNova, () => { return Supernova.hasPlayerDodged1; }),
+        new Achievement(AchievementType.DodgedSuperNova, () => { return Supernova.hasPlayerDodged; }),
         new Achievement(AchievementType.CometKill, () => { return Comet.hasBeenKilled; }),
         new Achievement(AchievementType.SteelSpinners3, () => { return SteelSpinner.countOnBase >= 3; }),
         new Achievement(AchievementType.Juggler, () => { return JugglerAch.metalJuggle; }),
@@ -72,11 +72,11 @@ public class AchievementManager
     
     #region achievements logged before steam online launch. Some won't be unlocked anymore
     /// <summary>
-    /// date1 applies to BombChain2-4 and SteelSpinners3, and date2 to HoursPlayed2 and
-    /// HoursPlayed5. Unlocks dated on or before the cutoff day are revoked.
+    /// bombChainAndSpinnersCutoff applies to BombChain2-4 and SteelSpinners3, and hoursPlayedCutoff
+    /// to HoursPlayed2 and HoursPlayed5. Unlocks dated on or before the cutoff day are revoked.
     /// </summary>
-    private DateTime date1 = new DateTime(2017, 7, 17);
-    private DateTime date2 = new DateTime(2017, 7, 18);
+    private DateTime bombChainAndSpinnersCutoff = new DateTime(2017, 7, 17);
+    private DateTime hoursPlayedCutoff = new DateTime(2017, 7, 18);
     #endregion
     
     /// <summary>
@@ -114,14 +114,14 @@ public class AchievementManager
             else if (a.ach == AchievementType.BombChain2 || a.ach == AchievementType.BombChain3 || a.ach == AchievementType.BombChain4 || a.ach == AchievementType.SteelSpinners3)
             {
                 // Comparing only the Date parts makes the whole cutoff day count as revoked.
-                if (unlockTime.FromUnixTime().Date <= date1.Date)
+                if (unlockTime.FromUnixTime().Date <= bombChainAndSpinnersCutoff.Date)
                 {
                     a.Lock();
                 }
             }
             else if (a.ach == AchievementType.HoursPlayed2 || a.ach == AchievementType.HoursPlayed5)
             {
-                if (unlockTime.FromUnixTime().Date <= date2.Date)
+                if (unlockTime.FromUnixTime().Date <= hoursPlayedCutoff.Date)
                 {
                     a.Lock();
                 }

@@ -111,7 +111,7 @@ public class ParticleDamage : MonoBehaviour
 
         // Set on every disable of any emitter, so a non FireSpears emitter being disabled writes
         // false.
-        Supernova.hasPlayerDodged1 = !hasDamagedPlayer && ps.name == "FireSpears";
+        Supernova.hasPlayerDodged = !hasDamagedPlayer && ps.name == "FireSpears";
 
         hasDamagedPlayer = false;
         objectCollidedCount = 0;

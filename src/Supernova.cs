@@ -19,7 +19,7 @@ public class Supernova : Hazard
     public SpriteRenderer distorsion;
     public ParticleSystem[] spears;
     public ParticleSystem distorsionExplosion;
-    public static bool hasPlayerDodged1;
+    public static bool hasPlayerDodged;
     private Vector3 initialLocalScale;
     private float lastTimeScale;
 

@@ -53,10 +53,10 @@ public class ProjectileTests : ArenaTest
         Assert.True(Bomb.maxBombChainCount == 3 && Bomb.maxObjectCollidedExplosionCount == 6 && Bomb.hasKilledBlackHole && Boss1.playerHasTookDMGFromMegaLaser);
         var spears = Make<Supernova>(-6, -6).spears[0];
         Host.Step(); spears.gameObject.SetActive(false);
-        Assert.True(Supernova.hasPlayerDodged1);
+        Assert.True(Supernova.hasPlayerDodged);
         spears.gameObject.SetActive(true); Q(spears, P.arcs[0]);
         Host.Step(); spears.gameObject.SetActive(false);
-        Assert.False(Supernova.hasPlayerDodged1);
+        Assert.False(Supernova.hasPlayerDodged);
     }
 
     [Fact]
